@@ -1,0 +1,32 @@
+using Agilent.Vee.ObjectModel;
+using Agilent.Vee.Contract;
+using System.Runtime.Remoting;
+
+namespace Agilent.Vee.HostSideAdapter
+{
+    public class TerminalTypeHostAdapter
+    {
+        /// <summary>
+        /// Change Direction: ContractToView
+        /// </summary>
+        internal static TerminalType
+            ContractToViewAdapter(
+            TerminalTypeContract contract)
+        {
+            // The contract and view types convert implicitly, so there is no wrapping or state
+            // here.
+            return contract;
+        }
+
+        /// <summary>
+        /// Change Direction: ViewToContract
+        /// </summary>
+        internal static TerminalTypeContract 
+            ViewToContractAdapter(
+            TerminalType view)
+        {
+            // This is the same pass-through conversion in the other direction.
+            return view;
+        }
+    }
+}

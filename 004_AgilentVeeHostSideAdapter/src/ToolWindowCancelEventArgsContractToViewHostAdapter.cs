@@ -1,0 +1,63 @@
+using System;
+using System.AddIn.Pipeline;
+using Agilent.Vee.ObjectModel;
+using Agilent.Vee.Contract;
+
+namespace Agilent.Vee.HostSideAdapter
+{
+    public class ToolWindowCancelEventArgsContractToViewHostAdapter : ToolWindowCancelEventArgs
+    {
+        private IToolWindowCancelEventArgsContract m_contract;
+        private ContractHandle m_handle;
+
+        /// <summary>
+        /// The base gets the id once, but the members below read from the contract on every access.
+        /// </summary>
+        public ToolWindowCancelEventArgsContractToViewHostAdapter(
+            IToolWindowCancelEventArgsContract contract) : base(contract.ToolWindowId)
+        {
+            m_contract = contract;
+
+            // Adding a handle prevents expiration.
+            m_handle = new ContractHandle(m_contract);
+        }
+
+        #region ToolWindowCancelEventArgs Members
+
+        public Guid ToolWindowId
+        {
+            get 
+            {
+                return m_contract.ToolWindowId;
+            }
+        }
+
+
+        /// <summary>
+        /// Setting Cancel here writes through to the contract. That is how a host handler's cancel
+        /// reaches the caller across the boundary.
+        /// </summary>
+        public bool Cancel
+        {
+            get 
+            {
+                return m_contract.Cancel;
+            }
+            set 
+            {
+                m_contract.Cancel = value;
+            }
+        }
+
+        #endregion
+
+        #region Methods
+
+        internal IToolWindowCancelEventArgsContract GetSourceContract()
+        {
+            return m_contract;
+        }
+
+        #endregion    // Methods
+    }
+}

@@ -1,0 +1,19 @@
+using Agilent.Vee.ErrorReport;
+using Agilent.Vee.Report;
+using Agilent.Vee.Utils;
+using Agilent.Vee.UIServices;
+
+namespace Agilent.Vee.ErrorManagement
+{
+    public static class ErrorReporter
+    {
+        public static void SendReport(string pathToMinidump, string pathToManageCallStackMinidump, string errorInfo)
+        {
+            // Qualified because this static class is also named ErrorReporter.
+            ErrorReport.ErrorReporter reporter = new Agilent.Vee.ErrorReport.ErrorReporter();
+            reporter.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
+            // Show is non-modal, so this returns while the report window stays open.
+            reporter.Show();
+        }
+    }
+}
