@@ -1294,6 +1294,36 @@ namespace Agilent.Vee.Extensibility
         IToolWindow CreateToolWindow(Guid id, Control childControl, string caption, Image image);
     }
 #endregion
+
+#region 5.37 IMainUserObject
+    public interface IMainUserObject : IContext
+    {
+    }
+#endregion
+
+#region 5.38 IContextWindow
+    public interface IContextWindow : IVeeView
+    {
+    }
+#endregion
+
+#region 5.39 ICommandPopupButton
+    public interface ICommandPopupButton : ICommand
+    {
+    }
+#endregion
+
+#region 5.40 ICommandLinkButton
+    public interface ICommandLinkButton : ICommandLink
+    {
+    }
+#endregion
+
+#region 5.41 ICommandLinkExpanderButton
+    public interface ICommandLinkExpanderButton : ICommandLink
+    {
+    }
+#endregion
  
 #endregion 
 }

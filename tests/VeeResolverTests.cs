@@ -1,0 +1,36 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Reflection.Emit;
+using Agilent.Vee.Utils;
+using Xunit;
+
+namespace Agilent.Vee.Tests
+{
+    public class VeeResolverTests
+    {
+        [Fact]
+        public void ResolvesEvsatroFromTheGivenFolderAndIgnoresOtherNames()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "veeresolver-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            AssemblyBuilder builder = AppDomain.CurrentDomain.DefineDynamicAssembly(
+                new AssemblyName("evsatro"), AssemblyBuilderAccess.Save, folder);
+            builder.DefineDynamicModule("evsatro", "evsatro.dll");
+            builder.Save("evsatro.dll");
+
+            VeeResolver resolver = new VeeResolver(Path.Combine(folder, "Managed2Vee.dll"), "test");
+            try
+            {
+                Assembly found = resolver.AssemblyResolveHandler(null, new ResolveEventArgs("EvsaTro, Version=1.0.0.0, Culture=neutral, PublicKeyToken=null"));
+                Assert.Equal("evsatro", found.GetName().Name);
+                Assert.Equal(Path.Combine(folder, "evsatro.dll"), found.Location);
+                Assert.Null(resolver.AssemblyResolveHandler(null, new ResolveEventArgs("Other.Assembly, Version=1.0.0.0")));
+            }
+            finally
+            {
+                AppDomain.CurrentDomain.AssemblyResolve -= resolver.AssemblyResolveHandler;
+            }
+        }
+    }
+}
