@@ -1,0 +1,9 @@
+namespace Agilent.Vee.ObjectModel
+{
+    /// <summary>
+    /// A function of a compiled function library.
+    /// </summary>
+    public interface ICompiledFunction : IFunction
+    {
+    }
+}
