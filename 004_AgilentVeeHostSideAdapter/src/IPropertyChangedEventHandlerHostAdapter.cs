@@ -4,7 +4,6 @@ using IContract = System.AddIn.Contract.IContract;
 using IContractContracts = Agilent.Vee.Contract;
 using ComponentModel = System.ComponentModel;
 using System.ComponentModel;
-using ObjectModelContracts = Agilent.Vee.Contract.ObjectModelContracts;
 using ObjectModel = Agilent.Vee.ObjectModel;
 using System.Reflection;
 using Contracts = Agilent.Vee.Contract;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.AddIn.Contract;
 using System.AddIn.Pipeline;
 using Agilent.Vee.ObjectModel;
 using Agilent.Vee.Contract;

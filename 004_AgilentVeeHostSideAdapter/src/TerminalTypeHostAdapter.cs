@@ -13,9 +13,9 @@ namespace Agilent.Vee.HostSideAdapter
             ContractToViewAdapter(
             TerminalTypeContract contract)
         {
-            // The contract and view types convert implicitly, so there is no wrapping or state
+            // The contract and view types share their values, so a cast is all; there is no wrapping or state
             // here.
-            return contract;
+            return (TerminalType)contract;
         }
 
         /// <summary>
@@ -26,7 +26,7 @@ namespace Agilent.Vee.HostSideAdapter
             TerminalType view)
         {
             // This is the same pass-through conversion in the other direction.
-            return view;
+            return (TerminalTypeContract)view;
         }
     }
 }

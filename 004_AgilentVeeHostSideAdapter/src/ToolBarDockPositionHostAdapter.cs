@@ -13,8 +13,8 @@ namespace Agilent.Vee.HostSideAdapter
             ContractToViewAdapter(
             ToolBarDockPositionContract contract)
         {
-            // The conversion is implicit and has no wrapper and no identity tracking.
-            return contract;
+            // The conversion is a cast by value and has no wrapper and no identity tracking.
+            return (ToolBarDockPosition)contract;
         }
 
         /// <summary>
@@ -24,8 +24,8 @@ namespace Agilent.Vee.HostSideAdapter
             ViewToContractAdapter(
             ToolBarDockPosition view)
         {
-            // This is the implicit conversion in the reverse direction.
-            return view;
+            // This is the same cast in the reverse direction.
+            return (ToolBarDockPositionContract)view;
         }
     }
 }

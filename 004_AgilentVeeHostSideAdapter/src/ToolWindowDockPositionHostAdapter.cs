@@ -13,8 +13,8 @@ namespace Agilent.Vee.HostSideAdapter
             ContractToViewAdapter(
             ToolWindowDockPositionContract contract)
         {
-            // This is a direct implicit conversion with nothing wrapped or stored.
-            return contract;
+            // This is a direct cast by value with nothing wrapped or stored.
+            return (ToolWindowDockPosition)contract;
         }
 
         /// <summary>
@@ -25,7 +25,7 @@ namespace Agilent.Vee.HostSideAdapter
             ToolWindowDockPosition view)
         {
             // This is the same direct conversion in the opposite direction.
-            return view;
+            return (ToolWindowDockPositionContract)view;
         }
     }
 }

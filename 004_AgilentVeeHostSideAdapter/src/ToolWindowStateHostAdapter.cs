@@ -13,8 +13,8 @@ namespace Agilent.Vee.HostSideAdapter
             ContractToViewAdapter(
             ToolWindowStateContract contract)
         {
-            // The types convert implicitly, so the value passes through unchanged.
-            return contract;
+            // The types share their values, so the value passes through a cast unchanged.
+            return (ToolWindowState)contract;
         }
 
         /// <summary>
@@ -24,8 +24,8 @@ namespace Agilent.Vee.HostSideAdapter
             ViewToContractAdapter(
             ToolWindowState view)
         {
-            // This is the same implicit pass-through in reverse.
-            return view;
+            // This is the same pass-through in reverse.
+            return (ToolWindowStateContract)view;
         }
     }
 }

@@ -8,6 +8,7 @@ using System.Drawing;
 using System.Data;
 using System.Security.Policy;
 using System.Collections.Generic;
+using Evsatro;
 using Microsoft.VisualBasic;
 
 public partial class EvsaTro : 

@@ -216,6 +216,28 @@ public class EvsaTroEvent : MarshalByRefObject
         m_idNPortIntPtrTab.Remove(pUnkSourceObjectIntPtr);
         return retVal;
     }
+    //----------------------------------------------------------------------
+    // Replace the user functions hooked to a source object
+    //----------------------------------------------------------------------
+    public bool AddEventHandlers(IntPtr pUnkSourceObjectIntPtr, string[] userFuncNames)
+    {
+        // The object keeps its type and port; only the handler names change.
+        Type sourceType = (Type)m_sourceTypes[pUnkSourceObjectIntPtr];
+        object idNPort = m_idNPortIntPtrTab[pUnkSourceObjectIntPtr];
+        if ((sourceType == null) || (idNPort == null) || !RemoveFromEvent(pUnkSourceObjectIntPtr))
+        {
+            return false;
+        }
+        GCHandle typeHandle = GCHandle.Alloc(sourceType);
+        try
+        {
+            return AddToEvent(GCHandle.ToIntPtr(typeHandle), pUnkSourceObjectIntPtr, (IntPtr)idNPort, userFuncNames);
+        }
+        finally
+        {
+            typeHandle.Free();
+        }
+    }
     // This function generates the Delegate Bridge
     private void CreateDelegateBridge(Type sourceType, string delegateBridgeClassName, string sourceFileName, string compiledFileName)
     {

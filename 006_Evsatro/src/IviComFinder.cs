@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Runtime.InteropServices;
-using IviServerInfo20;
 using Microsoft.Win32;
 
 /// <summary>

@@ -3,7 +3,6 @@ using System.Resources;
 using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Windows.Forms;
-using Alnenex;
 namespace Evsatro
 {
    /// <summary>

@@ -1,0 +1,9 @@
+namespace Agilent.Vee.ObjectModel
+{
+    /// <summary>
+    /// A device (an object) of a program.
+    /// </summary>
+    public interface IDevice
+    {
+    }
+}
