@@ -1,7 +1,5 @@
 using Agilent.Vee.ErrorReport;
-using Agilent.Vee.Report;
 using Agilent.Vee.Utils;
-using Agilent.Vee.UIServices;
 
 namespace Agilent.Vee.ErrorManagement
 {

@@ -164,13 +164,13 @@ namespace Agilent.Vee.Services
                         // 3)". The double space comes from the leading space in CurrentlyCount.
                         m_hitCountString    = "break always " + m_runCountString;
                         break;
-                    case HitCountOption.BreakWhenEqualTo:
+                    case HitCountOption.BreakWhenEqual:
                         m_hitCountString    = "when hit count is equal to " + hitCount + " " + m_runCountString;
                         break;
-                    case HitCountOption.BreakWhenFactorOf:
+                    case HitCountOption.BreakWhenMultiple:
                         m_hitCountString    = "when hit count is a multiple of " + hitCount + " " + m_runCountString;
                         break;
-                    case HitCountOption.BreakWhenGreaterThanOrEqualTo:
+                    case HitCountOption.BreakWhenGreaterEqual:
                         m_hitCountString    = "when hit count is greater than or equal to " + hitCount + " " + m_runCountString;
                         break;
                 }

@@ -288,7 +288,7 @@ namespace Agilent.Vee.Services
             }
 
             // The "General" pane is used while editing and the "Debug" pane otherwise.
-            string name = debugger.RunState == RunState.Edit ? "General" : "Debug";
+            string name = debugger.RunState == RunState.Stopped ? "General" : "Debug";
             outputWindow.GetPane(name).WriteLine(content);
         }
 

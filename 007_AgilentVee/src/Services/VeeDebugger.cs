@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
 using IO = System.IO;
-using RM = Agilent.Vee.Services.VeeResourceManager;
 using Interop = Agilent.Vee.VeerunInterop;
 using Agilent.Vee.ObjectModel;
 using System.ComponentModel;
@@ -139,7 +138,7 @@ namespace Agilent.Vee.Services
                 if (Interop.VeerunNativeMethods.dbgGetRunStateIsPaused() == true)
                     return RunState.Paused;
                 if (Interop.VeerunNativeMethods.dbgGetRunStateIsErrored() == true)
-                    return RunState.Error;
+                    return RunState.Errored;
                 throw new NotImplementedException("Unknown RunState");
             }
         }

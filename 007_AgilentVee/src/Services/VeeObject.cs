@@ -152,6 +152,10 @@ namespace Agilent.Vee.Services
 
         #region IVeeObject Members
 
+        public virtual void MakeVisible()
+        {
+            VeerunNativeMethods.nportLocateVeeObject(m_nportPtr);
+        }
 
         public event EventHandler<VeeObjectEventArgs> VeeObjectTitleChanged;
 

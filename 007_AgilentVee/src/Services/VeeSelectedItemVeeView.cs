@@ -46,7 +46,7 @@ namespace Agilent.Vee.Services
 			{
 				// The view is available only for SelectionType.VeeObject. Any other type throws
 				// ArgumentException, even when a view was passed to the constructor.
-				if (m_type != SelectionType.VeeObject)
+				if (m_type != SelectionType.VeeView)
 				{
 					throw (new ArgumentException("Type must be SelectionType.VeeObject to ask for VeeObject property"));
 				}

@@ -8,7 +8,6 @@ namespace Agilent.Vee.UIControls
 {
     using Agilent.Vee.ObjectModel;
     using Agilent.Vee.Services;
-    using Agilent.Vee.UIElements;
 
     /// <summary>
     /// Drop-down list hosted inside a native panel; it reports focus, selection and handle creation
@@ -168,7 +167,7 @@ namespace Agilent.Vee.UIControls
                 IDebugger debugger = (IDebugger)ServiceManager.Instance.GetService(typeof(SDebugger));
                 // In test mode with the list closed, Escape and Return reach the parent as
                 // WM_CHAR; with the list open, the base control handles them.
-                if ((debugger.RunState == RunState.TestMode) && (DroppedDown == false))
+                if ((debugger.RunState == RunState.Running) && (DroppedDown == false))
                 {
                     Win32Interop.Win32NativeMethods.SendMessage(m_parentHandle, WM_CHAR, (int)message.WParam, (int)message.LParam);
                     return;

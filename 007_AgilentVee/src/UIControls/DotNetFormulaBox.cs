@@ -8,7 +8,6 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using ActiproSoftware.SyntaxEditor;
 
-using Agilent.Vee.UI;
 using Agilent.Vee.VeerunInterop;
 using Agilent.Vee.ObjectModel;
 using Agilent.Vee.Services;
@@ -432,7 +431,7 @@ namespace Agilent.Vee.UIControls
             if (message.Msg == WM_CHAR && ((int)message.WParam == Win32NativeMethods.VK_ESCAPE || (int)message.WParam == VK_RETURN))
             {
                 IDebugger debugger = (IDebugger)ServiceManager.Instance.GetService(typeof(SDebugger));
-                if (debugger.RunState == RunState.Run)
+                if (debugger.RunState == RunState.Running)
                 {
                     Win32NativeMethods.SendMessage(m_parentHandle, message.Msg, (int)message.WParam, (int)message.LParam);
                     return;

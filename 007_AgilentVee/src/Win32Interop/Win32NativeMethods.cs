@@ -11,7 +11,7 @@ namespace Agilent.Vee.Win32Interop
 	/// points carry no per-call security check.
 	/// </summary>
 	[SuppressUnmanagedCodeSecurity]
-	public static class Win32NativeMethods
+	public static partial class Win32NativeMethods
 	{
 		[DllImport("gdi32.dll")]
 		public static extern int GetDeviceCaps(IntPtr hDC, int nIndex);
