@@ -99,17 +99,17 @@ namespace Agilent.Vee.Ide
 			Rectangle defBounds = new Rectangle(20, 20, 950, 750);
 
 			// get default app window position
-			FormWindowState aws = us.Read<FormWindowState>(UserSettingSection.User, "AppWindowState", FormWindowState.Normal);
+			FormWindowState aws = us.Read<FormWindowState>(UserSettingSection.PropertiesSetting, "AppWindowState", FormWindowState.Normal);
 			// A maximized or minimized window would report its maximized or minimized bounds, so
 			// for those states the last restored bounds are used instead, letting the window come
 			// back to its normal size later.
 			if (aws == FormWindowState.Normal)
 			{
-				MainForm.Bounds = us.Read(UserSettingSection.User, "AppWindowBounds", defBounds);
+				MainForm.Bounds = us.Read(UserSettingSection.PropertiesSetting, "AppWindowBounds", defBounds);
 			}
 			else
 			{
-				MainForm.Bounds = us.Read(UserSettingSection.User, "AppWindowRestoredBounds", defBounds);
+				MainForm.Bounds = us.Read(UserSettingSection.PropertiesSetting, "AppWindowRestoredBounds", defBounds);
 			}
 
 			// check if the app window is in a monitor
@@ -624,7 +624,7 @@ namespace Agilent.Vee.Ide
 				{
 					ldPgmSucceeded = VeerunNativeMethods.workspaceGetProgram(file, true);
 				}
-				else if (ServerModeInfo == ServerModeInfo.NotServer && !VeerunNativeMethods.vmainIsAutoExit())
+				else if (ServerModeInfo == ServerModeInfo.None && !VeerunNativeMethods.vmainIsAutoExit())
 				{
 					// showing the welcomebox intuitively implies a blank workspace.
 					VeerunNativeMethods.veerunShowWelcomeBox();
@@ -635,7 +635,7 @@ namespace Agilent.Vee.Ide
 					// Everet used m_mainForm.Close() to work around veevme not stopping until all instruments were closed.
 					dbg.RunStateChanged += (s, ea) =>
 					{
-						if (ea.NewState == Agilent.Vee.ObjectModel.RunState.Idle)
+						if (ea.NewState == Agilent.Vee.ObjectModel.RunState.Stopped)
 						{  // don't close in RunStates RunBroke or RunPreempted.
 							MainForm.Close();
 						}
@@ -684,7 +684,7 @@ namespace Agilent.Vee.Ide
 				}
 
 				// server (callable automation) mode, regardless of foreground or background
-				if (ServerModeInfo != ServerModeInfo.NotServer)
+				if (ServerModeInfo != ServerModeInfo.None)
 				{
 					// In server mode the window is hidden after loading so that only the
 					// automation client drives it.
@@ -703,7 +703,7 @@ namespace Agilent.Vee.Ide
 			// Bug 343367 - DIRTY PROGRAM PROMPT WILL NOT COME UP WHEN CLOSING MAIN WINDOW BY VEEOle.Quit() 
 			// Workaround, force the Modified property to false (avoid dirty dialog), because workspaceConfirmQuit
 			// will prevent VISA handle freeing.  Need to augment workspaceConfirmQuit use.
-			if (VeerunNativeMethods.vmainIsAutoExit() || ServerModeInfo != ServerModeInfo.NotServer)
+			if (VeerunNativeMethods.vmainIsAutoExit() || ServerModeInfo != ServerModeInfo.None)
 			{
 				// For auto-exit and server runs the program is marked unmodified so that the quit
 				// confirmation does not show a save prompt.

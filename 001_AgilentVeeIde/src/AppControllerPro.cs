@@ -857,7 +857,7 @@ namespace Agilent.Vee.Ide {
 
             // StatusBarVisible
             m_mainAppForm.StatusBar.Visible =
-                userSettings.Read(UserSettingSection.Application, "AppStatusBarVisible", true);
+                userSettings.Read(UserSettingSection.PropertiesSetting, "AppStatusBarVisible", true);
 
             // The paths are built only once, from the user folder. Later Save and Load commands
             // reuse them.
@@ -901,10 +901,10 @@ namespace Agilent.Vee.Ide {
                 (IUserSettings)m_serviceContainer.GetService(typeof(SUserSettings));
 
             // WindowBounds
-            userSettings.Write(UserSettingSection.Application, "AppWindowBounds", m_mainAppForm.Bounds);
-            userSettings.Write(UserSettingSection.Application, "AppWindowRestoredBounds", m_mainAppForm.RestoreBounds);
-            userSettings.Write(UserSettingSection.Application, "AppWindowState", m_mainAppForm.WindowState);
-            userSettings.Write(UserSettingSection.Application, "AppStatusBarVisible", m_mainAppForm.StatusBar.Visible);
+            userSettings.Write(UserSettingSection.PropertiesSetting, "AppWindowBounds", m_mainAppForm.Bounds);
+            userSettings.Write(UserSettingSection.PropertiesSetting, "AppWindowRestoredBounds", m_mainAppForm.RestoreBounds);
+            userSettings.Write(UserSettingSection.PropertiesSetting, "AppWindowState", m_mainAppForm.WindowState);
+            userSettings.Write(UserSettingSection.PropertiesSetting, "AppStatusBarVisible", m_mainAppForm.StatusBar.Visible);
             VeerunNativeMethods.workspaceSaveSettings();
 
             // Settings and layout files are written only outside server modes, which matches the
@@ -999,7 +999,7 @@ namespace Agilent.Vee.Ide {
                 // Runs after both success and failure. An auto-created window with no controls had
                 // no real content. It is dropped from the window manager, if registered there, and
                 // then closed. Each key is parsed as a Guid, so a non-Guid key throws here.
-                foreach (ToolWindow toolWindow in m_mainAppForm.DockManager.ToolWindows ) {
+                foreach (ActiproSoftware.UIStudio.Dock.ToolWindow toolWindow in m_mainAppForm.DockManager.ToolWindows ) {
                     if ( toolWindow.CreationMethod == TabbedMdiWindowCreationMethod.AutoCreate &&
                         toolWindow.Controls.Count == 0 ) {
                         Guid guid = new Guid(toolWindow.Key);
@@ -1112,7 +1112,7 @@ namespace Agilent.Vee.Ide {
             // initialised.
             if (VeerunNativeMethods.workspaceInitialized()) {
                 IDebugger debugger = (IDebugger)m_serviceContainer.GetService(typeof(SDebugger));
-                if (debugger.RunState != RunState.Ready) {
+                if (debugger.RunState != RunState.Stopped) {
                     sb.AppendFormat(" ({0})", debugger.RunState);
                 }
             }
@@ -1140,7 +1140,7 @@ namespace Agilent.Vee.Ide {
                     VeerServices.ServiceManager.Instance.GetService(typeof(STrackSelection)) as TrackSelection;
 
             if (trackSel != null) {
-                if (e.NewState == RunState.Pause) {
+                if (e.NewState == RunState.Paused) {
                     trackSel.SelectionChanged += VeeObjectSelectionChanged;
                 }
                 else {

@@ -10,7 +10,6 @@ namespace Agilent.Vee.Ide
     using Agilent.Vee.Ide.Dialogs;
     using Agilent.Vee.Ide.ToolWindows;
     using System.Diagnostics.CodeAnalysis;
-    using DotNetProduct = Agilent.Vee.ObjectModel.DotNet.Product;
 
     /// <summary>
     /// Singleton controller for the runtime host. It builds the runtime main form and window
@@ -114,7 +113,7 @@ namespace Agilent.Vee.Ide
                 return;
             if (idleUpdate && m_application.Solution.Modified == m_prevModifiedStatus)
                 return;
-            if (AppControllerBase.ServerModeInfo != ServerModeInfo.NotInServerMode)
+            if (AppControllerBase.ServerModeInfo != ServerModeInfo.None)
                 return;
             // Since this code may or may not be running on the same thread as the
             // veerun combo ui, we can't retrieve the whole title as stored by veerl.

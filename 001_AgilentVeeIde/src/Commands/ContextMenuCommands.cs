@@ -53,7 +53,7 @@ namespace Agilent.Vee.Ide.Commands
             }
             string name = function.CallingName;
             // Compiled functions get the DLL pin style; all others get the remote-call style.
-            short pinStyle = function.IsCompiledFunction ? VeeConstants.def_USER_FUNC_DLL : VeeConstants.def_USER_FUNC_RPC;
+            short pinStyle = (short)(function.IsCompiledFunction ? VeeConstants.def_USER_FUNC_DLL : VeeConstants.def_USER_FUNC_RPC);
             VeerunNativeMethods.appCreateDevice(name, pinStyle);     
         }
 
@@ -117,7 +117,7 @@ namespace Agilent.Vee.Ide.Commands
             string name = function.CallingName;
             // Imported user functions need the external pin style; local ones resolve inside the
             // program.
-            short pinStyle = isExternal ? VeeConstants.def_USER_FUNC_EXTERNAL : VeeConstants.def_USER_FUNC_LOCAL;
+            short pinStyle = (short)(isExternal ? VeeConstants.def_USER_FUNC_EXTERNAL : VeeConstants.def_USER_FUNC_LOCAL);
             VeerunNativeMethods.appCreateDevice(name, pinStyle);
         }
 
@@ -228,8 +228,8 @@ namespace Agilent.Vee.Ide.Commands
             }
             if (context is IVeeObjectInternal veeObject)
             {
-                nint nPortDevicePtr = veeObject.NPortDevicePtr;
-                nint carrierPtr = VeerunNativeMethods.ctxGetContextCarrier(nPortDevicePtr);
+                IntPtr nPortDevicePtr = veeObject.NPortDevicePtr;
+                IntPtr carrierPtr = VeerunNativeMethods.ctxGetContextCarrier(nPortDevicePtr);
                 if (carrierPtr != IntPtr.Zero)
                 {
                     VeerunNativeMethods.ctxCarrierCut(carrierPtr);
@@ -255,8 +255,8 @@ namespace Agilent.Vee.Ide.Commands
             }
             if (context is IVeeObjectInternal veeObject)
             {
-                nint nPortDevicePtr = veeObject.NPortDevicePtr;
-                nint carrierPtr = VeerunNativeMethods.ctxGetContextCarrier(nPortDevicePtr);
+                IntPtr nPortDevicePtr = veeObject.NPortDevicePtr;
+                IntPtr carrierPtr = VeerunNativeMethods.ctxGetContextCarrier(nPortDevicePtr);
                 if (carrierPtr != IntPtr.Zero)
                 {
                     VeerunNativeMethods.ctxCarrierCopyToClipboard(carrierPtr);
@@ -369,7 +369,7 @@ namespace Agilent.Vee.Ide.Commands
                 findDialog = VeerunNativeMethods.appGetFindDlg();
                 if (context is IVeeObjectInternal veeObject)
                 {
-                    nint nPortDevicePtr = veeObject.NPortDevicePtr;
+                    IntPtr nPortDevicePtr = veeObject.NPortDevicePtr;
                     VeerunNativeMethods.findDlgFindStartingInContextPeType(findDialog, nPortDevicePtr, peType);
                 }
                 return;

@@ -1,6 +1,5 @@
 using Agilent.Vee.Ide.Properties;
 using Agilent.Vee.Ide.ToolWindows;
-using ActiproSoftware.UIStudio.Docking;
 using Agilent.Vee.Services;
 using Agilent.Vee.ObjectModel;
 
@@ -32,7 +31,7 @@ namespace Agilent.Vee.Ide.Commands
         protected override void UpdateStateCore()
         {
             base.UpdateStateCore();
-            Enabled = m_debugger.RunState == RunState.Off;
+            Enabled = m_debugger.RunState == RunState.Stopped;
         }
     }
 }

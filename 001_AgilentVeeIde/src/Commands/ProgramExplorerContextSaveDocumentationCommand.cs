@@ -54,7 +54,7 @@ namespace Agilent.Vee.Ide.Commands
                 IntPtr npdIntPtr = iVeeObject.NPortDevicePtr;
                 // The status returned by the native call is stored but never checked, so a failed
                 // documentation run gives no feedback here.
-                scConn = VeerunNativeMethods.appDocumentFromPETYPEstartContext(peType, npdIntPtr);
+                VeerunNativeMethods.appDocumentFromPETYPEstartContext(peType, npdIntPtr);
             }
             
         }

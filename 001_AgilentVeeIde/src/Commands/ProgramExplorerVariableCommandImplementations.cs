@@ -309,7 +309,7 @@ namespace Agilent.Vee.Ide.Commands
 				return;
 			}
 
-			IUndeclaredGlobalVariable ugv = variable as IUndeclaredGlobalVariable;
+			IGlobalVariable ugv = variable as IGlobalVariable;
 			if (ugv != null)
 			{
 				VeerunNativeMethods.locateUndeclaredGlobalVariable(ugv.Name);

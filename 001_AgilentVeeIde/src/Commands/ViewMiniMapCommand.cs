@@ -29,7 +29,7 @@ namespace Agilent.Vee.Ide.Commands
         {
             base.UpdateStateCore();
 
-            Enabled = m_debugger.RunState != RunState.Running && m_ideApplication.ViewMode == ViewMode.Run &&
+            Enabled = m_debugger.RunState != RunState.Running && m_ideApplication.ViewMode == ViewMode.DetailView &&
                 Agilent.Vee.VeerunInterop.VeerunNativeMethods.workspaceOpenWindowsExist();
         }
     }

@@ -1,4 +1,3 @@
-using Agilent.Vee.Ide.Plugin;
 using Agilent.Vee.ObjectModel;
 using Agilent.Vee.Ide.Services;
 using Agilent.Vee.Services;

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using ActiproSoftware.UIStudio.Bar;
 using Agilent.Vee.Ide.Properties;
-using Agilent.Vee.Ide.MenuToolbar;
 using ObjectModelIf = Agilent.Vee.ObjectModel;
 
 namespace Agilent.Vee.Ide.Commands

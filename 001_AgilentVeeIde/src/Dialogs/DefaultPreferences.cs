@@ -325,7 +325,7 @@ namespace Agilent.Vee.Ide.Dialogs
 				return;
 
 			// Any edition other than Runtime gets the full page set.
-			bool isVeePro = (app.ProductEdition != ProductEdition.Runtime);
+			bool isVeePro = (app.ProductEdition != ProductEdition.VeeRun);
 
 			m_debugNode = new DebugNode(Properties.Resources.DefaultPreferences_DebugLabel, new DefaultPreferenceUserControl.DebugUC(this));
 			m_ioNode = new IONode(Properties.Resources.DefaultPreferences_IOLabel, new DefaultPreferenceUserControl.IOUC(this));

@@ -263,7 +263,7 @@ namespace Agilent.Vee.Ide.Services
             try
             {
                 // Get filenames from last time we ran.
-                string packedFilenames = m_userSettings.Read(UserSettingSection.MruFiles, "MruFiles", string.Empty);
+                string packedFilenames = m_userSettings.Read(UserSettingSection.PropertiesSetting, "MruFiles", string.Empty);
 
                 // Add them to member variable.
                 // Temporarily suspend new command-generation. But we still want to work with the list. So, 
@@ -309,7 +309,7 @@ namespace Agilent.Vee.Ide.Services
 
             string packedList = builder.ToString();
 
-            m_userSettings.Write(UserSettingSection.MruFiles, "MruFiles", packedList);
+            m_userSettings.Write(UserSettingSection.PropertiesSetting, "MruFiles", packedList);
         }
         
         #region Event handlers

@@ -53,19 +53,19 @@ namespace Agilent.Vee.Ide.Services {
         public string GetExecutionModeName() {
             // Any mode not listed here, including new enum values, falls to the default name.
             switch (this.ExecutionMode) {
-                case ExecutionMode.VEE3:
+                case ExecutionMode.Vee3:
                     return "VEE3";
-                case ExecutionMode.VEE4:
+                case ExecutionMode.Vee4:
                     return "VEE4";
-                case ExecutionMode.VEE5:
+                case ExecutionMode.Vee5:
                     return "VEE5";
-                case ExecutionMode.VEE67:
+                case ExecutionMode.Vee6And7:
                     return "VEE6&7";
-                case ExecutionMode.VEE8:
+                case ExecutionMode.Vee8:
                     return "VEE8";
-                case ExecutionMode.VEE85:
+                case ExecutionMode.Vee85:
                     return "VEE8.5";
-                case ExecutionMode.VEE9:
+                case ExecutionMode.Vee9:
                     return "VEE9";
                 default:
                     return "Unkown";

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Drawing;
-using Agilent.Vee.UICommon;
 using Agilent.Vee.Ide.ToolWindows;
 using Agilent.Vee.Ide.Properties;
 using Agilent.Vee.ObjectModel;
@@ -13,27 +12,6 @@ using ActiproSoftware.UIStudio.Dock;
 
 namespace Agilent.Vee.Ide.Services
 {
-    internal interface IToolWindowInternal
-    {
-        bool IsHiddenWhenRunning
-        {
-            get;
-            set;
-        }
-
-        bool IsHiddenWhenPanelView
-        {
-            get;
-            set;
-        }
-
-        /// <summary>
-        /// This method will be called when user changes run states.
-        /// </summary>
-        /// <param name="hideWindow">If true the user is running.</param>
-        void OnStateChanged(bool hideWindow);
-    }
-
     /// <summary>
     /// Wraps an Actipro tool window and subscribes to the window manager and modal service at
     /// construction; neither subscription is removed here, so both services keep this object alive.
@@ -158,16 +136,16 @@ namespace Agilent.Vee.Ide.Services
                         return Agilent.Vee.ObjectModel.ToolWindowState.AutoHide;
 
                     case ActiproSoftware.UIStudio.Dock.ToolWindowState.Docked:
-                        return Agilent.Vee.ObjectModel.ToolWindowState.Docked;
+                        return Agilent.Vee.ObjectModel.ToolWindowState.DockableInsideHost;
 
                     case ActiproSoftware.UIStudio.Dock.ToolWindowState.Floating:
                         return Agilent.Vee.ObjectModel.ToolWindowState.Floating;
 
                     case ActiproSoftware.UIStudio.Dock.ToolWindowState.Hidden:
-                        return Agilent.Vee.ObjectModel.ToolWindowState.Hidden;
+                        return Agilent.Vee.ObjectModel.ToolWindowState.DockableInsideHost;
 
                     case ActiproSoftware.UIStudio.Dock.ToolWindowState.TabbedMdi:
-                        return Agilent.Vee.ObjectModel.ToolWindowState.TabbedMdi;
+                        return Agilent.Vee.ObjectModel.ToolWindowState.TabbedDocument;
 
                     default:
                         throw new NotImplementedException("Unknown ToolWindow state");
@@ -294,7 +272,7 @@ namespace Agilent.Vee.Ide.Services
             if (dockTargetId == ToolWindowDockTarget.MdiInterface)
             {
                 // this dock position is not supported with the MDI interface
-                if (dockPosition == ToolWindowDockPosition.Left)
+                if (dockPosition == ToolWindowDockPosition.None)
                 {
                     throw new ArgumentException(Resources.WindowManager_ToolWindowDockPostionDoesNotSupport, "dockPosition");
                 }

@@ -7,13 +7,6 @@ using System.Collections;
 namespace Agilent.Vee.Ide.Services
 {
 	/// <summary>
-	/// Internal interface which falls back the public interface requirements of <see cref="IToolWindowCollection"/>.
-	/// </summary>
-	interface IToolWindowCollectionInternal
-	{
-	}
-
-	/// <summary>
 	/// Implementation of <see cref="IToolWindowCollection"/>.
 	/// </summary>
 	internal class ToolWindowCollection : IToolWindowCollection, IToolWindowCollectionInternal

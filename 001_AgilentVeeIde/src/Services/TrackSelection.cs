@@ -6,7 +6,6 @@ using System.Collections.ObjectModel;
 using Agilent.Vee.Ide.ToolWindows;
 using Agilent.Vee.ObjectModel;
 using Agilent.Vee.Services;
-using Agilent.Vee.UICommon;
 using Agilent.Vee.VeerunInterop;
 
 using ActiproSoftware.UIStudio.Dock;
@@ -14,15 +13,6 @@ using ActiproSoftware.UIStudio.Dock;
 
 namespace Agilent.Vee.Ide.Services
 {
-    /// <summary>
-    /// Internal interface that support adding the ContextCarrier to the track selection list. We don't want to expose it to test team.
-    /// </summary>
-    public interface ITrackSelectionInternal
-    {
-        void RaiseSelectionChangedEvent(SelectionType type);
-        
-    };
-
     internal class TrackSelection : STrackSelection, ITrackSelection, ITrackSelectionInternal
     {
         public event EventHandler<SelectionChangedEventArgs> SelectionChanged;
@@ -50,7 +40,7 @@ namespace Agilent.Vee.Ide.Services
             return count;
         }
         /// <summary>
-        /// Only SelectionType.Object is supported; Transaction, Text and unknown values throw
+        /// Only SelectionType.VeeView is supported; Transaction, Text and unknown values throw
         /// NotImplementedException. An empty read-only list is returned when there is no solution
         /// or it does not implement ISolutionInternal.
         /// </summary>
@@ -72,7 +62,7 @@ namespace Agilent.Vee.Ide.Services
                 {
                 default:
                     throw new NotImplementedException("unknown value for SelectionType");
-                case SelectionType.Object:
+                case SelectionType.VeeView:
 
                     bool bCalledNativeMethodFreeId;
                     IntPtr p = VeerunNativeMethods.ctxGetSelectedObjectCollection(out bCalledNativeMethodFreeId);
@@ -87,7 +77,7 @@ namespace Agilent.Vee.Ide.Services
                         {
                             IntPtr item = VeerunNativeMethods.collectionGetItemAtIndex(p, i);
                             IVeeObjectView veeObj = solInternal.GetVeeObjectViewFromPointer(item);
-                            IVeeSelectedItem viewItem = new VeeSelectedItemVeeView(SelectionType.Object, veeObj);
+                            IVeeSelectedItem viewItem = new VeeSelectedItemVeeView(SelectionType.VeeView, veeObj);
                             veeSelcetedItemList.Add(viewItem);
                     }
                         listToBeReturn = new ReadOnlyCollection<IVeeSelectedItem>(veeSelcetedItemList);

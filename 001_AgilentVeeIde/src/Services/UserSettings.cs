@@ -54,7 +54,7 @@ namespace Agilent.Vee.Ide.Services
             m_sectionGroup = m_config.GetSectionGroup(c_sectionGroupName);
 
             // Loads the root section so reads and writes work before any section is chosen.
-            CurrentSection = UserSettingSection.ROOT;
+            CurrentSection = UserSettingSection.PropertiesSetting;
         }
 
         private void HoldUserSettingFile()
@@ -150,9 +150,9 @@ namespace Agilent.Vee.Ide.Services
 
                     // An unknown or missing section falls back to the root section; if root itself
                     // is missing, m_section stays null.
-                    if (m_currentSectionName != UserSettingSection.ROOT)
+                    if (m_currentSectionName != UserSettingSection.PropertiesSetting)
                     {
-                        m_currentSectionName = UserSettingSection.ROOT;
+                        m_currentSectionName = UserSettingSection.PropertiesSetting;
                         m_section = (ClientSettingsSection)m_sectionGroup.Sections.Get(ConvertoUserSettingSectionString(m_currentSectionName));
                     } 
                 }
@@ -164,13 +164,13 @@ namespace Agilent.Vee.Ide.Services
             var sectionName = c_sectionName;
             switch (section)
             {
-                case UserSettingSection.DEFAULT_PREFERENCES:
+                case UserSettingSection.PreferenceSetting:
                     sectionName = "Agilent.Vee.DefaultPreference";
                     break;
-                case UserSettingSection.CUSTOMIZE:
+                case UserSettingSection.CustomizationSetting:
                     sectionName = "Agilent.Vee.Customization";
                     break;
-                case UserSettingSection.ROOT:
+                case UserSettingSection.PropertiesSetting:
                 default:
                     break;
             }

@@ -641,7 +641,7 @@ namespace Agilent.Vee.Ide.Services
 				itemInfo = infoList[i] as WatchWindowDotNetItemInfo;
 
 				veeTreeGridView.AddNode(newVeeTreeNode
-								, itemInfo.NodeName, itemInfo.NodeValue, itemInfo.NodeType, itemInfo.ReadOnly, NodeDataContainerType.Simple, (itemInfo.IsField ? IconType.NodeAttribute : IconType.NodeReadonly));
+								, itemInfo.NodeName, itemInfo.NodeValue, itemInfo.NodeType, itemInfo.ReadOnly, NodeDataContainerType.Simple, (itemInfo.IsField ? IconType.NodeAttribute : IconType.NodeReadOnly));
 			}
 
 			return (IntPtr)System.Runtime.InteropServices.GCHandle.Alloc(newVeeTreeNode);

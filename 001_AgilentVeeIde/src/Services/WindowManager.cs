@@ -95,7 +95,7 @@ namespace Agilent.Vee.Ide.Services
 
 			// Starting from NotRunning means the first Running or Ready event always notifies the
 			// tool windows.
-			m_lastRunState = RunState.NotRunning;
+			m_lastRunState = RunState.Stopped;
 			if (debugger != null)
 			{
 				debugger.RunStateChanged += new EventHandler<RunStateChangedEventArgs>(debugger_RunStateChanged);
@@ -425,19 +425,19 @@ namespace Agilent.Vee.Ide.Services
 				case RunState.Running:
 					// For example NotRunning then Running enables tool windows; Running then
 					// Running does nothing.
-					if (m_lastRunState == RunState.NotRunning ||
-						m_lastRunState == RunState.Ready ||
-						m_lastRunState == RunState.Undefined)
+					if (m_lastRunState == RunState.Stopped ||
+						m_lastRunState == RunState.Paused ||
+						m_lastRunState == RunState.Errored)
 					{
 						isEnabled = true;
 						notifyNow = true;
 					}
 					break;
 
-				case RunState.NotRunning:
+				case RunState.Stopped:
 					if (m_lastRunState == RunState.Running ||
-						m_lastRunState == RunState.Ready ||
-						m_lastRunState == RunState.Undefined)
+						m_lastRunState == RunState.Paused ||
+						m_lastRunState == RunState.Errored)
 					{
 						isEnabled = false;
 						notifyNow = true;
@@ -445,8 +445,8 @@ namespace Agilent.Vee.Ide.Services
 					break;
 
 				// Undefined to Ready is not listed, so it does not notify.
-				case RunState.Ready:
-					if (m_lastRunState == RunState.NotRunning ||
+				case RunState.Paused:
+					if (m_lastRunState == RunState.Stopped ||
 						m_lastRunState == RunState.Running)
 					{
 						isEnabled = true;

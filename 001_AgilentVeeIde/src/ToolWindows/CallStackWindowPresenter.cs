@@ -98,12 +98,11 @@ namespace Agilent.Vee.Ide.ToolWindows
             // States not listed here leave the list as it is.
             switch (e.NewState)
             {
-                case RunState.AtBreakpoint:
+                case RunState.Paused:
                 case RunState.Running:
                     DisplayCallStackData();
                     break;
-                case RunState.NotLoaded:
-                case RunState.Ready:
+                case RunState.Stopped:
                     CallStackWindowView.ClearAll();
                     break;
             }
@@ -141,7 +140,7 @@ namespace Agilent.Vee.Ide.ToolWindows
             {
                 // The window can be opened while a program is already paused or running. No
                 // RunStateChanged arrives until the next state change, so fill the list now.
-                if (debugger.RunState == RunState.Running || debugger.RunState == RunState.AtBreakpoint)
+                if (debugger.RunState == RunState.Running || debugger.RunState == RunState.Paused)
                 {
                     DisplayCallStackData();
                 }

@@ -255,7 +255,7 @@ namespace Agilent.Vee.Ide.ToolWindows
             }
 
             this.HitCountType = (HitCountOption)Enum.ToObject(typeof(HitCountOption), m_hitCountComboBox.SelectedIndex);
-            if (this.HitCountType == HitCountOption.Off)
+            if (this.HitCountType == HitCountOption.BreakAlways)
             {
                 this.HitCount = 0;                
             }

@@ -196,7 +196,7 @@ namespace Agilent.Vee.Ide.ToolWindows {
         }
 
         private void m_buttonFob_Click(object sender, EventArgs e) {
-            Agilent.Vee.ObjectModel.ICommandBarManager commandBarManager = Services.ServiceManager.Instance.GetService(typeof(Agilent.Vee.ObjectModel.SCommandBarManager)) as Agilent.Vee.ObjectModel.ICommandBarManager;
+            Agilent.Vee.ObjectModel.ICommandBarManager commandBarManager = Agilent.Vee.Services.ServiceManager.Instance.GetService(typeof(Agilent.Vee.ObjectModel.SCommandBarManager)) as Agilent.Vee.ObjectModel.ICommandBarManager;
             commandBarManager.RaiseCommand("Device.FunctionObjectBrowser");
         }
 
@@ -303,7 +303,7 @@ namespace Agilent.Vee.Ide.ToolWindows {
         }
 
         private void m_menuItemFob_Click(object sender, EventArgs e) {
-            Agilent.Vee.ObjectModel.ICommandBarManager commandBarManager = Services.ServiceManager.Instance.GetService(typeof(Agilent.Vee.ObjectModel.SCommandBarManager)) as Agilent.Vee.ObjectModel.ICommandBarManager;
+            Agilent.Vee.ObjectModel.ICommandBarManager commandBarManager = Agilent.Vee.Services.ServiceManager.Instance.GetService(typeof(Agilent.Vee.ObjectModel.SCommandBarManager)) as Agilent.Vee.ObjectModel.ICommandBarManager;
             commandBarManager.RaiseCommand("Device.FunctionObjectBrowser");
         }
 
@@ -516,7 +516,7 @@ namespace Agilent.Vee.Ide.ToolWindows {
         /// </summary>
         public void UpdateTitle(string titleName) {
 
-            Agilent.Vee.ObjectModel.IWindowManager windowManager = Services.ServiceManager.Instance.GetService(typeof(Agilent.Vee.ObjectModel.SWindowManager)) as Agilent.Vee.ObjectModel.IWindowManager;
+            Agilent.Vee.ObjectModel.IWindowManager windowManager = Agilent.Vee.Services.ServiceManager.Instance.GetService(typeof(Agilent.Vee.ObjectModel.SWindowManager)) as Agilent.Vee.ObjectModel.IWindowManager;
             if (windowManager == null) {
                 return;
             }

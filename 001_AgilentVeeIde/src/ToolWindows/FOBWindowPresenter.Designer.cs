@@ -212,7 +212,7 @@ namespace Agilent.Vee.Ide.ToolWindows
                 foreach (var tempCategoryNode in e.DataForModifyCategoryTree)
                 {
                     FOBWindowView.DeleteChildInCategoryByKey(parentTreeNode, tempCategoryNode.ItemKey);
-                    e.Node.DeleteChildByKey(tempCategoryNode.ImageKey);
+                    e.Node.DeleteChildByKey(tempCategoryNode.ItemKey);
                 }
 		    }
 		    else if (e.ModifyType == CategoryUpdateMode.ReplaceAllChildren)

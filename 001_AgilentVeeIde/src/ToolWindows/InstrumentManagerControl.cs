@@ -127,7 +127,7 @@ namespace Agilent.Vee.Ide.ToolWindows
       IdeApplication app = (IdeApplication) ServiceManager.Instance.GetService(typeof(SApplication));
       // m_isRuntime must be set before InitializeConfiguration, which reads it to hide the create
       // toolbar.
-      m_isRuntime = (app.ProductEdition == ProductEdition.Runtime);
+      m_isRuntime = (app.ProductEdition == ProductEdition.VeeRun);
       m_helpIMButton.Enabled = !m_isRuntime;
       InitializeConfiguration(imService);
     }
@@ -525,7 +525,7 @@ namespace Agilent.Vee.Ide.ToolWindows
     public void IOSetToobarVisibility(ViewMode viewMode)
     {
       // show the toolbar only in Detail view
-      m_flowLayoutPanelTool.Visible = (viewMode == ViewMode.Detail);
+      m_flowLayoutPanelTool.Visible = (viewMode == ViewMode.DetailView);
     }
 
     #endregion
@@ -1105,11 +1105,11 @@ namespace Agilent.Vee.Ide.ToolWindows
     private void app_ViewModeChanged(object sender, ViewModeEventArgs e)
     {
       // View modes other than Runtime and Detail leave the toolbar unchanged.
-      if (e.ViewMode == ViewMode.Runtime)
+      if (e.ViewMode == ViewMode.PanelView)
       {
         m_flowLayoutPanelTool.Visible = false;
       }
-      else if (e.ViewMode == ViewMode.Detail)
+      else if (e.ViewMode == ViewMode.DetailView)
       {
         m_flowLayoutPanelTool.Visible = true;
       }

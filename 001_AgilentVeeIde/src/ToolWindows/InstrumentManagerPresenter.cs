@@ -2,13 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Agilent.Vee.Ide.Services;
-using Agilent.Vee.Ide.Views;
 using Agilent.Vee.ObjectModel;
 using Agilent.Vee.Ide.Properties;
 using System.Reflection;
-using Agilent.Vee.Printing;
-using Agilent.Vee.Printing.ObjectModel;
-using Agilent.Vee.Ide.ObjectModel;
 using Agilent.Vee.Services;
 using Agilent.Vee.VeerunInterop;
 
@@ -1024,7 +1020,7 @@ namespace Agilent.Vee.Ide.ToolWindows
 			get
 			{
                 if (m_instrPropEditView == null)
-                    m_instrPropEditView = new IOInstrumentEditDialog(InstrumentManagerService, m_ideApplication.ProductEdition == ProductEdition.AovBasic);
+                    m_instrPropEditView = new IOInstrumentEditDialog(InstrumentManagerService, m_ideApplication.ProductEdition == ProductEdition.VeeRun);
 				
 
 				return m_instrPropEditView;
@@ -1035,7 +1031,7 @@ namespace Agilent.Vee.Ide.ToolWindows
 			get
 			{
 				if (m_interfaceEditView == null)
-                    m_interfaceEditView = new IOInterfaceEditDialog(InstrumentManagerService, m_ideApplication.ProductEdition == ProductEdition.AovBasic);
+                    m_interfaceEditView = new IOInterfaceEditDialog(InstrumentManagerService, m_ideApplication.ProductEdition == ProductEdition.VeeRun);
 
 				return m_interfaceEditView;
 			}

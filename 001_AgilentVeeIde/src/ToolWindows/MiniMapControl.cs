@@ -219,7 +219,7 @@ namespace Agilent.Vee.Ide.ToolWindows
             m_isMinimapException = true;
             m_windowManager.ToolWindows[ToolWindowId.MiniMapWindow].Close();
             m_statusBar.WriteStatus(Properties.Resources.MinimapExceptionString,
-               StatusBarMessageImportance.Verbose, 1000);
+               StatusBarMessageImportance.Normal, 1000);
          }
          finally
          {
@@ -273,14 +273,14 @@ namespace Agilent.Vee.Ide.ToolWindows
             m_isMinimapException = true;
             m_windowManager.ToolWindows[ToolWindowId.MiniMapWindow].Close();
             m_statusBar.WriteStatus(Properties.Resources.MinimapExceptionString,
-               StatusBarMessageImportance.Verbose, 1000);
+               StatusBarMessageImportance.Normal, 1000);
          }
          catch (System.OutOfMemoryException)
          {
             m_isMinimapException = true;
             m_windowManager.ToolWindows[ToolWindowId.MiniMapWindow].Close();
             m_statusBar.WriteStatus(Properties.Resources.MinimapExceptionString,
-               StatusBarMessageImportance.Verbose, 1000);
+               StatusBarMessageImportance.Normal, 1000);
          }
          finally
          {
@@ -385,7 +385,7 @@ namespace Agilent.Vee.Ide.ToolWindows
             m_isMinimapException = true;
             m_windowManager.ToolWindows[ToolWindowId.MiniMapWindow].Close();   
             m_statusBar.WriteStatus(Properties.Resources.MinimapExceptionString,
-               StatusBarMessageImportance.Verbose, 1000);
+               StatusBarMessageImportance.Normal, 1000);
             return false;
          }
          m_ImageOriSize = img.Size;

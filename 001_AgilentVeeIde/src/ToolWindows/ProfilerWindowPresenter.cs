@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using ActiproSoftware.Products.Docking;
 using Agilent.Vee.Services;
 using Agilent.Vee.Ide.Services;
 using Agilent.Vee.ObjectModel;

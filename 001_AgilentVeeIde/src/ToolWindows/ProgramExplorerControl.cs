@@ -10,19 +10,14 @@ namespace Agilent.Vee.Ide.ToolWindows
 	using System.Windows.Forms;
 	using System.Security.Permissions;
 
-	using Agilent.Vee.Diagnostics;
 	using Agilent.Vee.ObjectModel;
 	using Agilent.Vee.Services;
-	using Agilent.Vee.UIUtilities.Documents.Traditional;
-	using Agilent.Vee.Utilities;
 	using Agilent.Vee.VeerunInterop;
 
-	using Agilent.Vee.Ide.Commands.ContextMenuCommands;
-	using Agilent.Vee.Ide.Documents;
+	using static Agilent.Vee.Ide.Commands.ContextMenuCommands;
 	using Agilent.Vee.Ide.Properties;
 	using Agilent.Vee.Ide.Services;
 	using Agilent.Vee.Ide.Utilities;
-	using Agilent.Vee.Ide.Renderers;
 
 	using ActiproSoftware.UIStudio.Bar;
 
@@ -190,7 +185,7 @@ namespace Agilent.Vee.Ide.ToolWindows
 			m_treeView.ConstraintType.Add(typeof(ProgramExplorerEventHandlerTreeNode));
 			IdeApplication veeApp = Agilent.Vee.Services.ServiceManager.Instance.GetService(typeof(SApplication)) as IdeApplication;
 			// The Express edition uses a different document icon in ReassignIcon.
-			m_isExpressVer = veeApp.ProductEdition == ProductEdition.ExpressEdition;
+			m_isExpressVer = veeApp.ProductEdition == ProductEdition.VeeExpress;
 
 
 		}
@@ -756,7 +751,7 @@ namespace Agilent.Vee.Ide.ToolWindows
 		/// </summary>
 		private static string ImageKeyForUO(Agilent.Vee.ObjectModel.IUserObject uo)
 		{
-			Services.IVeeObjectInternal internalObj = uo as Services.IVeeObjectInternal;
+			Agilent.Vee.Services.IVeeObjectInternal internalObj = uo as Agilent.Vee.Services.IVeeObjectInternal;
 			bool hasDescription = false;
 			bool hasView = Agilent.Vee.VeerunInterop.VeerunNativeMethods.contextHasPanelView(internalObj.NPortDevicePtr);
 
@@ -856,10 +851,10 @@ namespace Agilent.Vee.Ide.ToolWindows
 			bool hasDescription = false;
 			bool hasSecured = false;
 
-			Services.IVeeObjectInternal internalObj = function as Services.IVeeObjectInternal;
+			Agilent.Vee.Services.IVeeObjectInternal internalObj = function as Agilent.Vee.Services.IVeeObjectInternal;
 			if (internalObj != null)
 			{
-				Services.UserFunction userFunction = function as Services.UserFunction;
+				Agilent.Vee.Services.UserFunction userFunction = function as Agilent.Vee.Services.UserFunction;
 				bool hasView = Agilent.Vee.VeerunInterop.VeerunNativeMethods.contextHasPanelView(internalObj.NPortDevicePtr);
 
 				if (string.IsNullOrEmpty(userFunction.Description) == false)
@@ -2339,7 +2334,7 @@ namespace Agilent.Vee.Ide.ToolWindows
 			{
 				return;
 			}
-			Services.IVariableInternal internalVariable = variable as Services.IVariableInternal;
+			Agilent.Vee.Services.IVariableInternal internalVariable = variable as Agilent.Vee.Services.IVariableInternal;
 
 			if (!internalVariable.IsDotNetObject && !internalVariable.IsExternalCOMObject)
 			{
@@ -2349,7 +2344,7 @@ namespace Agilent.Vee.Ide.ToolWindows
 			foreach (IFunction function in handlerSources)
 			{
 				string variableName = variable.Name;
-				Services.UserFunction uf = function as Services.UserFunction;
+				Agilent.Vee.Services.UserFunction uf = function as Agilent.Vee.Services.UserFunction;
 				if (uf.TargetObjectName.Equals(variableName, StringComparison.OrdinalIgnoreCase))
 				{
 					Agilent.Vee.ObjectModel.IUserFunction userFunction = uf;
@@ -2373,7 +2368,7 @@ namespace Agilent.Vee.Ide.ToolWindows
 
 			}
 
-			Services.IVariableInternal internalVariable = variable as Services.IVariableInternal;
+			Agilent.Vee.Services.IVariableInternal internalVariable = variable as Agilent.Vee.Services.IVariableInternal;
 
 			if (!internalVariable.IsDotNetObject && !internalVariable.IsExternalCOMObject)
 			{
@@ -2389,7 +2384,7 @@ namespace Agilent.Vee.Ide.ToolWindows
 					string variableName = variable.Name.ToLower();
 					if (node.Name.ToLower().IndexOf(variableName + "_") == 0)
 					{
-						Services.UserFunction uf = ConvertToIUserFunction(node as ProgramExplorerTreeNode) as Services.UserFunction;
+						Agilent.Vee.Services.UserFunction uf = ConvertToIUserFunction(node as ProgramExplorerTreeNode) as Agilent.Vee.Services.UserFunction;
 						if (uf.IsValidEventHandler && uf.TargetObjectName == variable.Name)
 						{
 							if (!internalVariable.AssignedEventHandlers.Contains(uf))
@@ -2421,7 +2416,7 @@ namespace Agilent.Vee.Ide.ToolWindows
 				string variableName = variable.Name.ToLower();
 				if (node.Name.ToLower().IndexOf(variableName + "_") == 0)
 				{
-					Services.UserFunction uf = ConvertToIUserFunction(node as ProgramExplorerTreeNode) as Services.UserFunction;
+					Agilent.Vee.Services.UserFunction uf = ConvertToIUserFunction(node as ProgramExplorerTreeNode) as Agilent.Vee.Services.UserFunction;
 					if (uf != null && uf.IsValidEventHandler && uf.TargetObjectName == variable.Name)
 					{
 						if (!internalVariable.AssignedEventHandlers.Contains(uf))
@@ -2453,7 +2448,7 @@ namespace Agilent.Vee.Ide.ToolWindows
 				ProgramExplorerEventHandlerTreeNode handlerNode = node as ProgramExplorerEventHandlerTreeNode;
 				if (handlerNode != null)
 				{
-					Services.UserFunction uf = handlerNode.EventHandler as Services.UserFunction;
+					Agilent.Vee.Services.UserFunction uf = handlerNode.EventHandler as Agilent.Vee.Services.UserFunction;
 					if (uf.TargetObjectName.Equals(variableName, StringComparison.OrdinalIgnoreCase) && !uf.IsValidEventHandler)
 					{
 						nodes.Add(handlerNode);
@@ -2470,7 +2465,7 @@ namespace Agilent.Vee.Ide.ToolWindows
 
 			foreach (ProgramExplorerEventHandlerTreeNode handlerNode in nodes)
 			{
-				Services.UserFunction uf = handlerNode.UserFunction as Services.UserFunction;
+				Agilent.Vee.Services.UserFunction uf = handlerNode.UserFunction as Agilent.Vee.Services.UserFunction;
 				if (uf.IsPrivate)
 				{
 					newNode = this.CreatePrivateUserFunctionTreeNode(handlerNode.UserFunction, m_localLibraryNode);
@@ -2551,7 +2546,7 @@ namespace Agilent.Vee.Ide.ToolWindows
 				return;
 			}
 
-			Services.IVariableInternal internalVariable = variable as Services.IVariableInternal;
+			Agilent.Vee.Services.IVariableInternal internalVariable = variable as Agilent.Vee.Services.IVariableInternal;
 			// Select the DotNet Object if it has specific event handler. 
 			if (!internalVariable.IsDotNetObject && !internalVariable.IsExternalCOMObject)
 			{
@@ -2568,7 +2563,7 @@ namespace Agilent.Vee.Ide.ToolWindows
 				return;
 			}
 
-			Services.IVariableInternal internalVariable = variable.Variable as Services.IVariableInternal;
+			Agilent.Vee.Services.IVariableInternal internalVariable = variable.Variable as Agilent.Vee.Services.IVariableInternal;
 			// Select the DotNet Object if it has specific event handler. 
 			if (!internalVariable.IsDotNetObject && !internalVariable.IsExternalCOMObject)
 			{
@@ -2597,13 +2592,13 @@ namespace Agilent.Vee.Ide.ToolWindows
 			{
 				//there may be some nonuserFunctionNode with the name eventHandlerName, such
 				//as UserObject node, deal with that case
-				Services.IVeeObjectInternal internalObj = ConvertToIUserFunction(node) as Services.IVeeObjectInternal;
+				Agilent.Vee.Services.IVeeObjectInternal internalObj = ConvertToIUserFunction(node) as Agilent.Vee.Services.IVeeObjectInternal;
 				if (internalObj == null)
 				{
 					continue;
 				}
 
-				Services.UserFunction uf = node.UserFunction as Services.UserFunction;
+				Agilent.Vee.Services.UserFunction uf = node.UserFunction as Agilent.Vee.Services.UserFunction;
 				if (uf.IsValidEventHandler)//user function with event specific
 				{
 					// The break ends the scan of all remaining candidates as soon as one already

@@ -2,8 +2,6 @@ using System;
 using System.Windows.Forms;
 using Agilent.Vee.Ide.Services;
 using Agilent.Vee.Ide.Utilities;
-using Agilent.Vee.Ide.AdvancedControls;
-using Agilent.Vee.VeeException;
 using Agilent.Vee.ObjectModel;
 using Agilent.Vee.Services;
 

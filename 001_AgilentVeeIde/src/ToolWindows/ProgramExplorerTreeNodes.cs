@@ -1,5 +1,4 @@
 using Agilent.Vee.Ide.Utilities;
-using Agilent.Vee.VeeException;
 using Agilent.Vee.ObjectModel;
 using Agilent.Vee.Services;
 using System;

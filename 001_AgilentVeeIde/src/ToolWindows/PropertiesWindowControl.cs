@@ -99,7 +99,7 @@ namespace Agilent.Vee.Ide.ToolWindows
         void IPropertiesWidnowView.OnUpdateCarrierRClickContextProperty(PropertiesCarrierEventArgs e)
         {
             // Show the Properties for the selected object(s)
-            ReadOnlyCollection<IVeeSelectedItem> all = m_trackSelectionService.GetSelectedItems(SelectionType.SingleSelection);
+            ReadOnlyCollection<IVeeSelectedItem> all = m_trackSelectionService.GetSelectedItems(SelectionType.VeeView);
             int selectedCount = all.Count;
             // One proxy per selected item, but each wraps the carrier point, so the grid gets as
             // many copies of the carrier as there are selected items.
@@ -159,7 +159,7 @@ namespace Agilent.Vee.Ide.ToolWindows
         void IPropertiesWidnowView.OnSelectionChanged(SelectionChangedEventArgs e)
         {
             // PropertyWindow ignores MouseOver events.
-            if (e.SelectionType != SelectionType.SingleSelection)
+            if (e.SelectionType != SelectionType.VeeView)
                 return;
 
             // Recalculate propertyWindow contents in reaction to SELECTION CHANGE
@@ -169,7 +169,7 @@ namespace Agilent.Vee.Ide.ToolWindows
                     return;
             }
 
-            ReadOnlyCollection<IVeeSelectedItem> all = m_trackSelectionService.GetSelectedItems(SelectionType.SingleSelection);
+            ReadOnlyCollection<IVeeSelectedItem> all = m_trackSelectionService.GetSelectedItems(SelectionType.VeeView);
             int selectedCount = all.Count;
             // Slots for items that aren't single selections, or whose view isn't a VeeView, stay
             // null.
@@ -180,7 +180,7 @@ namespace Agilent.Vee.Ide.ToolWindows
             for (int i = 0; i < selectedCount; ++i)
             {
                 IVeeSelectedItem selectedItem = all[i];
-                if (selectedItem.Type != SelectionType.SingleSelection)
+                if (selectedItem.Type != SelectionType.VeeView)
                     continue;
 
                 {
@@ -342,7 +342,7 @@ namespace Agilent.Vee.Ide.ToolWindows
             {
                 // Try to add <MultipleSelected> softItem
                 ReadOnlyCollection<IVeeSelectedItem> currSelection =
-                    m_trackSelectionService.GetSelectedItems(SelectionType.SingleSelection);
+                    m_trackSelectionService.GetSelectedItems(SelectionType.VeeView);
                 {
                     int selectedCount = currSelection.Count;
                     if (selectedCount > 1)

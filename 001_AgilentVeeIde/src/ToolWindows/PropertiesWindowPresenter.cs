@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Agilent.Vee.Ide.Services;
-using Agilent.Vee.Ide.Widgets;
 using Agilent.Vee.Services;
 using Agilent.Vee.ObjectModel;
 
@@ -99,7 +98,7 @@ namespace Agilent.Vee.Ide.ToolWindows
 			// Handlers are attached and updates are enabled by now. This clear reaches the view
 			// through TrackSelectionService_SelectionChanged, so the view starts with no
 			// selection.
-			trackSelectionService.RaiseSelectionChangedEvent(ObjectModel.SelectionType.ClearSelection);
+			trackSelectionService.RaiseSelectionChangedEvent(ObjectModel.SelectionType.VeeView);
 		}
 
 		#region IdeApplication(SApplication) Event handlers
@@ -113,7 +112,7 @@ namespace Agilent.Vee.Ide.ToolWindows
 			// Selection events dropped while the solution was opening are not replayed, so the
 			// view is reset to an empty selection instead.
 			m_updatesEnabled = true;
-			PropertiesWindowView.OnSelectionChanged(new SelectionChangedEventArgs(SelectionType.ClearSelection));
+			PropertiesWindowView.OnSelectionChanged(new SelectionChangedEventArgs(SelectionType.VeeView));
 		}
 
 		private void Application_SolutionClosing(object sender, EventArgs e)
@@ -126,7 +125,7 @@ namespace Agilent.Vee.Ide.ToolWindows
 			// Same reset as after opening, so the view shows no properties of objects from the
 			// closed solution.
 			m_updatesEnabled = true;
-			PropertiesWindowView.OnSelectionChanged(new SelectionChangedEventArgs(SelectionType.ClearSelection));
+			PropertiesWindowView.OnSelectionChanged(new SelectionChangedEventArgs(SelectionType.VeeView));
 		}
 
 		private void Application_Closing(object sender, EventArgs e)

@@ -363,7 +363,7 @@ namespace Agilent.Vee.Ide.ToolWindows
 				VeeTreeNode node =  treeView.SelectedNodes[i];
 				// Non-basic nodes with children are refreshed as a whole; basic nodes refresh each
 				// child instead. The refresh runs before the subtree is written.
-				if(node.NodeDataType != NodeDataContainerType.Basic)
+				if(node.NodeDataType != NodeDataContainerType.Simple)
 				{
 					if(node.Nodes.Count!=0)
 					{

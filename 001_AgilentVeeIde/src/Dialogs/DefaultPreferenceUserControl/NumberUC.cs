@@ -163,11 +163,11 @@ namespace Agilent.Vee.Ide.Dialogs.DefaultPreferenceUserControl
             if (m_hostDialog.UserSettings == null)
                 return false;
 
-            m_hostDialog.UserSettings.Write<NumberFormat>(UserSettingSection.LocalMachine, global::Agilent.Vee.Ide.Properties.Resources.NumberUC_NumberFormatConfig, NumberFormat);
-            m_hostDialog.UserSettings.Write<RealFormat>(UserSettingSection.LocalMachine, global::Agilent.Vee.Ide.Properties.Resources.NumberUC_RealFormatConfig, RealFormat);
-            m_hostDialog.UserSettings.Write<int>(UserSettingSection.LocalMachine, global::Agilent.Vee.Ide.Properties.Resources.NumberUC_SignificantDigitConfig, SignificantDigit);
-            m_hostDialog.UserSettings.Write<long>(UserSettingSection.LocalMachine, global::Agilent.Vee.Ide.Properties.Resources.NumberUC_FractionDigitConfig, FractionDigit);
-            m_hostDialog.UserSettings.Write<TriggerMode>(UserSettingSection.LocalMachine, global::Agilent.Vee.Ide.Properties.Resources.NumberUC_TriggerModeConfig, TriggerMode);
+            m_hostDialog.UserSettings.Write<NumberFormat>(UserSettingSection.PreferenceSetting, global::Agilent.Vee.Ide.Properties.Resources.NumberUC_NumberFormatConfig, NumberFormat);
+            m_hostDialog.UserSettings.Write<RealFormat>(UserSettingSection.PreferenceSetting, global::Agilent.Vee.Ide.Properties.Resources.NumberUC_RealFormatConfig, RealFormat);
+            m_hostDialog.UserSettings.Write<int>(UserSettingSection.PreferenceSetting, global::Agilent.Vee.Ide.Properties.Resources.NumberUC_SignificantDigitConfig, SignificantDigit);
+            m_hostDialog.UserSettings.Write<long>(UserSettingSection.PreferenceSetting, global::Agilent.Vee.Ide.Properties.Resources.NumberUC_FractionDigitConfig, FractionDigit);
+            m_hostDialog.UserSettings.Write<TriggerMode>(UserSettingSection.PreferenceSetting, global::Agilent.Vee.Ide.Properties.Resources.NumberUC_TriggerModeConfig, TriggerMode);
 
             return true;
         }
@@ -180,11 +180,11 @@ namespace Agilent.Vee.Ide.Dialogs.DefaultPreferenceUserControl
             // The real format is applied before the digit counts. Its setter fires
             // SelectedIndexChanged, which sets the label and the text box for that format. The
             // defaults are Decimal, Standard, 4, 4 and Degrees.
-            NumberFormat = m_hostDialog.UserSettings.Read<NumberFormat>(UserSettingSection.LocalMachine, global::Agilent.Vee.Ide.Properties.Resources.NumberUC_NumberFormatConfig,  NumberFormat.Decimal);
-            RealFormat = m_hostDialog.UserSettings.Read<RealFormat>(UserSettingSection.LocalMachine, global::Agilent.Vee.Ide.Properties.Resources.NumberUC_RealFormatConfig, RealFormat.Standard);
-            SignificantDigit = m_hostDialog.UserSettings.Read<int>(UserSettingSection.LocalMachine, global::Agilent.Vee.Ide.Properties.Resources.NumberUC_SignificantDigitConfig, 4);
-            FractionDigit = m_hostDialog.UserSettings.Read<long>(UserSettingSection.LocalMachine, global::Agilent.Vee.Ide.Properties.Resources.NumberUC_FractionDigitConfig, 4);
-            TriggerMode = m_hostDialog.UserSettings.Read<TriggerMode>(UserSettingSection.LocalMachine, global::Agilent.Vee.Ide.Properties.Resources.NumberUC_TriggerModeConfig, TriggerMode.Degrees);
+            NumberFormat = m_hostDialog.UserSettings.Read<NumberFormat>(UserSettingSection.PreferenceSetting, global::Agilent.Vee.Ide.Properties.Resources.NumberUC_NumberFormatConfig,  NumberFormat.Decimal);
+            RealFormat = m_hostDialog.UserSettings.Read<RealFormat>(UserSettingSection.PreferenceSetting, global::Agilent.Vee.Ide.Properties.Resources.NumberUC_RealFormatConfig, RealFormat.Standard);
+            SignificantDigit = m_hostDialog.UserSettings.Read<int>(UserSettingSection.PreferenceSetting, global::Agilent.Vee.Ide.Properties.Resources.NumberUC_SignificantDigitConfig, 4);
+            FractionDigit = m_hostDialog.UserSettings.Read<long>(UserSettingSection.PreferenceSetting, global::Agilent.Vee.Ide.Properties.Resources.NumberUC_FractionDigitConfig, 4);
+            TriggerMode = m_hostDialog.UserSettings.Read<TriggerMode>(UserSettingSection.PreferenceSetting, global::Agilent.Vee.Ide.Properties.Resources.NumberUC_TriggerModeConfig, TriggerMode.Degrees);
 
             return true;
         }
