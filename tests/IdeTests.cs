@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Xml.Schema;
 using ActiproSoftware.UIStudio.Bar;
@@ -23,11 +24,30 @@ namespace Agilent.Vee.Tests
             return new MenuParser().Parse(new StringReader(text));
         }
 
-        private static string TempFolder()
+        internal static string TempFolder()
         {
             string folder = Path.Combine(Path.GetTempPath(), "ide-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             return folder;
+        }
+
+        /// <summary>
+        /// The programs' configuration (start/App.config) declares the settings sections; under the
+        /// test host the user file in the settings folder under home does.
+        /// </summary>
+        internal static void DeclareSettingsSections(string home, int flavor)
+        {
+            string userFolder = Path.Combine(home, string.Format(@"{0}\{1}\{2}", ProductInfo.ShortCompanyName,
+                ProductInfo.GetProductName(flavor), ProductInfo.MajorVersionString));
+            Directory.CreateDirectory(userFolder);
+            string sections = string.Empty;
+            foreach (string name in new string[] { "Agilent.Vee.Properties.Settings", "Agilent.Vee.DefaultPreference", "Agilent.Vee.Customization" })
+            {
+                sections += "<section name=\"" + name + "\" type=\"System.Configuration.ClientSettingsSection, System\" allowExeDefinition=\"MachineToLocalUser\" />";
+            }
+            File.WriteAllText(Path.Combine(userFolder, "user.config"),
+                "<configuration><configSections><sectionGroup name=\"userSettings\" type=\"System.Configuration.UserSettingsGroup, System\">" +
+                sections + "</sectionGroup></configSections></configuration>");
         }
 
         [Fact]
@@ -165,27 +185,53 @@ namespace Agilent.Vee.Tests
         }
 
         [Fact]
-        public void DevelopmentEnvironmentBuildsItsMainMenuAndToolbars()
+        public void DevelopmentEnvironmentStartsBehindTheLicenceCheck()
         {
-            // The steps of AppControllerPro.CustomInitApp after the licence check that build the
-            // command bars; the licence check itself refuses here.
+            string home = TempFolder();
+            string savedConfigHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", home);
+            DeclareSettingsSections(home, Flavor.VeeClassic);
+            string program = Path.Combine(home, "ide.prog");
+            File.WriteAllText(program, "main Main\nobject 1 Formula Start\n");
             AppControllerBase controller = AppController.CreateController(Flavor.VeeClassic);
-            MainForm mainForm = new MainForm();
-            CommandBarManager commandBarManager = new CommandBarManager(mainForm.BarManager);
-            ServiceManager.Instance.AddService(typeof(SCommandBarManager), commandBarManager);
-            ServiceManager.Instance.AddService(typeof(SVeeObjectFactory), new VeeObjectFactory());
+            Type type = controller.GetType();
+            BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+            string[] args = new string[] { program };
+            Form mainForm = null;
             try
             {
-                Type type = controller.GetType();
-                BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
-                type.GetField("m_mainAppForm", flags).SetValue(controller, mainForm);
-                foreach (string step in new string[] { "CreateToolbars", "CreateCommandObjects", "CreateInternalCommandObjects", "InitializeMainMenu", "InitializeToolbars" })
+                // Run and InitializeApp up to CustomInitApp, then CustomInitApp's own steps after
+                // veeCheckLicensing, which always refuses here.
+                typeof(AppControllerBase).GetField("m_flavor", flags).SetValue(controller, Flavor.VeeClassic);
+                VeerunNativeMethods.veerunApplyFlavor(Flavor.VeeClassic);
+                VeerunNativeMethods.veerunPreInit();
+                DispDriverSite dispDriverSite = new DispDriverSite();
+                mainForm = (Form)type.GetMethod("InitMainForm", flags).Invoke(controller, new object[] { dispDriverSite, Flavor.VeeClassic });
+                foreach (string step in new string[] { "InitializeBaseServices", "CreateToolbars", "CreateCommandObjects", "CreateInternalCommandObjects",
+                    "InitializeMainMenu", "InitializeToolbars", "InitializeServicesRequiringUI", "InitializeServicesRequiringDynamicBind" })
                 {
                     type.GetMethod(step, flags).Invoke(controller, null);
                 }
-                mainForm.BarManager.SetAsBaselineLayout();
+                AddInManager.Instance.LoadAddins();
+                Assert.False((bool)type.GetMethod("CheckCommandLineArgsForBatchMode", flags).Invoke(controller, new object[] { args }));
+                type.GetMethod("CreateProgramExplorer", flags).Invoke(controller, null);
+                type.GetMethod("LoadUserSettingsForMainForm", flags).Invoke(controller, null);
+                object[] preprocessArgs = new object[] { args, false };
+                string commandLine = (string)type.GetMethod("PreprocessCommandLineArgs", flags).Invoke(controller, preprocessArgs);
+                VeerunNativeMethods.veerunInitialize(dispDriverSite.Handle, commandLine, (bool)preprocessArgs[1]);
+                type.GetMethod("LoadUserSettingsCommandBarLayoutAndToolWindowLayout", flags).Invoke(controller, null);
 
+                ICommandBarManager commandBarManager = (ICommandBarManager)ServiceManager.Instance.GetService(typeof(SCommandBarManager));
                 ICommandLinkCollection mainMenu = commandBarManager.CommandBars["MainMenu"].CommandLinks;
+                foreach (string menu in new string[] { "File", "Edit", "View", "Debug", "Device", "IO", "Tools", "Window", "Help" })
+                {
+                    Assert.True(mainMenu.Contains("MainMenu." + menu), menu);
+                }
+                foreach (string toolbar in new string[] { "Standard", "Debug", "Tools", "Align", "Watch Window" })
+                {
+                    Assert.True(commandBarManager.CommandBars[toolbar].CommandLinks.Count > 0, toolbar);
+                }
+                Assert.Equal(Path.GetFullPath(program), Marshal.PtrToStringAnsi(VeerunNativeMethods.slnGetRootCarrierFileName()));
                 ICommandLinkPopupButton view = (ICommandLinkPopupButton)mainMenu["MainMenu.View"];
                 Assert.Same(commandBarManager.Commands["View.MiniMap"], view.CommandLinks["View.MiniMap"].Command);
                 Assert.Equal(new string[] { "File.New", "File.Open" }, new string[] {
@@ -200,24 +246,23 @@ namespace Agilent.Vee.Tests
                 Assert.True(standard.Visible);
                 Assert.Equal(12, standard.CommandLinks.Count);
 
-                // The recent files, windows and controls lists and the add-in manager bind to these menus.
-                Assert.True(((ICommandLinkPopupButton)mainMenu["MainMenu.File"]).CommandLinks.Contains("File.Exit"));
-                Assert.NotNull(mainMenu["MainMenu.Tools"]);
-                new MruWindows(commandBarManager);
+                // The recent windows and controls lists bind to their menus.
                 ICommandLinkPopupButton window = (ICommandLinkPopupButton)mainMenu["MainMenu.Window"];
                 ICommandLinkPopupButton activeWindows = (ICommandLinkPopupButton)window.CommandLinks["Window.ActiveWindows"];
                 Assert.IsAssignableFrom<ICommandExpanderButton>(Assert.Single(activeWindows.CommandLinks).Command);
                 new MruActiveXControls(commandBarManager, "Device.ActiveXControls").Add("Calendar", "createActiveX:", "MSCAL.Calendar");
                 ICommandLinkPopupButton device = (ICommandLinkPopupButton)mainMenu["MainMenu.Device"];
                 ICommandLinkPopupButton activeX = (ICommandLinkPopupButton)device.CommandLinks["Device.ActiveXControls"];
-                Assert.Equal(1, activeX.CommandLinks.Count);
-                Assert.Equal("Calendar", ((ICommandExpanderButton)activeX.CommandLinks[0].Command).CommandLinks[0].Command.Caption);
+                Assert.Equal("Calendar", ((ICommandExpanderButton)activeX.CommandLinks[activeX.CommandLinks.Count - 1].Command).CommandLinks[0].Command.Caption);
             }
             finally
             {
-                ServiceManager.Instance.RemoveService(typeof(SCommandBarManager));
-                ServiceManager.Instance.RemoveService(typeof(SVeeObjectFactory));
-                mainForm.Dispose();
+                if (mainForm != null)
+                {
+                    mainForm.Dispose();
+                }
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", savedConfigHome);
+                Directory.Delete(home, true);
             }
         }
 
@@ -229,14 +274,7 @@ namespace Agilent.Vee.Tests
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", home);
             try
             {
-                // The program's configuration declares the settings sections; here the user file does.
-                string userFolder = Path.Combine(home, string.Format(@"{0}\{1}\{2}", ProductInfo.ShortCompanyName,
-                    ProductInfo.GetProductName(Flavor.VeeClassic), ProductInfo.MajorVersionString));
-                Directory.CreateDirectory(userFolder);
-                File.WriteAllText(Path.Combine(userFolder, "user.config"),
-                    "<configuration><configSections><sectionGroup name=\"userSettings\" type=\"System.Configuration.UserSettingsGroup, System\">" +
-                    "<section name=\"Agilent.Vee.Properties.Settings\" type=\"System.Configuration.ClientSettingsSection, System\" allowExeDefinition=\"MachineToLocalUser\" />" +
-                    "</sectionGroup></configSections></configuration>");
+                DeclareSettingsSections(home, Flavor.VeeClassic);
 
                 IUserSettings settings = new UserSettings(Flavor.VeeClassic);
                 settings.Write(UserSettingSection.PropertiesSetting, "AppWindowBounds", new Rectangle(10, 20, 300, 200));

@@ -2,7 +2,8 @@
  * Mono finds it for DllImport("veerun90.dll").  It keeps a small program in memory, read from a
  * program file in the plain line format below; every getter answers from that program, every
  * setter changes it.  It draws nothing, opens no dialogs and never calls back into managed code:
- * calls whose only work is drawing or showing native windows are listed at the end and do nothing.
+ * calls whose only work is drawing, showing native windows, or handing data to a managed window by
+ * calling it are listed at the end and do nothing.
  * The licence check (veeCheckLicensing) always refuses.
  *
  * PROGRAM FILE
@@ -20,8 +21,13 @@
  *                                     current context until its 'end'.
  *   end                               back to the context that holds the current user object.
  *   object Id Type Title...           an object of the current context; Type is one word
- *                                     (Formula, Call, AlphaNumeric, ...).  A Call object calls the
- *                                     user function its title names: running and stepping enter it.
+ *                                     (Formula, Call, AlphaNumeric, ...; an underscore stands for a
+ *                                     blank: Get_Variable).  A Call object calls the user function
+ *                                     its title names: running and stepping enter it.
+ *   place Id X Y [Width Height]       where object Id lies in its window; unless given, objects
+ *                                     are laid out five in a row, 100 by 50.
+ *   color Id Index                    object Id's background colour (a standard colour, below);
+ *                                     unless given, the colour coding of its type, else Light Gray.
  *   flags Id word...                  private, secured, panel, thread or eventhandler on object Id.
  *   text Id Line...                   adds a line to object Id's text (formula, transactions).
  *   terminal Id|. in|out Name [Value...]
@@ -48,13 +54,56 @@
  *   xydisplay Id Scales polar|cartesian        object Id is an XY display.
  *   trace Id Name [Scale Color LineType PointType]   a trace of XY display Id.
  *   reference Name Clsid File...      an ActiveX automation reference of the program.
+ *   assembly File...                  a .NET assembly the program references.
+ *   instrument Name Address...        an instrument of the program's own (embedded) I/O
+ *                                     configuration, with its VISA address
+ *                                     (GPIB0::7::INSTR, TCPIP0::192.168.1.5::inst0::INSTR).
  *   compat N                          execution mode number (slnGetCompatMode), 6 unless given.
  *   geometry Width Height             client size of the run-only window.
  *
  * Example: stubs/veerun90/example.prog.  workspaceMerge adds a file's Main objects to the active
  * context and its user functions, globals and libraries to the program; workspaceMergeLibrary
  * takes only its user functions.  The "createObject:" message (ocmsg...) takes records in the
- * same format (Id 0 means the next free id) and adds them to the receiving context.
+ * same format (Id 0 means the next free id) and adds them to the receiving context.  The "save:"
+ * and "saveAs:" messages write the program back in this format.
+ *
+ * MENU MESSAGES (ocmsg...)
+ * A selector's receiver is the active window's view when the selector is understood and has
+ * something to act on (a selection, something to undo or redo, a clipboard), and the program is
+ * not running or paused for the ones that change it; otherwise there is none (NULL).
+ *   new: open: File  merge: File  getDevicesFrom: File  save:  saveAs: File  (without a file the
+ *       file dialog picks none)   undo: redo: (the changes made through these messages, object
+ *       creation and the Properties window, 16 deep)   cut: copy: paste: (the selected objects of
+ *       the active window)   addToPanel:  toggleBreakpoint:  alignLeft: alignRight: alignTop:
+ *       alignBottom: (to the outermost) alignHorizontalCenter: alignVerticalCenter: (to the first)
+ *       pause:  home: (scrolls to the origin)  find: (the search starts in the active window)
+ *       showExecutionFlow: showDataFlow: (toggled)  activateWindow: Name (the window's full name)
+ *       createObject: Records  createObjectByName: Type  createEvo: Class Assembly (an "Evo" object
+ *       holding both as its text)  createProcess: Command (starts that program)  exit: (stops the
+ *       program; the application closes its window)  printScreen: help: about: (only draw).
+ *   Checks (...ReturningBool): notRunning, running, mergeAllowed (not running and a window is
+ *       open), neverVisible (false).
+ *
+ * PROPERTIES (prop...)
+ * The record VeeProperty.cs declares: { intptr_t handle; int type; int filterBits; } where the
+ * handle is 0x07000000 plus the row below plus 1, the type is a VeePropertyType number and the
+ * filter bits tell the views it is shown in (1 detail, 2 panel; the carrier call hands out 2 in
+ * panel view, else 1).  Rows: Title, Type, Id, Description, Text, Private, Location, Size, Show On
+ * Panel, Background Color, Breakpoint, Hit Count (Always, Equal To, Multiple Of, At Least), Hit
+ * Count Value; each is browsable for the kinds of node it belongs to and read-only while the
+ * program runs or is paused, inside a secured context or an imported library (Type and Id always).
+ *
+ * INSTRUMENT MANAGER
+ * The tree item data of an instrument is its handle; selecting it (focus 3) makes it the one whose
+ * address instrumentManager_GetSelectDeviceAddress gives, that DeleteInstrument deletes and that
+ * CreateDevice (3 Direct I/O, 4 VXIplug&play, 5 Panel Driver, 6 IVI-COM, 7 Component Driver,
+ * 8 NI-DAQ) makes an object for in the active window; Add makes "newInstrument"; reloading takes
+ * the program file's instrument records again.
+ *
+ * .NET EVENTS
+ * The handler of event E of object O is the user function flagged eventhandler named Title_E
+ * (O's title); calling it puts the event's arguments (VARIANTs) on its input terminals in order,
+ * runs it to its end and returns its first output terminal as a number, True/False or string.
  *
  * HANDLES
  * Handles are small numbers, not addresses, so they survive a round trip through int: 0x01000000
@@ -71,6 +120,10 @@
  *   watch windows (windowType): 0 watch entries, 1 globals, 2 locals, 3 terminals.
  *   flavor (veerunApplyFlavor): 2 is the run-only player, which has no debugging.
  *   server mode (callserverGetServerMode): 0 none, 1 -automation, 2 -callserver.
+ *   standard colours (prop..., xyTrace...), first index 0: 0 Black, 1 White, 2 Red, 3 Green, 4 Blue,
+ *     5 Yellow, 6 Cyan, 7 Magenta, 8 Gray, 9 Light Gray, 10 Dark Gray, 11 Orange, 12 Brown,
+ *     13 Pink, 14 Purple, 15 Navy.
+ *   execution mode (compat): ActiveX is enabled from 2 (VEE 5), .NET from 3 (VEE 6 and 7).
  *
  * RUNNING
  * dbgRun starts at Main's first object; workspaceOnIdle then runs one object per call, entering
@@ -92,23 +145,26 @@
 #include <string.h>
 #include <strings.h>
 #include <time.h>
+#include <spawn.h>
+#include <wordexp.h>
 #include "../win32/hbitmap.h"
 
 typedef int BOOL; /* a managed bool is marshalled as a 4-byte BOOL */
 typedef void *H;
 
-enum { K_NONE, K_MAIN, K_UF, K_UO, K_OBJ, K_LIB, K_FUNC, K_TRACE, K_TLIB };
+enum { K_NONE, K_MAIN, K_UF, K_UO, K_OBJ, K_LIB, K_FUNC, K_TRACE, K_TLIB, K_INSTR, K_ASM };
 enum { LK_LOCAL = 1, LK_EXTERNAL, LK_RPC, LK_DLL, DEV_BUILT_IN, DEV_GET, DEV_SET, DEV_OPERATOR, DEV_IF };
 enum { ST_STOPPED, ST_RUNNING, ST_PAUSED, ST_ERRORED };
-enum { F_PRIVATE = 1, F_SECURED = 2, F_PANEL = 4, F_THREAD = 8, F_SELECTED = 16, F_OPEN = 32, F_REF = 64, F_EVENT = 128 };
+enum { F_PRIVATE = 1, F_SECURED = 2, F_PANEL = 4, F_THREAD = 8, F_SELECTED = 16, F_OPEN = 32, F_REF = 64, F_EVENT = 128, F_HOLDER = 256 };
 enum { C_DEVICES = 1, C_LIBS, C_FUNCS, C_SELECTED, C_SELECTABLE };
-enum { P_LOAD, P_MERGE, P_MERGELIB };
+enum { P_LOAD, P_MERGE, P_MERGELIB, P_IO };
 #define T_NODE 0x01000000
 #define T_CARRIER 0x02000000
 #define T_VIEW 0x03000000
 #define T_COLL 0x04000000
 #define T_SEL 0x05000000
 #define T_DLG 0x06000000
+#define T_PROP 0x07000000
 #define MAXN 8192
 #define MAXV 2048
 #define MAXT 8192
@@ -122,6 +178,7 @@ typedef struct {
 	int scales, polar, scale, color, line, point, next, head; /* XY display and trace; typelib list */
 	int runs;
 	double ms; /* profiler */
+	int x, y, w, h, bg; /* place in its window; background colour, -1 for the default */
 } Node;
 typedef struct { int owner, declared; char *name, *type, *value; } Var; /* owner 0: global, -1: gone */
 typedef struct { int obj, out; char *name, *value; } Term;            /* obj -1: gone */
@@ -140,6 +197,9 @@ static struct {
 	int state, depth, frame[DEPTH], pos[DEPTH], resume, bpenabled, bpactivated, lasterror;
 	int profiling, psort, pdesc, pdigits, pdigitsper, pzero, poverwrite, pcomma;
 	int httpon, httpport, findctx, findpe, focus;
+	int ioembedded, iomod, iosel, lastfound, execflow, dataflow, nundo, nredo, ncc, nprint;
+	char *undo[16], *redo[16], *cctype[64], *printname[64];
+	int cccolor[64], printgray[64], screencolor[64], screenfont[64][4];
 	double httptimeout;
 	char **pendslot;
 	char pending[256];
@@ -232,6 +292,12 @@ static int add(int kind, int parent, const char *title, const char *type)
 	n->type = dup(type);
 	n->active = 1;
 	n->scales = 1;
+	n->bg = -1;
+	if (kind == K_OBJ || kind == K_UO) { /* laid out five in a row */
+		int i, k = 0;
+		for (i = 1; i < M.nn && parent > 0; i++) k += (M.n[i].kind == K_OBJ || M.n[i].kind == K_UO) && M.n[i].parent == parent;
+		n->x = 20 + 130 * (k % 5); n->y = 20 + 80 * (k / 5); n->w = 100; n->h = 50;
+	}
 	return M.nn++;
 }
 
@@ -366,6 +432,7 @@ static int copy_tree(int src, int parent, int lib)
 	n->file = dup(s->file); n->params = dup(s->params); n->desc = dup(s->desc); n->text = dup(s->text);
 	n->scales = s->scales; n->polar = s->polar; n->scale = s->scale;
 	n->color = s->color; n->line = s->line; n->point = s->point;
+	n->x = s->x; n->y = s->y; n->w = s->w; n->h = s->h; n->bg = s->bg;
 	for (k = 0; k < M.nt; k++) if (M.t[k].obj == src) addterm(d, M.t[k].out, M.t[k].name, M.t[k].value);
 	for (k = 0; k < M.nv; k++) if (M.v[k].owner == src) addvar(d, 1, M.v[k].name, M.v[k].type, M.v[k].value);
 	for (k = 1; k < M.nn; k++) if (M.n[k].kind && M.n[k].parent == src && k != d) copy_tree(k, d, lib);
@@ -422,6 +489,7 @@ static void reset(void)
 	M.local = add(K_LIB, 0, "", "userfunctions");
 	M.n[M.local].libkind = LK_LOCAL;
 	M.compat = 6; M.geometry = 0; M.modified = 0;
+	M.ioembedded = M.iomod = M.iosel = M.lastfound = 0;
 }
 
 /* ---------------------------------------------------------------- program files */
@@ -489,7 +557,7 @@ static void parse(FILE *f, int mode, int target)
 		line[strcspn(line, "\r\n")] = 0;
 		p = line;
 		k = word(&p);
-		if (!*k || *k == '#') continue;
+		if (!*k || *k == '#' || (mode == P_IO && strcmp(k, "instrument"))) continue;
 		if (!strcmp(k, "main")) {
 			cur = target;
 			if (mode == P_LOAD && *(w = rest(&p))) set(&M.n[M.main].title, w);
@@ -504,6 +572,7 @@ static void parse(FILE *f, int mode, int target)
 			w = word(&p);
 			i = atoi(w);
 			w2 = uo ? "UserObject" : word(&p);
+			for (w = w2; *w; w++) if (*w == '_') *w = ' ';
 			o = object(cur, i, uo ? K_UO : K_OBJ, w2, rest(&p));
 			if (uo && o) cur = o;
 		} else if (!strcmp(k, "end")) {
@@ -539,6 +608,14 @@ static void parse(FILE *f, int mode, int target)
 			M.n[o].gotmsg = 1;
 		} else if (!strcmp(k, "continue")) {
 			if ((o = byfid(word(&p), cur))) M.n[o].cont = 1;
+		} else if (!strcmp(k, "place")) {
+			if (!(o = byfid(word(&p), cur))) continue;
+			M.n[o].x = atoi(word(&p));
+			M.n[o].y = atoi(word(&p));
+			if (*(w = word(&p))) M.n[o].w = atoi(w) > 0 ? atoi(w) : 1;
+			if (*(w = word(&p))) M.n[o].h = atoi(w) > 0 ? atoi(w) : 1;
+		} else if (!strcmp(k, "color")) {
+			if ((o = byfid(word(&p), cur))) M.n[o].bg = atoi(word(&p)) % 16;
 		} else if (!strcmp(k, "xydisplay")) {
 			if (!(o = byfid(word(&p), cur))) continue;
 			M.n[o].scales = atoi(word(&p));
@@ -576,6 +653,13 @@ static void parse(FILE *f, int mode, int target)
 			M.n[o].params = dup(word(&p)); /* the clsid */
 			M.n[o].file = dup(rest(&p));
 			M.n[o].flags |= F_REF;
+		} else if (!strcmp(k, "instrument")) {
+			o = add(K_INSTR, 0, word(&p), "Instrument");
+			M.n[o].file = dup(rest(&p));
+			if (mode == P_LOAD) M.ioembedded = 1;
+		} else if (!strcmp(k, "assembly")) {
+			o = add(K_ASM, 0, "", "Assembly");
+			M.n[o].file = dup(rest(&p));
 		} else if (!strcmp(k, "compat")) {
 			M.compat = atoi(word(&p));
 		} else if (!strcmp(k, "geometry")) {
@@ -588,12 +672,188 @@ static void parse(FILE *f, int mode, int target)
 	for (i = 1; i < M.nn; i++) if (M.n[i].kind && !M.n[i].id) M.n[i].id = newid();
 }
 
+/* ---------------------------------------------------------------- writing program files, undo */
+
+static void report(const char *what, const char *msg);
+
+static void put_vars(FILE *f, int owner, const char *rec)
+{
+	int i;
+	for (i = 0; i < M.nv; i++)
+		if (M.v[i].owner == owner)
+			fprintf(f, "%s %s %s %s\n", owner || M.v[i].declared ? rec : "setglobal", M.v[i].name, M.v[i].type, M.v[i].value);
+}
+
+static void put_terms(FILE *f, int o, const char *ref)
+{
+	int i;
+	for (i = 0; i < M.nt; i++)
+		if (M.t[i].obj == o) fprintf(f, "terminal %s %s %s %s\n", ref, M.t[i].out ? "out" : "in", M.t[i].name, M.t[i].value);
+}
+
+static void put_flags(FILE *f, int o) /* the flag words, each with a blank before it */
+{
+	int fl = M.n[o].flags;
+	fprintf(f, "%s%s%s%s%s", fl & F_PRIVATE ? " private" : "", fl & F_SECURED ? " secured" : "", fl & F_PANEL ? " panel" : "",
+	        fl & F_THREAD ? " thread" : "", fl & F_EVENT ? " eventhandler" : "");
+}
+
+static void put_ctx(FILE *f, int c, const char *ref);
+
+static void put_obj(FILE *f, int o)
+{
+	Node *n = &M.n[o];
+	char type[256], ref[32], *t, *e;
+	int k;
+	snprintf(type, sizeof type, "%s", n->type);
+	for (t = type; *t; t++) if (*t == ' ') *t = '_';
+	snprintf(ref, sizeof ref, "%d", n->id);
+	if (n->kind == K_UO) fprintf(f, "userobject %d %s\n", n->id, n->title);
+	else fprintf(f, "object %d %s %s\n", n->id, type, n->title);
+	if (n->flags & (F_PRIVATE | F_SECURED | F_PANEL | F_THREAD | F_EVENT)) { fprintf(f, "flags %d", n->id); put_flags(f, o); fputc('\n', f); }
+	for (t = n->text; t && *t; t = *e ? e + 1 : e) {
+		e = t + strcspn(t, "\n");
+		fprintf(f, "text %d %.*s\n", n->id, (int)(e - t), t);
+	}
+	fprintf(f, "place %d %d %d %d %d\n", n->id, n->x, n->y, n->w, n->h);
+	if (n->bg >= 0) fprintf(f, "color %d %d\n", n->id, n->bg);
+	if (n->bp) fprintf(f, "breakpoint %d%s\n", n->id, n->active ? "" : " off");
+	if (n->gotexpr) fprintf(f, "condition %d %s\n", n->id, S(n->expr));
+	if (n->hittype || n->hitvalue) fprintf(f, "hitcount %d %d %d\n", n->id, n->hittype, n->hitvalue);
+	if (n->gotmsg) fprintf(f, "message %d %s\n", n->id, S(n->msg));
+	if (n->cont) fprintf(f, "continue %d\n", n->id);
+	for (k = 1; k < M.nn; k++) if (M.n[k].kind == K_TRACE && M.n[k].parent == o) break;
+	if (k < M.nn || n->polar || n->scales != 1) fprintf(f, "xydisplay %d %d %s\n", n->id, n->scales, n->polar ? "polar" : "cartesian");
+	for (k = 1; k < M.nn; k++)
+		if (M.n[k].kind == K_TRACE && M.n[k].parent == o)
+			fprintf(f, "trace %d %s %d %d %d %d\n", n->id, M.n[k].title, M.n[k].scale, M.n[k].color, M.n[k].line, M.n[k].point);
+	if (n->kind == K_UO) { put_ctx(f, o, ref); fprintf(f, "end\n"); }
+}
+
+static void put_ctx(FILE *f, int c, const char *ref) /* what follows a context's own line */
+{
+	int k;
+	if (*S(M.n[c].desc)) fprintf(f, "description %s\n", M.n[c].desc);
+	put_terms(f, c, ref);
+	put_vars(f, c, "local");
+	for (k = 1; k < M.nn; k++) if ((M.n[k].kind == K_OBJ || M.n[k].kind == K_UO) && M.n[k].parent == c) put_obj(f, k);
+}
+
+static void put_ufs(FILE *f, int lib)
+{
+	int k;
+	for (k = 1; k < M.nn; k++)
+		if (M.n[k].kind == K_UF && M.n[k].lib == lib && M.n[k].parent == 0) {
+			fprintf(f, "userfunction %s", M.n[k].title);
+			put_flags(f, k);
+			fputc('\n', f);
+			put_ctx(f, k, ".");
+		}
+}
+
+/* Writes the program in the format of the header. */
+static void dump(FILE *f)
+{
+	Node *n;
+	int k, l;
+	fprintf(f, "# written by the veerun90 stand-in\nmain %s\n", M.n[M.main].title);
+	if (M.n[M.main].flags & (F_SECURED | F_PANEL)) { fprintf(f, "flags ."); put_flags(f, M.main); fputc('\n', f); }
+	put_ctx(f, M.main, ".");
+	put_ufs(f, M.local);
+	put_vars(f, 0, "global");
+	for (l = 1; l < M.nn; l++) {
+		n = &M.n[l];
+		if (n->kind != K_LIB || l == M.local) continue;
+		fprintf(f, "library %s %s %s\n", n->libkind == LK_DLL ? "compiled" : n->libkind == LK_RPC ? "remote" : "userfunctions", n->title, S(n->file));
+		put_ufs(f, l);
+		for (k = 1; k < M.nn; k++) if (M.n[k].kind == K_FUNC && M.n[k].lib == l) fprintf(f, "function %s %s\n", M.n[k].title, S(M.n[k].params));
+		put_vars(f, l, "libvar");
+		fprintf(f, "library local\n");
+	}
+	for (k = 0; k < M.nw; k++) fprintf(f, "watch %s\n", M.watch[k]);
+	for (k = 1; k < M.nn; k++) {
+		n = &M.n[k];
+		if (n->kind == K_TLIB && (n->flags & F_REF)) fprintf(f, "reference %s %s %s\n", n->title, S(n->params), S(n->file));
+		else if (n->kind == K_INSTR) fprintf(f, "instrument %s %s\n", n->title, S(n->file));
+		else if (n->kind == K_ASM) fprintf(f, "assembly %s\n", S(n->file));
+	}
+	fprintf(f, "compat %d\n", M.compat);
+	if (M.geometry) fprintf(f, "geometry %d %d\n", M.geometry & 0xFFFF, (M.geometry >> 16) & 0xFFFF);
+}
+
+static int save(const char *file)
+{
+	char p[PATH_MAX], full[PATH_MAX];
+	FILE *f = fopen(path(file, p), "w");
+	if (!f) { report("caution", "cannot write the program file"); return 0; }
+	dump(f);
+	fclose(f);
+	set(&M.file, realpath(p, full) ? full : p);
+	set(&M.n[M.local].file, M.file);
+	M.modified = 0;
+	return 1;
+}
+
+static char *snapshot(void)
+{
+	char *buf = NULL;
+	size_t n = 0;
+	FILE *f = open_memstream(&buf, &n);
+	if (!f) return NULL;
+	dump(f);
+	fclose(f);
+	return buf;
+}
+
+static void restore(const char *text) /* the program as a snapshot holds it, in the same file */
+{
+	char *file = M.file ? strdup(M.file) : NULL;
+	FILE *f = fmemopen((void *)text, strlen(text), "r");
+	if (!f) { free(file); return; }
+	reset();
+	M.file = file;
+	M.n[M.local].file = dup(file);
+	parse(f, P_LOAD, M.main);
+	fclose(f);
+	M.modified = 1;
+}
+
+static void push_snap(char **stack, int *n, char *snap)
+{
+	if (!snap) return;
+	if (*n == 16) { free(stack[0]); memmove(stack, stack + 1, 15 * sizeof *stack); (*n)--; }
+	stack[(*n)++] = snap;
+}
+
+static void clear_undo(void)
+{
+	while (M.nundo) free(M.undo[--M.nundo]);
+	while (M.nredo) free(M.redo[--M.nredo]);
+}
+
+static void before_change(void) /* keeps the program as it is for undo */
+{
+	push_snap(M.undo, &M.nundo, snapshot());
+	while (M.nredo) free(M.redo[--M.nredo]);
+}
+
+static void undo_redo(char **from, int *nfrom, char **to, int *nto)
+{
+	char *snap;
+	if (!*nfrom) return;
+	push_snap(to, nto, snapshot());
+	snap = from[--*nfrom];
+	restore(snap);
+	free(snap);
+}
+
 static int load(const char *file)
 {
 	char p[PATH_MAX], full[PATH_MAX];
 	FILE *f = fopen(path(file, p), "r");
 	if (!f) { fprintf(stderr, "veerun90: cannot open program %s\n", S(file)); return 0; }
 	reset();
+	clear_undo();
 	M.file = dup(realpath(p, full) ? full : p);
 	M.n[M.local].file = dup(M.file);
 	parse(f, P_LOAD, M.main);
@@ -1078,18 +1338,24 @@ void ctxCarrierClone(H carrier)
 	M.modified = 1;
 }
 
-void workspacePerformPasteAction(void)
+void workspacePerformPasteAction(void) /* a holder (several objects cut or copied) pastes its children */
 {
-	int c;
+	int c, k, n = 0;
 	if (!M.clip) return;
-	c = M.n[M.clip].kind == K_UF ? copy_tree(M.clip, 0, M.local) : copy_tree(M.clip, M.active, M.n[M.active].lib);
-	uniq(c);
-	select_only(M.active, c);
+	select_only(M.active, 0);
+	for (k = 1; k < M.nn && (M.n[M.clip].flags & F_HOLDER); k++)
+		if (M.n[k].kind && M.n[k].parent == M.clip && k != M.clip) items[n++] = k;
+	if (!(M.n[M.clip].flags & F_HOLDER)) items[n++] = M.clip;
+	for (k = 0; k < n; k++) {
+		c = M.n[items[k]].kind == K_UF ? copy_tree(items[k], 0, M.local) : copy_tree(items[k], M.active, M.n[M.active].lib);
+		uniq(c);
+		if (c > 0 && M.n[c].parent == M.active) M.n[c].flags |= F_SELECTED;
+	}
 	M.modified = 1;
 }
 
 /* Creates an object in the active context: a call, function, variable, formula or if/then/else. */
-static void create(const char *full, int kind, int pins, const char *skip)
+static int create(const char *full, int kind, int pins, const char *skip)
 {
 	char title[512], *b, *e, *arg;
 	const char *type = kind <= LK_DLL ? "Call" : kind == DEV_BUILT_IN ? "Function" : kind == DEV_GET ? "Get Variable" :
@@ -1097,8 +1363,9 @@ static void create(const char *full, int kind, int pins, const char *skip)
 	int o, formula = kind == DEV_OPERATOR || kind == DEV_IF;
 	snprintf(title, sizeof title, "%s", formula ? type : S(full));
 	if (!formula) title[strcspn(title, "(")] = 0;
+	before_change();
 	o = add(K_OBJ, M.active, title, type);
-	if (!o) return;
+	if (!o) return 0;
 	M.n[o].id = newid();
 	if (formula) M.n[o].text = dup(full);
 	if (pins && (b = strchr(S(full), '('))) {
@@ -1115,6 +1382,7 @@ static void create(const char *full, int kind, int pins, const char *skip)
 	if (kind == DEV_SET) addterm(o, 0, "Data", "");
 	select_only(M.active, o);
 	M.modified = 1;
+	return o;
 }
 
 void appCreateDevice(const char *name, short kind) { create(name, kind, 0, NULL); }
@@ -1128,23 +1396,6 @@ H ocmsgGetSelector(const char *name)
 	if (M.nsel >= 64) return NULL;
 	M.sel[M.nsel++] = dup(name);
 	return h(T_SEL, M.nsel);
-}
-
-H ocmsgFindCmdTargetReceiverForSelector(H selector) { return h(T_VIEW, M.active); }
-
-void ocmsgCallMethodWithParmsStringReturningVoid(H receiver, H selector, const char *arg)
-{
-	intptr_t s = (intptr_t)selector & 0xFFFFFF;
-	int c = any(receiver);
-	FILE *f;
-	if (((intptr_t)selector & ~(intptr_t)0xFFFFFF) != T_SEL || s < 1 || s > M.nsel || strcmp(M.sel[s - 1], "createObject:")) {
-		fprintf(stderr, "veerun90: message not understood\n");
-		return;
-	}
-	if (!isctx(c) || !arg || !*arg || !(f = fmemopen((void *)arg, strlen(arg), "r"))) return;
-	parse(f, P_MERGE, c);
-	fclose(f);
-	M.modified = 1;
 }
 
 /* ---------------------------------------------------------------- variables, find and watch */
@@ -1706,6 +1957,797 @@ void reportError(short num) { error(num, NULL); }
 void reportErrorWithStr(short num, const char *s) { error(num, s); }
 void veerunWriteErrorEventLog(const char *s) { report("event log", s); }
 
+/* ---------------------------------------------------------------- menu messages (selectors) */
+
+static const char *selname(H selector)
+{
+	intptr_t v = (intptr_t)selector, i = v & 0xFFFFFF;
+	return (v & ~(intptr_t)0xFFFFFF) == T_SEL && i >= 1 && i <= M.nsel ? M.sel[i - 1] : NULL;
+}
+
+static int running(void) { return M.state == ST_RUNNING || M.state == ST_PAUSED; }
+
+static int among(const char *s, const char *const *list)
+{
+	for (; *list; list++) if (!strcmp(s, *list)) return 1;
+	return 0;
+}
+
+/* Selectors that change the program: refused while it runs. */
+static const char *const edits[] = {"new:", "open:", "merge:", "getDevicesFrom:", "undo:", "redo:", "cut:", "paste:",
+	"addToPanel:", "createObject:", "createObjectByName:", "createEvo:", "alignLeft:", "alignHorizontalCenter:",
+	"alignRight:", "alignTop:", "alignVerticalCenter:", "alignBottom:", NULL};
+static const char *const others[] = {"save:", "saveAs:", "copy:", "toggleBreakpoint:", "pause:", "home:", "find:",
+	"showExecutionFlow:", "showDataFlow:", "activateWindow:", "createProcess:", "printScreen:", "help:", "about:",
+	"exit:", "notRunning", "running", "mergeAllowed", "neverVisible", NULL};
+static const char *const onselection[] = {"cut:", "copy:", "toggleBreakpoint:", "addToPanel:", "alignLeft:",
+	"alignHorizontalCenter:", "alignRight:", "alignTop:", "alignVerticalCenter:", "alignBottom:", NULL};
+
+static int selected(int *buf) /* the selected objects of the active window */
+{
+	int i, k = 0;
+	for (i = 1; i < M.nn; i++)
+		if ((M.n[i].kind == K_OBJ || M.n[i].kind == K_UO) && M.n[i].parent == M.active && (M.n[i].flags & F_SELECTED)) buf[k++] = i;
+	return k;
+}
+
+/* The active window's view handles every selector understood that has something to act on. */
+H ocmsgFindCmdTargetReceiverForSelector(H selector)
+{
+	const char *s = selname(selector);
+	if (!s || !(among(s, edits) || among(s, others)) || (among(s, edits) && running())) return NULL;
+	if ((!strcmp(s, "undo:") && !M.nundo) || (!strcmp(s, "redo:") && !M.nredo) || (!strcmp(s, "paste:") && !M.clip) ||
+	    (among(s, onselection) && !selected(items)))
+		return NULL;
+	return h(T_VIEW, M.active);
+}
+
+static void copy_selection(void) /* the selected objects into a holder on the clipboard */
+{
+	static int sel[MAXN];
+	int k = selected(sel), i;
+	if (!k) return;
+	if (M.clip) delete_tree(M.clip);
+	M.clip = add(K_UO, -1, "Clipboard", "Clipboard");
+	M.n[M.clip].flags |= F_HOLDER;
+	for (i = 0; i < k; i++) copy_tree(sel[i], M.clip, 0);
+}
+
+static void align(const char *how) /* left, right, top, bottom to the outermost; centers to the first */
+{
+	static int sel[MAXN];
+	int k = selected(sel), i, v = 0;
+	Node *n;
+	for (i = 0; i < k; i++) {
+		n = &M.n[sel[i]];
+		if (!strcmp(how, "alignLeft:")) v = !i || n->x < v ? n->x : v;
+		else if (!strcmp(how, "alignRight:")) v = !i || n->x + n->w > v ? n->x + n->w : v;
+		else if (!strcmp(how, "alignTop:")) v = !i || n->y < v ? n->y : v;
+		else if (!strcmp(how, "alignBottom:")) v = !i || n->y + n->h > v ? n->y + n->h : v;
+		else if (!i) v = !strcmp(how, "alignHorizontalCenter:") ? n->x + n->w / 2 : n->y + n->h / 2;
+	}
+	for (i = 0; i < k; i++) {
+		n = &M.n[sel[i]];
+		if (!strcmp(how, "alignLeft:")) n->x = v;
+		else if (!strcmp(how, "alignRight:")) n->x = v - n->w;
+		else if (!strcmp(how, "alignTop:")) n->y = v;
+		else if (!strcmp(how, "alignBottom:")) n->y = v - n->h;
+		else if (!strcmp(how, "alignHorizontalCenter:")) n->x = v - n->w / 2;
+		else n->y = v - n->h / 2;
+	}
+	M.modified = 1;
+}
+
+extern char **environ;
+
+static void spawn(const char *command) /* runs a program: its path, then its arguments */
+{
+	char p[PATH_MAX];
+	wordexp_t we;
+	pid_t pid;
+	if (wordexp(S(command), &we, WRDE_NOCMD) || !we.we_wordc) { report("caution", "no program to start"); return; }
+	if (posix_spawnp(&pid, path(we.we_wordv[0], p), NULL, NULL, we.we_wordv, environ)) report("caution", "cannot start the program");
+	wordfree(&we);
+}
+
+static void send(H receiver, H selector, const char *a1, const char *a2)
+{
+	static int sel[MAXN];
+	const char *s = selname(selector), *dot;
+	int c = any(receiver), k, i, o;
+	char *name;
+	FILE *f;
+	if (!s || !(among(s, edits) || among(s, others))) { fprintf(stderr, "veerun90: message %s not understood\n", S(s)); return; }
+	if (c <= 0 || (among(s, edits) && running())) return;
+	if (among(s, edits) && strcmp(s, "new:") && strcmp(s, "open:") && strcmp(s, "undo:") && strcmp(s, "redo:")) before_change();
+	if (!strcmp(s, "new:")) { reset(); clear_undo(); }
+	else if (!strcmp(s, "open:")) { if (a1) workspaceOpenFile(a1); } /* without a file: the file dialog picks none */
+	else if (!strcmp(s, "merge:") || !strcmp(s, "getDevicesFrom:")) { if (a1) merge(a1, P_MERGE); }
+	else if (!strcmp(s, "save:")) { if (M.file) save(M.file); }
+	else if (!strcmp(s, "saveAs:")) { if (a1) save(a1); }
+	else if (!strcmp(s, "undo:")) undo_redo(M.undo, &M.nundo, M.redo, &M.nredo);
+	else if (!strcmp(s, "redo:")) undo_redo(M.redo, &M.nredo, M.undo, &M.nundo);
+	else if (!strcmp(s, "copy:")) copy_selection();
+	else if (!strcmp(s, "cut:")) {
+		copy_selection();
+		for (k = selected(sel), i = 0; i < k; i++) delete_tree(sel[i]);
+		M.modified = 1;
+	} else if (!strcmp(s, "paste:")) workspacePerformPasteAction();
+	else if (!strcmp(s, "addToPanel:")) {
+		for (k = selected(sel), i = 0; i < k; i++) M.n[sel[i]].flags |= F_PANEL;
+		if (k) { M.n[M.active].flags |= F_PANEL; M.modified = 1; }
+	} else if (!strcmp(s, "toggleBreakpoint:")) {
+		for (k = selected(sel), i = 0; i < k; i++) DebuggerInternal_ToggleBreakpoint(h(T_NODE, sel[i]));
+	} else if (!strncmp(s, "align", 5)) align(s);
+	else if (!strcmp(s, "pause:")) dbgPause();
+	else if (!strcmp(s, "home:")) M.scrollx = M.scrolly = 0;
+	else if (!strcmp(s, "find:")) M.findctx = M.active; /* the find dialog starts in the active window */
+	else if (!strcmp(s, "showExecutionFlow:")) M.execflow = !M.execflow;
+	else if (!strcmp(s, "showDataFlow:")) M.dataflow = !M.dataflow;
+	else if (!strcmp(s, "exit:")) workspaceConfirmQuit(); /* closing the main window is the application's */
+	else if (!strcmp(s, "createProcess:")) spawn(a1);
+	else if (!strcmp(s, "activateWindow:")) {
+		for (i = 1; i < M.nn && a1; i++) {
+			if (!isctx(i) || !live(i)) continue;
+			name = fullname(i);
+			if (!strcmp(name, a1)) { open_ctx(i); i = M.nn; }
+			free(name);
+		}
+	} else if (!strcmp(s, "createObject:")) {
+		if (!isctx(c) || !a1 || !*a1 || !(f = fmemopen((void *)a1, strlen(a1), "r"))) return;
+		parse(f, P_MERGE, c);
+		fclose(f);
+		M.modified = 1;
+	} else if (!strcmp(s, "createObjectByName:") || !strcmp(s, "createEvo:")) {
+		if (!isctx(c) || !a1 || !*a1) return;
+		dot = strrchr(a1, '.');
+		o = add(K_OBJ, c, s[6] == 'E' && dot ? dot + 1 : a1, s[6] == 'E' ? "Evo" : a1);
+		if (!o) return;
+		M.n[o].id = newid();
+		if (s[6] == 'E') { addtext(o, a1); addtext(o, S(a2)); } /* the add-in's class and assembly */
+		select_only(c, o);
+		M.modified = 1;
+	} /* printScreen:, help: and about: only draw */
+}
+
+void ocmsgCallMethodWithParmsVoidReturningVoid(H receiver, H selector) { send(receiver, selector, NULL, NULL); }
+void ocmsgCallMethodWithParmsStringReturningVoid(H receiver, H selector, const char *arg) { send(receiver, selector, arg, NULL); }
+void ocmsgCallMethodWithTwoParmsStringReturningVoid(H receiver, H selector, const char *a1, const char *a2) { send(receiver, selector, a1, a2); }
+
+/* The state checks of menu items (their VisibleWhen). */
+BOOL ocmsgCallMethodWithParmsVoidReturningBool(H receiver, H selector)
+{
+	const char *s = selname(selector);
+	if (!s || any(receiver) <= 0) return 0;
+	if (!strcmp(s, "notRunning")) return !running();
+	if (!strcmp(s, "running")) return M.state == ST_RUNNING;
+	if (!strcmp(s, "mergeAllowed")) return !running() && workspaceOpenWindowsExist();
+	return 0; /* neverVisible, and selectors that answer nothing */
+}
+
+/* ---------------------------------------------------------------- windows */
+
+char *workspaceWindowName(H window) { int c = any(window); return isctx(c) ? fullname(c) : NULL; }
+void workspaceOpenWindow(H window) { int c = any(window); if (isctx(c) && live(c)) open_ctx(c); }
+
+static int imported(int i) { int l = M.n[root(i)].lib; return l > 0 && M.n[l].libkind != LK_LOCAL; }
+
+static int changeable(H carrier) /* a user function or user object that may be changed now */
+{
+	int i = any(carrier);
+	return i > 0 && (M.n[i].kind == K_UF || M.n[i].kind == K_UO) && live(i) && !imported(i) && !contextIsSecured(carrier) && !running();
+}
+
+BOOL ctxCarrierDeleteAllowed(H carrier) { return changeable(carrier); }
+BOOL ctxCarrierCloneAllowed(H carrier) { return changeable(carrier); }
+
+/* ---------------------------------------------------------------- object properties */
+
+/* The property record both sides share (VeeProperty.cs): which property, its type, and the views
+ * it shows in (1 detail, 2 panel). The handle is T_PROP plus the row of the table below plus 1. */
+typedef struct { intptr_t handle; int type; int filter; } VeeProp;
+enum { PT_STRING = 1, PT_LONG = 4, PT_MULTILINE = 6, PT_COLOR = 7, PT_BOOLEAN = 10, PT_ENUM = 11, PT_SIZE = 18, PT_LOCATION = 19 };
+enum { PK_OBJ = 1, PK_UO = 2, PK_UF = 4, PK_MAIN = 8 };
+enum { P_TITLE, P_TYPE, P_ID, P_DESC, P_TEXT, P_PRIVATE, P_LOC, P_SIZE, P_PANEL, P_COLOR, P_BP, P_HITKIND, P_HITVALUE, NPROPS };
+static const struct { const char *name, *category, *desc; int type, filter, kinds; } props[NPROPS] = {
+	{"Title", "General", "The title the object shows.", PT_STRING, 3, PK_OBJ | PK_UO | PK_UF | PK_MAIN},
+	{"Type", "General", "The kind of object.", PT_STRING, 3, PK_OBJ},
+	{"Id", "General", "The object's number in the program.", PT_LONG, 3, PK_OBJ | PK_UO},
+	{"Description", "General", "What the context does.", PT_STRING, 3, PK_UO | PK_UF | PK_MAIN},
+	{"Text", "General", "The formula or transactions the object holds.", PT_MULTILINE, 3, PK_OBJ},
+	{"Private", "General", "Only the functions of its own library can call it.", PT_BOOLEAN, 3, PK_UF},
+	{"Location", "Layout", "The upper left corner in its window.", PT_LOCATION, 3, PK_OBJ | PK_UO},
+	{"Size", "Layout", "The width and height.", PT_SIZE, 3, PK_OBJ | PK_UO},
+	{"Show On Panel", "Layout", "The object is on its window's panel view.", PT_BOOLEAN, 3, PK_OBJ | PK_UO},
+	{"Background Color", "Appearance", "The color the object is drawn in.", PT_COLOR, 3, PK_OBJ | PK_UO},
+	{"Breakpoint", "Debug", "The run pauses before the object.", PT_BOOLEAN, 1, PK_OBJ | PK_UO},
+	{"Hit Count", "Debug", "When the breakpoint pauses the run.", PT_ENUM, 1, PK_OBJ | PK_UO},
+	{"Hit Count Value", "Debug", "The count the hit count compares with.", PT_LONG, 1, PK_OBJ | PK_UO}};
+static const char *const hitkinds[] = {"Always", "Equal To", "Multiple Of", "At Least"};
+static const char *const colornames[16] = {"Black", "White", "Red", "Green", "Blue", "Yellow", "Cyan", "Magenta", "Gray",
+	"Light Gray", "Dark Gray", "Orange", "Brown", "Pink", "Purple", "Navy"};
+#define DEFAULT_BG 9 /* Light Gray */
+
+static int pid(const VeeProp *p)
+{
+	int i = p ? (int)(p->handle & 0xFFFFFF) - 1 : -1;
+	return p && (p->handle & ~(intptr_t)0xFFFFFF) == T_PROP && i >= 0 && i < NPROPS ? i : -1;
+}
+
+static int kindbit(int i)
+{
+	int k = i > 0 ? M.n[i].kind : 0;
+	return k == K_OBJ ? PK_OBJ : k == K_UO ? PK_UO : k == K_UF ? PK_UF : k == K_MAIN ? PK_MAIN : 0;
+}
+
+static int pnode(const VeeProp *p, H receiver) /* the receiver's node when the property is its, else 0 */
+{
+	int i = any(receiver), k = pid(p);
+	return k >= 0 && (props[k].kinds & kindbit(i)) ? i : 0;
+}
+
+static int coded(const char *type) /* the colour coding of a device type, -1 for none */
+{
+	int k;
+	for (k = 0; k < M.ncc; k++) if (!strcmp(M.cctype[k], S(type))) return M.cccolor[k];
+	return -1;
+}
+
+static int bgcolor(int i) { return M.n[i].bg >= 0 ? M.n[i].bg : coded(M.n[i].type) >= 0 ? coded(M.n[i].type) : DEFAULT_BG; }
+
+static int colorindex(const char *name)
+{
+	int k;
+	for (k = 0; k < 16; k++) if (!strcasecmp(colornames[k], S(name))) return k;
+	return -1;
+}
+
+static long long pnum(int k, int i) /* numbers, flags, enum ordinals and colours; pairs give their first */
+{
+	Node *n = &M.n[i];
+	switch (k) {
+	case P_ID: return n->id;
+	case P_PRIVATE: return !!(n->flags & F_PRIVATE);
+	case P_PANEL: return !!(n->flags & F_PANEL);
+	case P_COLOR: return bgcolor(i);
+	case P_BP: return n->bp;
+	case P_HITKIND: return n->hittype;
+	case P_HITVALUE: return n->hitvalue;
+	case P_LOC: return n->x;
+	case P_SIZE: return n->w;
+	default: return strtoll(k == P_TITLE ? n->title : k == P_TYPE ? n->type : k == P_DESC ? S(n->desc) : S(n->text), NULL, 10);
+	}
+}
+
+static void ppair(int k, int i, int *x, int *y)
+{
+	Node *n = &M.n[i];
+	*x = k == P_LOC ? n->x : k == P_SIZE ? n->w : (int)pnum(k, i);
+	*y = k == P_LOC ? n->y : k == P_SIZE ? n->h : 0;
+}
+
+static char *pstr(int k, int i) /* any property as text */
+{
+	char buf[64];
+	int x, y;
+	switch (props[k].type) {
+	case PT_STRING:
+	case PT_MULTILINE:
+		return dup(k == P_TITLE ? M.n[i].title : k == P_TYPE ? M.n[i].type : k == P_DESC ? M.n[i].desc : M.n[i].text);
+	case PT_BOOLEAN: return dup(pnum(k, i) ? "True" : "False");
+	case PT_ENUM: return dup(hitkinds[M.n[i].hittype & 3]);
+	case PT_COLOR: return dup(colornames[bgcolor(i) & 15]);
+	case PT_SIZE:
+	case PT_LOCATION: ppair(k, i, &x, &y); snprintf(buf, sizeof buf, "%d, %d", x, y); return dup(buf);
+	default: snprintf(buf, sizeof buf, "%lld", pnum(k, i)); return dup(buf);
+	}
+}
+
+static int readonly(int k, int i)
+{
+	return k == P_TYPE || k == P_ID || running() || imported(i) || contextIsSecured(h(T_NODE, i));
+}
+
+static int pwritable(const VeeProp *p, H receiver) /* the node to change, kept for undo first; else 0 */
+{
+	int i = pnode(p, receiver);
+	if (!i || readonly(pid(p), i)) return 0;
+	before_change();
+	return i;
+}
+
+static void pset_num(int k, int i, long long v)
+{
+	Node *n = &M.n[i];
+	char buf[32];
+	switch (k) {
+	case P_PRIVATE: n->flags = v ? n->flags | F_PRIVATE : n->flags & ~F_PRIVATE; break;
+	case P_PANEL: n->flags = v ? n->flags | F_PANEL : n->flags & ~F_PANEL; break;
+	case P_COLOR: if (v >= 0 && v < 16) n->bg = (int)v; break;
+	case P_BP: n->bp = !!v; break;
+	case P_HITKIND: if (v >= 0 && v <= 3) n->hittype = (int)v; break;
+	case P_HITVALUE: n->hitvalue = (int)v; break;
+	case P_LOC: n->x = (int)v; break;
+	case P_SIZE: if (v > 0) n->w = (int)v; break;
+	case P_TITLE: case P_DESC: case P_TEXT:
+		snprintf(buf, sizeof buf, "%lld", v);
+		set(k == P_TITLE ? &n->title : k == P_DESC ? &n->desc : &n->text, buf);
+		if (k == P_TITLE && n->kind == K_UF) uniq(i);
+		break;
+	}
+}
+
+static void pset_pair(int k, int i, int x, int y)
+{
+	if (k == P_LOC) { M.n[i].x = x < 0 ? 0 : x; M.n[i].y = y < 0 ? 0 : y; }
+	else if (k == P_SIZE) { if (x > 0) M.n[i].w = x; if (y > 0) M.n[i].h = y; }
+	else pset_num(k, i, x);
+}
+
+static void pset_str(int k, int i, const char *s)
+{
+	int x, y, e;
+	switch (props[k].type) {
+	case PT_STRING:
+	case PT_MULTILINE:
+		if (k == P_TITLE && !*S(s)) return; /* a title can't be empty */
+		set(k == P_TITLE ? &M.n[i].title : k == P_DESC ? &M.n[i].desc : &M.n[i].text, s);
+		if (k == P_TITLE && M.n[i].kind == K_UF) uniq(i);
+		break;
+	case PT_BOOLEAN: pset_num(k, i, !strcasecmp(S(s), "true") || !strcmp(S(s), "1")); break;
+	case PT_COLOR: pset_num(k, i, colorindex(s)); break;
+	case PT_ENUM:
+		for (e = 0; e < 4 && strcasecmp(hitkinds[e], S(s)); e++) ;
+		pset_num(k, i, e < 4 ? e : atoi(S(s)));
+		break;
+	case PT_SIZE:
+	case PT_LOCATION: if (sscanf(S(s), "%d , %d", &x, &y) == 2) pset_pair(k, i, x, y); break;
+	default: pset_num(k, i, strtoll(S(s), NULL, 10));
+	}
+}
+
+void propDebugSizeofVeeProperty(int size)
+{
+	if (size != (int)sizeof(VeeProp)) fprintf(stderr, "veerun90: VeeProperty is %d bytes there, %d here\n", size, (int)sizeof(VeeProp));
+}
+
+int propNumPropertiesForVeeCarrier(H owner, int *filterBit)
+{
+	*filterBit = M.panelview ? 2 : 1;
+	return kindbit(any(owner)) ? NPROPS : 0;
+}
+
+void propertyForVeeCarrierAtIndex(H owner, int index, VeeProp *p)
+{
+	int ok = kindbit(any(owner)) && index >= 0 && index < NPROPS;
+	p->handle = ok ? T_PROP | (index + 1) : 0;
+	p->type = ok ? props[index].type : 0;
+	p->filter = ok ? props[index].filter : 0;
+}
+
+/* An object's own properties are the only property list it holds. */
+int propNumPropertiesForVeePropertyList(H owner, int *filterBit) { return propNumPropertiesForVeeCarrier(owner, filterBit); }
+void propertyForVeePropertyListAtIndex(H owner, int index, VeeProp *p) { propertyForVeeCarrierAtIndex(owner, index, p); }
+H propPropertyReceiverForProperty(H carrier, const VeeProp *p) { return pid(p) >= 0 ? h(T_NODE, any(carrier)) : NULL; }
+
+static const char *ptext(const VeeProp *p, int what) /* 0 name, 1 category, 2 description */
+{
+	int k = pid(p);
+	return k < 0 ? "" : what == 0 ? props[k].name : what == 1 ? props[k].category : props[k].desc;
+}
+
+int propInternalNameStrlen(const VeeProp *p) { return (int)strlen(ptext(p, 0)); }
+void propCopyInternalName(const VeeProp *p, char *buf, int len) { out(buf, len, ptext(p, 0)); }
+int propCategoryStrlen(const VeeProp *p) { return (int)strlen(ptext(p, 1)); }
+void propCopyCategory(const VeeProp *p, char *buf, int len) { out(buf, len, ptext(p, 1)); }
+int propDescriptionStrlen(const VeeProp *p) { return (int)strlen(ptext(p, 2)); }
+void propCopyDescription(const VeeProp *p, char *buf, int len) { out(buf, len, ptext(p, 2)); }
+
+int propEnumNumEnumValues(const VeeProp *p, H r) { return pnode(p, r) && pid(p) == P_HITKIND ? 4 : 0; }
+int propEnumGetEnumValueStrLenAtIndex(const VeeProp *p, H r, int index)
+{
+	return index >= 0 && index < propEnumNumEnumValues(p, r) ? (int)strlen(hitkinds[index]) : 0;
+}
+
+void propEnumGetEnumValueAtIndex(const VeeProp *p, H r, int index, char *buf, int len, int *ordinal)
+{
+	int ok = index >= 0 && index < propEnumNumEnumValues(p, r);
+	out(buf, len, ok ? hitkinds[index] : "");
+	*ordinal = ok ? index : -1;
+}
+
+BOOL propGetPropertyIsBrowsable(const VeeProp *p, H r) { return pnode(p, r) > 0; }
+BOOL propGetPropertyIsReadOnly(const VeeProp *p, H r) { int i = pnode(p, r); return !i || readonly(pid(p), i); }
+void propRepaintViewAndSetModified(const VeeProp *p, H r) { if (pnode(p, r)) M.modified = 1; }
+
+int propGetPropertyValueStringLength(const VeeProp *p, H r)
+{
+	int i = pnode(p, r), n;
+	char *s;
+	if (!i) return 0;
+	s = pstr(pid(p), i);
+	n = (int)strlen(s);
+	free(s);
+	return n;
+}
+
+void propGetPropertyValueStringValue(const VeeProp *p, H r, char *buf, int len)
+{
+	int i = pnode(p, r);
+	char *s = i ? pstr(pid(p), i) : dup("");
+	out(buf, len, s);
+	free(s);
+}
+
+static long long pget(const VeeProp *p, H r) { int i = pnode(p, r); return i ? pnum(pid(p), i) : 0; }
+int propGetPropertyValueInt32(const VeeProp *p, H r) { return (int)pget(p, r); }
+long long propGetPropertyValueInt64(const VeeProp *p, H r) { return pget(p, r); }
+unsigned short propGetPropertyValueUInt16(const VeeProp *p, H r) { return (unsigned short)pget(p, r); }
+double propGetPropertyValueDouble(const VeeProp *p, H r) { return (double)pget(p, r); }
+BOOL propGetPropertyValueBoolean(const VeeProp *p, H r) { return pget(p, r) != 0; }
+int propGetPropertyValueColorIndex(const VeeProp *p, H r) { return (int)pget(p, r); }
+
+void propGetPropertyValueSizeLocation(const VeeProp *p, H r, int *x, int *y)
+{
+	int i = pnode(p, r);
+	*x = *y = 0;
+	if (i) ppair(pid(p), i, x, y);
+}
+
+void propGetPropertyValue2Int32s(const VeeProp *p, H r, int *x, int *y) { propGetPropertyValueSizeLocation(p, r, x, y); }
+
+void propGetPropertyValue2Real64s(const VeeProp *p, H r, double *x, double *y)
+{
+	int a, b;
+	propGetPropertyValueSizeLocation(p, r, &a, &b);
+	*x = a; *y = b;
+}
+
+static void pnumset(const VeeProp *p, H r, long long v) { int i = pwritable(p, r); if (i) pset_num(pid(p), i, v); }
+static void ppairset(const VeeProp *p, H r, int x, int y) { int i = pwritable(p, r); if (i) pset_pair(pid(p), i, x, y); }
+void propSetPropertyValueInt32(const VeeProp *p, int v, H r) { pnumset(p, r, v); }
+void propSetPropertyValueInt64(const VeeProp *p, long long v, H r) { pnumset(p, r, v); }
+void propSetPropertyValueUInt16(const VeeProp *p, unsigned short v, H r) { pnumset(p, r, v); }
+void propSetPropertyValueDouble(const VeeProp *p, double v, H r) { pnumset(p, r, (long long)v); }
+void propSetPropertyValueBoolean(const VeeProp *p, BOOL v, H r) { pnumset(p, r, v != 0); }
+void propSetPropertyValueColorIndex(const VeeProp *p, int v, H r) { pnumset(p, r, v); }
+void propSetPropertyValueSizeLocation(const VeeProp *p, short x, short y, H r) { ppairset(p, r, x, y); }
+void propSetPropertyValue2Int32s(const VeeProp *p, int x, int y, H r) { ppairset(p, r, x, y); }
+void propSetPropertyValue2Real64s(const VeeProp *p, double x, double y, H r) { ppairset(p, r, (int)x, (int)y); }
+void propSetPropertyValueAnsiString(const VeeProp *p, const char *v, H r) { int i = pwritable(p, r); if (i) pset_str(pid(p), i, v); }
+
+/* ---------------------------------------------------------------- standard colours, colour coding, preferences */
+
+int propNumStandardColors(void) { return 16; }
+int propTrueIndexFirstStandardColor(void) { return 0; }
+int propColorIndexForName(const char *name) { return colorindex(name); }
+
+int propMaxNameLengthStandardColors(void)
+{
+	int k, m = 0;
+	for (k = 0; k < 16; k++) if ((int)strlen(colornames[k]) > m) m = (int)strlen(colornames[k]);
+	return m;
+}
+
+int propNameForVeeColorIndex(int index, char *buf, int len)
+{
+	const char *s = index >= 0 && index < 16 ? colornames[index] : "";
+	out(buf, len, s);
+	return (int)strlen(s);
+}
+
+/* Channels as 16-bit values, the 8-bit channel in the high byte. */
+int propGetStdColorInfoAt(int index, int maxNameLen, char *name, short *r, short *g, short *b)
+{
+	const unsigned char *c = colors[index >= 0 && index < 16 ? index : 0];
+	out(name, maxNameLen, index >= 0 && index < 16 ? colornames[index] : "");
+	*r = (short)(c[0] * 257); *g = (short)(c[1] * 257); *b = (short)(c[2] * 257);
+	return index >= 0 && index < 16 ? index : -1;
+}
+
+BOOL ColorCoding_SetInfo(const char *device, const char *color)
+{
+	int c = colorindex(color), k;
+	if (!*S(device) || c < 0) return 0;
+	for (k = 0; k < M.ncc && strcmp(M.cctype[k], device); k++) ;
+	if (k == M.ncc) { if (k == 64) return 0; M.cctype[M.ncc++] = dup(device); }
+	M.cccolor[k] = c;
+	return 1;
+}
+
+void ColorCoding_Reset(void) { while (M.ncc) free(M.cctype[--M.ncc]); }
+BOOL ColorCoding_SelectColor(int index) { return 0; } /* the colour dialog draws nothing: nobody picks, cancelled */
+
+/* The colour dialog draws nothing and nobody picks: the default colour stays chosen. */
+void defPrefShowColorDialog(int *selected, int def, int *r, int *g, int *b, char **name)
+{
+	const unsigned char *c = colors[def >= 0 && def < 16 ? def : 0];
+	*selected = def >= 0 && def < 16 ? def : 0;
+	*r = c[0]; *g = c[1]; *b = c[2];
+	*name = dup(colornames[*selected]);
+}
+
+/* "index,r,g,b;..." and "font,size,bold,italic;...": the screen elements in their order. */
+void defPrefParseColorCoding(const char *s)
+{
+	int k = 0;
+	for (s = S(s); *s && k < 64; k++, s += *s == ';') {
+		M.screencolor[k] = atoi(s);
+		s += strcspn(s, ";");
+	}
+}
+
+void defPrefParseFontSettings(const char *s)
+{
+	int k = 0, *f;
+	for (s = S(s); *s && k < 64; k++, s += *s == ';') {
+		f = M.screenfont[k];
+		f[0] = f[1] = f[2] = f[3] = 0;
+		sscanf(s, "%d,%d,%d,%d", &f[0], &f[1], &f[2], &f[3]);
+		s += strcspn(s, ";");
+	}
+}
+
+void defPrefParsePrintingSettings(const char *element, int grayscale)
+{
+	int k;
+	for (k = 0; k < M.nprint && strcmp(M.printname[k], S(element)); k++) ;
+	if (k == M.nprint) { if (k == 64) return; M.printname[M.nprint++] = dup(element); }
+	M.printgray[k] = grayscale;
+}
+
+BOOL isActiveXEnabled(void) { return M.compat >= 2; }
+BOOL isDotNetEnabled(void) { return M.compat >= 3; }
+
+BOOL workspaceAssemblyNamespacesAvailable(void)
+{
+	int i;
+	for (i = 1; i < M.nn; i++) if (M.n[i].kind == K_ASM) return 1;
+	return 0;
+}
+
+H activeXControlCreatModel(void) { return h(T_DLG, 4); }
+H dotNetNamespaceInitializeDialog(H objc, H control) { return h(T_DLG, 5); }
+H dotNetNamespaceFreeDialog(H objc) { return NULL; }
+
+/* ---------------------------------------------------------------- instrument manager */
+
+static const char *const iotypes[] = {"", "", "", "Direct I/O", "VXIplug&play", "Panel Driver", "IVI-COM", "Component Driver", "NI-DAQ"};
+
+static int instr(int i) { return i > 0 && i < M.nn && M.n[i].kind == K_INSTR ? i : 0; }
+
+/* Focus 3 is an instrument, whose handle is the item's data. */
+void instrumentManager_SelectedNodeChange(int focus, H param, H item) { M.iosel = focus == 3 ? instr(any(param)) : 0; }
+H instrumentManager_GetSelectDeviceAddress(void) { return instr(M.iosel) ? M.n[M.iosel].file : NULL; }
+BOOL instrumentManager_IsIOModified(void) { return M.iomod; }
+BOOL instrumentManager_IsEmbeddedIO(void) { return M.ioembedded; }
+
+void instrumentManager_AddInstrument(void) /* the engine's new instrument, selected */
+{
+	int i = add(K_INSTR, 0, "newInstrument", "Instrument");
+	if (!i) return;
+	uniq(i);
+	M.n[i].file = dup("");
+	M.iosel = i;
+	M.iomod = 1;
+}
+
+void instrumentManager_DeleteInstrument(void)
+{
+	if (!instr(M.iosel)) return;
+	drop(M.iosel);
+	M.iosel = 0;
+	M.iomod = 1;
+}
+
+void instrumentManager_CreateDevice(int type) /* an I/O object for the selected instrument */
+{
+	int i = instr(M.iosel), o;
+	if (!i || type < 3 || type > 8 || !isctx(M.active) || running()) return;
+	before_change();
+	if (!(o = add(K_OBJ, M.active, M.n[i].title, iotypes[type]))) return;
+	M.n[o].id = newid();
+	addtext(o, S(M.n[i].file));
+	select_only(M.active, o);
+	M.modified = 1;
+}
+
+void instrumentManager_SaveConfig(void) /* the configuration is kept with the program */
+{
+	M.iomod = 0;
+	M.ioembedded = 1;
+	M.modified = 1;
+}
+
+void instrumentManager_ReloadDefaultConfig(void) /* back to the instruments of the program file */
+{
+	char p[PATH_MAX];
+	FILE *f;
+	int i;
+	for (i = 1; i < M.nn; i++) if (M.n[i].kind == K_INSTR) drop(i);
+	M.iosel = M.iomod = 0;
+	if (M.file && (f = fopen(path(M.file, p), "r"))) { parse(f, P_IO, 0); fclose(f); }
+}
+
+void instrumentManager_LoadTempIOConfig(void) { instrumentManager_ReloadDefaultConfig(); }
+
+BOOL instrumentManager_IsVisaDllLoadSuccessful(void)
+{
+	void *visa = dlopen("libvisa.so", RTLD_LAZY);
+	if (visa) dlclose(visa);
+	return visa != NULL;
+}
+
+/* ---------------------------------------------------------------- find results and the function and object browser */
+
+void findResults_FindObject(int row)
+{
+	if (row < 0 || row >= M.nfound || !M.n[M.found[row]].kind) return;
+	locate(M.found[row]);
+	M.lastfound = M.found[row];
+}
+
+void findResults_UnHighlightLastFoundObject(void)
+{
+	if (M.lastfound > 0 && M.lastfound < M.nn) M.n[M.lastfound].flags &= ~F_SELECTED;
+	M.lastfound = 0;
+}
+
+/* The object for a browser entry: a call of the user or library function named key (Name or
+ * Library.Name), a Get or Set Variable of the global named key, else the built-in function key. */
+static int fob_object(const char *key, BOOL setProp)
+{
+	char name[600], *proto;
+	int i, o;
+	for (i = 1; i < M.nn && *S(key); i++) {
+		if ((M.n[i].kind != K_UF && M.n[i].kind != K_FUNC) || !live(i)) continue;
+		snprintf(name, sizeof name, "%s.%s", M.n[M.n[i].lib].title, M.n[i].title);
+		if (strcmp(M.n[i].title, key) && strcmp(name, key)) continue;
+		proto = prototype(i);
+		o = create(proto, M.n[M.n[i].lib].libkind, 1, NULL);
+		free(proto);
+		return o;
+	}
+	if (!*S(key)) return 0;
+	return create(key, findvar(0, key) >= 0 ? (setProp ? DEV_SET : DEV_GET) : DEV_BUILT_IN, 0, NULL);
+}
+
+void fobCreateDevice(const char *path, const char *sep, const char *key, BOOL setProp) { if (!running()) fob_object(key, setProp); }
+
+void fobCopyToClipboard(const char *path, const char *sep, const char *key, BOOL setProp) /* to paste later */
+{
+	int modified = M.modified, o = fob_object(key, setProp);
+	if (!o) return;
+	if (M.clip) delete_tree(M.clip);
+	M.clip = copy_tree(o, -1, 0);
+	delete_tree(o);
+	if (M.nundo) free(M.undo[--M.nundo]); /* the program did not change */
+	M.modified = modified;
+}
+
+/* ---------------------------------------------------------------- .NET events, errors, modes */
+
+/* The handler of an event of object Id is the event handler user function Title_Event. */
+H getDotNetEventHandlerUF(H nport, const char *event)
+{
+	char name[600];
+	int o = any(nport), i;
+	if (o <= 0 || !*S(event)) return NULL;
+	snprintf(name, sizeof name, "%s_%s", M.n[o].title, event);
+	for (i = 1; i < M.nn; i++)
+		if (M.n[i].kind == K_UF && (M.n[i].flags & F_EVENT) && live(i) && !strcmp(M.n[i].title, name)) return h(T_NODE, i);
+	return NULL;
+}
+
+/* VARIANTs as the managed side writes them: vt, three reserved words, the value at offset 8.
+ * Strings are BSTRs in Mono's layout here: UTF-16 after a 4-byte byte count. */
+typedef struct { unsigned short vt, r1, r2, r3; union { long long ll; int i; short s; double d; float f; void *p; signed char c; void *pp[2]; } u; } Variant;
+enum { VT_I2 = 2, VT_I4 = 3, VT_R4 = 4, VT_R8 = 5, VT_BSTR = 8, VT_BOOL = 11, VT_I1 = 16, VT_UI1, VT_UI2, VT_UI4, VT_I8, VT_UI8, VT_INT, VT_UINT, VT_BYREF = 0x4000 };
+
+static char *variant_text(const Variant *v)
+{
+	char buf[64] = "", *s;
+	const void *p = v->vt & VT_BYREF ? v->u.p : &v->u;
+	const unsigned short *b;
+	size_t n, i, k = 0;
+	if (!p) return dup("");
+	switch (v->vt & 0xFFF) {
+	case VT_I1: snprintf(buf, sizeof buf, "%d", *(const signed char *)p); break;
+	case VT_UI1: snprintf(buf, sizeof buf, "%u", *(const unsigned char *)p); break;
+	case VT_I2: snprintf(buf, sizeof buf, "%d", *(const short *)p); break;
+	case VT_UI2: snprintf(buf, sizeof buf, "%u", *(const unsigned short *)p); break;
+	case VT_I4: case VT_INT: snprintf(buf, sizeof buf, "%d", *(const int *)p); break;
+	case VT_UI4: case VT_UINT: snprintf(buf, sizeof buf, "%u", *(const unsigned int *)p); break;
+	case VT_I8: snprintf(buf, sizeof buf, "%lld", *(const long long *)p); break;
+	case VT_UI8: snprintf(buf, sizeof buf, "%llu", *(const unsigned long long *)p); break;
+	case VT_R4: snprintf(buf, sizeof buf, "%g", *(const float *)p); break;
+	case VT_R8: snprintf(buf, sizeof buf, "%.17g", *(const double *)p); break;
+	case VT_BOOL: snprintf(buf, sizeof buf, "%s", *(const short *)p ? "True" : "False"); break;
+	case VT_BSTR:
+		b = *(const unsigned short *const *)p;
+		n = b ? ((const unsigned int *)b)[-1] / 2 : 0;
+		s = malloc(n * 3 + 1);
+		for (i = 0; i < n; i++) {
+			unsigned int c = b[i];
+			if (c < 0x80) s[k++] = (char)c;
+			else if (c < 0x800) { s[k++] = (char)(0xC0 | c >> 6); s[k++] = (char)(0x80 | (c & 63)); }
+			else { s[k++] = (char)(0xE0 | c >> 12); s[k++] = (char)(0x80 | (c >> 6 & 63)); s[k++] = (char)(0x80 | (c & 63)); }
+		}
+		s[k] = 0;
+		return s;
+	}
+	return dup(buf);
+}
+
+static void variant_set(Variant *v, const char *s) /* a number, True/False, or a string */
+{
+	char *e;
+	double d = strtod(S(s), &e);
+	const unsigned char *c = (const unsigned char *)S(s);
+	unsigned int *m, n = 0;
+	unsigned short *b;
+	memset(v, 0, sizeof *v);
+	if (*S(s) && !*e) { v->vt = VT_R8; v->u.d = d; return; }
+	if (!strcasecmp(S(s), "true") || !strcasecmp(S(s), "false")) { v->vt = VT_BOOL; v->u.s = (short)(*c == 't' || *c == 'T' ? -1 : 0); return; }
+	m = malloc(4 + (strlen(S(s)) + 1) * 2);
+	b = (unsigned short *)(m + 1);
+	while (*c) {
+		unsigned int u = *c++;
+		if (u >= 0xE0 && c[0] && c[1]) { u = (u & 15) << 12 | (c[0] & 63) << 6 | (c[1] & 63); c += 2; }
+		else if (u >= 0xC0 && c[0]) { u = (u & 31) << 6 | (c[0] & 63); c++; }
+		b[n++] = (unsigned short)u;
+	}
+	b[n] = 0;
+	*m = n * 2;
+	v->vt = VT_BSTR;
+	v->u.p = b;
+}
+
+static void call_uf(int u) /* runs user function u to its end, as a Call object would */
+{
+	int base = M.depth, state = M.state;
+	if (M.depth >= DEPTH) return;
+	push(u);
+	while (M.depth > base) {
+		if (current()) step(1);
+		else if (--M.depth > base) M.pos[M.depth - 1]++;
+	}
+	M.state = state;
+}
+
+/* The event's arguments go to the handler's input terminals in order; its first output terminal
+ * gives the return value. */
+void ConvertVariantToVdcAndCallVeeUserFunction(Variant **args, int count, H nport, const char *handler, Variant *ret, int *byRefs)
+{
+	int u, k, a = 0;
+	char *s;
+	for (u = 1; u < M.nn; u++) if (M.n[u].kind == K_UF && live(u) && !strcmp(M.n[u].title, S(handler))) break;
+	if (u == M.nn) { error(3992, handler); return; }
+	for (k = 0; k < M.nt; k++)
+		if (M.t[k].obj == u && !M.t[k].out && a < count) {
+			s = variant_text(args[a]);
+			free(M.t[k].value);
+			M.t[k].value = s;
+			if (byRefs) byRefs[a] = (args[a]->vt & VT_BYREF) != 0;
+			a++;
+		}
+	call_uf(u);
+	for (k = 0; k < M.nt && ret; k++) if (M.t[k].obj == u && M.t[k].out) { variant_set(ret, M.t[k].value); break; }
+}
+
+void clrErrorReporterReportError(int hresult, const char *dump, const char *stackFile)
+{
+	char p[PATH_MAX], line[1024], msg[PATH_MAX + 64];
+	FILE *f = fopen(path(stackFile, p), "r");
+	while (f && fgets(line, sizeof line, f)) { line[strcspn(line, "\r\n")] = 0; note(line); }
+	if (f) fclose(f);
+	snprintf(msg, sizeof msg, "managed exception 0x%08X, process dump %s", (unsigned int)hresult, S(dump));
+	report("error report", msg);
+}
+
+BOOL servIsDebugMode(void) { return M.debuglevel > 0; }
+BOOL profilerGetEnabled(void) { return M.profiling; }
+
 /* ---------------------------------------------------------------- drawing and native windows only */
 
 #define DRAWS(decl) void decl {}
@@ -1734,7 +2776,6 @@ DRAWS(WatchWindowHideTab(int window))
 DRAWS(WatchWindowSendLeftMouseUpMessageToActiveView(void))
 DRAWS(WatchWindowUpdateTreeNode(const char *p, const char *s, const char *n, H node, int w, int level, int expanding))
 DRAWS(echoBoxDoDragDrop(void))
-DRAWS(instrumentManager_PopulateTreeView(void))
 DRAWS(editInterface_InterfaceProperties(void))
 DRAWS(profilerRefresh(void))
 DRAWS(profilerHelp(void))
@@ -1743,3 +2784,50 @@ DRAWS(profilerCloseWindow(void))
 DRAWS(xyDisplayRefreshBecauseOfTrace(H display))
 DRAWS(activeXAutomationInitItem(H objc))
 DRAWS(activeXAutomationAddListViewItem(H objc, H t))
+DRAWS(showDotNetHelp(H hwnd, const char *assembly, const char *memberType, const char *ns, const char *cls, const char *name))
+DRAWS(workspaceMoreWindows(void))
+DRAWS(appPrintExplorerOnly(void))
+DRAWS(findResults_ActivateFindDialog(void))
+DRAWS(findResults_Help(void))
+DRAWS(fobGotoDotNetBuilder(const char *path, const char *sep, const char *type))
+DRAWS(fobHelp(const char *path, const char *sep, const char *key))
+DRAWS(fobF1Help(void))
+DRAWS(instrumentManager_RefreshInstrumentManager(void))
+DRAWS(instrumentManager_OptionDialog(void))
+DRAWS(instrumentManager_PrintConfig(void))
+DRAWS(instrumentManager_Properties(void))
+DRAWS(instrumentManager_Help(void))
+DRAWS(instrumentManager_LoadSample(void))
+DRAWS(instrumentProperty_ShowAdvancedConfigDialog(void))
+DRAWS(instrumentProperty_ShowGatewayListBox(void))
+DRAWS(instrumentProperty_Help(void))
+DRAWS(editInterface_Help(void))
+DRAWS(activeXControlFreeModel(H model))
+DRAWS(relayoutActiveXControlMenu(void))
+DRAWS(dotNetCOMDialogInitialize(void))
+DRAWS(dotNetCOMDialogFree(void))
+DRAWS(defPrefShowColorCodingDialog(H objc))
+
+/* ---------------------------------------------------------------- handing data to managed windows only
+ * These ask the engine to fill a window or read a dialog's fields by calling the managed side
+ * back (call stack entries, browser tree and lists, colour coding and preference pages, the
+ * instrument tree and the instrument dialog's fields); this stand-in never calls back, so they
+ * change nothing. */
+DRAWS(callStackGetData(void))
+DRAWS(instrumentManager_PopulateTreeView(void))
+DRAWS(fobInitialize(BOOL eventOnly, BOOL userFunctionsOnly))
+DRAWS(fobUpdateFunctionList(const char *path, const char *sep))
+DRAWS(fobUpdateDescription(const char *path, const char *sep, const char *key))
+DRAWS(fobAddGrandsonToNodeInCategory(const char *path, const char *sep, H node))
+DRAWS(ColorCoding_GetInfo(void))
+DRAWS(defPrefRefreshColorFontPage(H objc))
+DRAWS(activeXControlInitItem(H model))
+DRAWS(instrumentProperty_VisaAddressTextChanged(void))
+DRAWS(instrumentProperty_BusTypeChanged(void))
+DRAWS(instrumentProperty_VisaAliasTextChanged(void))
+DRAWS(instrumentProperty_NidaqAddressChanged(void))
+DRAWS(instrumentProperty_NidaqDriverTypeChanged(void))
+DRAWS(instrumentProperty_SiclAddressChanged(void))
+DRAWS(instrumentProperty_InstrumentNameChanged(void))
+DRAWS(instrumentProperty_BoardNumberChanged(BOOL isInstrumentConfig))
+DRAWS(instrumentProperty_DeviceListSelectionChanged(void))
