@@ -551,14 +551,44 @@ namespace Agilent.Vee.Ide.Utilities
         public override System.Windows.Forms.ListViewItem Add(System.Windows.Forms.ListViewItem value)
         {
             // ItemAdded is raised after the base add, with the item the base returned.
-            ListViewItem previousItem = base.Add(value);
+            ListViewItem previousItem = OwnerItems.Add(value);
             RaiseItemAddedEvent(previousItem);
             return previousItem;
+        }
+
+        /// <summary>
+        /// Under Mono a collection made for an owner keeps a list of its own; these hand the work to
+        /// the owner's collection, which is the same list under .NET.
+        /// </summary>
+        public override void Clear()
+        {
+            OwnerItems.Clear();
+        }
+
+        public new int Count
+        {
+            get { return OwnerItems.Count; }
+        }
+
+        public override ListViewItem this[int index]
+        {
+            get { return OwnerItems[index]; }
+            set { OwnerItems[index] = value; }
+        }
+
+        public new System.Collections.IEnumerator GetEnumerator()
+        {
+            return OwnerItems.GetEnumerator();
         }
 
         #endregion
 
         #region private helper methods
+        private ListView.ListViewItemCollection OwnerItems
+        {
+            get { return ((ListView)m_owner).Items; }
+        }
+
         /// <summary>
         /// Raises an item added event. This event is called when an item is added to the collection
         /// </summary>

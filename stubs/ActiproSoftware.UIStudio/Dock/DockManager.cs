@@ -758,7 +758,12 @@ namespace ActiproSoftware.UIStudio.Dock
         public void LoadToolWindowLayoutFromFile(string path)
         {
             XmlDocument doc = new XmlDocument();
-            doc.Load(path);
+            // Read through a stream: a path given to Load is taken as a URI, whose backslashes
+            // name another file than the one written.
+            using (System.IO.Stream stream = System.IO.File.OpenRead(path))
+            {
+                doc.Load(stream);
+            }
             if (doc.DocumentElement.Name != "ToolWindowLayout")
             {
                 throw new XmlException(path + " holds no tool window layout.");
