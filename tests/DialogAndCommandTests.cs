@@ -1,5 +1,4 @@
 using System;
-using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Runtime.ExceptionServices;
@@ -33,6 +32,7 @@ namespace Agilent.Vee.Tests
 
         public void Dispose()
         {
+            VeerunNativeMethods.dbgStop();
             VeerunNativeMethods.workspaceOpenFile(m_ide.Program);
             Directory.Delete(m_folder, true);
         }
@@ -302,7 +302,7 @@ namespace Agilent.Vee.Tests
         }
 
         [Fact]
-        public void RecentFilesAreKeptInTheUserSettingsAndOpenTheirProgram()
+        public void RecentFilesWindowsAndControlsListsFillTheirMenus()
         {
             IUserSettings settings = (IUserSettings)ServiceManager.Instance.GetService(typeof(SUserSettings));
             string savedList = settings.Read(UserSettingSection.PropertiesSetting, "MruFiles", string.Empty);
@@ -340,6 +340,17 @@ namespace Agilent.Vee.Tests
                 Assert.Equal("&1 Main", window.Caption);
                 m_ide.Raise(window.FullName);
                 mruWindows.RemoveAll();
+
+                // Recent .NET controls: a control used again moves to the top instead of standing twice.
+                IMruControls controls = (IMruControls)ServiceManager.Instance.GetService(typeof(SMruBuiltInDotNetControls));
+                ICommandExpanderButton common = (ICommandExpanderButton)m_ide.CommandBarManager.Commands["WinFormsControls.Common.CommonControls"];
+                foreach (string control in new[] { "Button", "CheckBox", "Button" })
+                {
+                    controls.Add(control, "createEvo:", "System.Windows.Forms." + control, "System.Windows.Forms");
+                }
+                Assert.Equal(new[] { "Button", "CheckBox" }, common.CommandLinks.Cast<ICommandLink>().Select(l => l.Command.Caption));
+                controls.RemoveAll();
+                Assert.Empty(common.CommandLinks);
             }
             finally
             {
