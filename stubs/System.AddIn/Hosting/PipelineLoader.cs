@@ -139,7 +139,7 @@ namespace System.AddIn.Hosting
                 int before = found.Count;
                 try
                 {
-                    foreach (Type type in LoadFile(files[i]).GetTypes())
+                    foreach (Type type in TypesOf(LoadFile(files[i])))
                     {
                         if (IsSegment(type, kinds[i]))
                         {
@@ -183,6 +183,22 @@ namespace System.AddIn.Hosting
             AddProbeFolders(folders);
             object addIn = Activator.CreateInstance(LoadFile(addInFile).GetType(addInType, true));
             return (IContract)Construct(LoadFile(adapterFile).GetType(adapterType, true), viewTypeId, addIn);
+        }
+
+        /// <summary>
+        /// The assembly's types, leaving out those this runtime cannot load (their base type is in
+        /// an assembly it lacks), so that the file's other segments are still found.
+        /// </summary>
+        private static Type[] TypesOf(Assembly assembly)
+        {
+            try
+            {
+                return assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                return Array.FindAll(e.Types, type => type != null);
+            }
         }
 
         private static bool IsSegment(Type type, SegmentKind kind)

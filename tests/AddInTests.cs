@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Agilent.Vee.Ide;
+using Agilent.Vee.Ide.Dialogs;
+using Agilent.Vee.Ide.Services;
+using Agilent.Vee.ObjectModel;
+using Agilent.Vee.Services;
+using Xunit;
+
+namespace Agilent.Vee.Tests
+{
+    /// <summary>
+    /// The example add-in (examples/ExampleAddIn) installed in the user's add-in configuration
+    /// folder, loaded and unloaded through the add-in pipeline laid out in bin/.
+    /// </summary>
+    [Collection("Development environment")]
+    public class AddInTests : IDisposable
+    {
+        private static readonly string s_home = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+
+        /// <summary>
+        /// The user's add-in configuration folder (the first that AddInConfigFile names), after
+        /// its two parents.
+        /// </summary>
+        private static readonly string[] s_folders = { s_home + @"\Keysight", s_home + @"\Keysight\Keysight VEE 9.3", s_home + @"\Keysight\Keysight VEE 9.3\Addins\" };
+
+        private readonly DevelopmentEnvironment m_ide;
+        private readonly bool[] m_existed;
+        private readonly List<string> m_installed = new List<string>();
+
+        public AddInTests(DevelopmentEnvironment ide)
+        {
+            m_ide = ide;
+            m_existed = s_folders.Select(Directory.Exists).ToArray();
+        }
+
+        private static string ExampleAssembly
+        {
+            get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ExampleAddIn.dll"); }
+        }
+
+        [Fact]
+        public void TheExampleAddInLoadsFromItsConfigurationFolderAndUnloads()
+        {
+            Install("ExampleAddIn.addin");
+            OutputWindow outputWindow = (OutputWindow)ServiceManager.Instance.GetService(typeof(SOutputWindow));
+
+            SetAvailable("Example Add-In", true);
+            Assert.True(m_ide.CommandBarManager.Commands.Contains("ExampleAddIn.SayHello"));
+            Assert.True(m_ide.CommandBarManager.CommandBars["Tools"].CommandLinks.Contains("ExampleAddIn.SayHello"));
+            OutputWindowPane pane = (OutputWindowPane)outputWindow.GetPane("Example Add-In");
+            m_ide.Raise("ExampleAddIn.SayHello");
+            Assert.Contains("Hello from the ExampleAddIn.SayHello command.", pane.Lines);
+
+            SetAvailable("Example Add-In", false);
+            Assert.False(m_ide.CommandBarManager.Commands.Contains("ExampleAddIn.SayHello"));
+            Assert.False(m_ide.CommandBarManager.CommandBars["Tools"].CommandLinks.Contains("ExampleAddIn.SayHello"));
+            Assert.DoesNotContain(outputWindow.Panes, p => p.Name == "Example Add-In");
+        }
+
+        [Fact]
+        public void AnAddInWhoseClassIsNotInItsAssemblyGivesNull()
+        {
+            Assert.Null(new AddInLoader().LoadAddIn(ExampleAssembly, "ExampleAddIn.NoSuchAddIn"));
+        }
+
+        /// <summary>
+        /// Writes the example's configuration file into the configuration folder, naming the
+        /// built assembly by its full path.
+        /// </summary>
+        private void Install(string configurationFile)
+        {
+            Directory.CreateDirectory(s_folders[2]);
+            string text = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, configurationFile));
+            string file = Path.Combine(s_folders[2], configurationFile);
+            File.WriteAllText(file, text.Replace(">ExampleAddIn.dll<", ">" + ExampleAssembly + "<"));
+            m_installed.Add(file);
+        }
+
+        /// <summary>Takes away the configuration files and the folders that Install made.</summary>
+        public void Dispose()
+        {
+            m_installed.ForEach(File.Delete);
+            for (int i = s_folders.Length - 1; i >= 0; i--)
+            {
+                if (!m_existed[i] && Directory.Exists(s_folders[i]))
+                {
+                    Directory.Delete(s_folders[i]);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Ticks or clears the add-in's Available box in the Add-In Manager dialog and presses OK.
+        /// </summary>
+        private static void SetAvailable(string friendlyName, bool available)
+        {
+            EventHandler whenShown = null;
+            whenShown = delegate
+            {
+                AddInManagerDialog dialog = Application.OpenForms.OfType<AddInManagerDialog>().FirstOrDefault();
+                if (dialog == null)
+                {
+                    return;
+                }
+                Application.Idle -= whenShown;
+                ListView list = Controls(dialog).OfType<ListView>().Single();
+                list.Items.Cast<AddinListViewItem>().Single(item => item.Text == friendlyName).Available = available;
+                Controls(dialog).OfType<Button>().Single(button => button.Text == "OK").PerformClick();
+            };
+            Application.Idle += whenShown;
+            AddInManager.Instance.ShowAddInManagerDialog();
+        }
+
+        private static Control[] Controls(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(Controls(child))).ToArray();
+        }
+    }
+}
