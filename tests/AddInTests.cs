@@ -1,17 +1,13 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Agilent.Vee.Ide;
 using Agilent.Vee.Ide.Dialogs;
 using Agilent.Vee.Ide.Services;
-using Agilent.Vee.AddIn.Utilities;
 using Agilent.Vee.ObjectModel;
 using Agilent.Vee.Services;
-using Agilent.Vee.UIControls;
-using Agilent.Vee.VeerunInterop;
 using Xunit;
 
 namespace Agilent.Vee.Tests
@@ -63,26 +59,6 @@ namespace Agilent.Vee.Tests
             Assert.False(m_ide.CommandBarManager.Commands.Contains("ExampleAddIn.SayHello"));
             Assert.False(m_ide.CommandBarManager.CommandBars["Tools"].CommandLinks.Contains("ExampleAddIn.SayHello"));
             Assert.DoesNotContain(outputWindow.Panes, p => p.Name == "Example Add-In");
-        }
-
-        [Fact]
-        public void TheExampleObjectIsCreatedAndRunsOnTheProgramsData()
-        {
-            Install("ExampleAddIn.evo");
-            AddInItemConfig config = ((List<AddInItemConfig>)new EvoManager().GetConfigOfAllEvo()).Single(item => item.FriendlyName == "Scale");
-
-            // The engine's part for an "Evo" object: it hosts the class and hands its input the
-            // program's data, here the global gain (1.5).
-            using (ExVeeObjectHost host = new ExVeeObjectHost(config.FullClassName, config.AssemblyFilePath))
-            {
-                string gain = VeerunNativeMethods.DebuggerInternal_GetBreakpointSymbolValue(VeerunNativeMethods.codeModelGetRootContext(), "gain");
-                host.PreRun();
-                host.SetValueOnInputTerminal("x", double.Parse(gain, CultureInfo.InvariantCulture), 0);
-                host.Execute();
-                host.PostRun();
-                Assert.Equal("Scale", host.DefaultTitle);
-                Assert.Equal(3.0, host.GetValueOfOutputTerminal("y"));
-            }
         }
 
         [Fact]

@@ -11,11 +11,11 @@ using EventHandler = System.EventHandler;
 namespace Agilent.Vee.HostSideAdapter
 {
     /// <summary>
-    /// Presents an add-in object to the host as a Windows Forms control, hosting the add-in's
-    /// control inside this one while forwarding every other member to the contract.
+    /// Presents an add-in object to the host as a Windows Forms control, hosting the add-in's WPF
+    /// visual inside this ElementHost while forwarding every other member to the contract.
     /// </summary>
     [HostAdapter]
-    class IExtensibleVeeObjectContractToViewHostAdapter : System.Windows.Forms.UserControl, IExtensibleVeeObject
+    class IExtensibleVeeObjectContractToViewHostAdapter : System.Windows.Forms.Integration.ElementHost, IExtensibleVeeObject
     {
         /// <summary>
         /// The contract lives on the add-in side; every member below is a call across the isolation
@@ -37,14 +37,9 @@ namespace Agilent.Vee.HostSideAdapter
                 new System.AddIn.Pipeline.ContractHandle(m_contract);
 
 
-            // The add-in's control arrives as its window handle; a control of this domain fills
-            // this one (WPF's ElementHost, which hosted any window, does not run under Mono).
-            Control child = Control.FromHandle(contract.GetControl().GetHandle());
-            if (child != null)
-            {
-                child.Dock = DockStyle.Fill;
-                this.Controls.Add(child);
-            }
+            // The add-in's control arrives as a contract and is turned back into a WPF element
+            // here, so the WPF element tree runs inside a Windows Forms host.
+            this.Child = (System.Windows.UIElement)FrameworkElementAdapters.ContractToViewAdapter(contract.GetControl());
 
             // The event sinks are created once and reused, so the same sink object is passed to
             // both the add and the remove calls on the contract.
@@ -165,7 +160,7 @@ namespace Agilent.Vee.HostSideAdapter
         }
 
         /// <summary>
-        /// The adapter itself is the control, because it already derives from UserControl.
+        /// The adapter itself is the control, because it already derives from ElementHost.
         /// </summary>
         public System.Windows.Forms.Control GetControl()
         {
