@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using Agilent.Vee.AddIn.Utilities;
 using Agilent.Vee.Ide;
 using Agilent.Vee.Ide.Dialogs;
 using Agilent.Vee.Ide.Services;
@@ -25,7 +27,14 @@ namespace Agilent.Vee.Tests
         /// The user's add-in configuration folder (the first that AddInConfigFile names), after
         /// its two parents.
         /// </summary>
-        private static readonly string[] s_folders = { s_home + @"\Keysight", s_home + @"\Keysight\Keysight VEE 9.3", s_home + @"\Keysight\Keysight VEE 9.3\Addins\" };
+        private static readonly string[] s_folders = ConfigurationFolderAndParents();
+
+        private static string[] ConfigurationFolderAndParents()
+        {
+            string subfolder = (string)typeof(AddInConfigFile).GetField("c_addinSubfolder", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            string[] parts = subfolder.Trim('\\').Split('\\');
+            return new string[] { s_home + @"\" + parts[0], s_home + @"\" + parts[0] + @"\" + parts[1], s_home + subfolder };
+        }
 
         private readonly DevelopmentEnvironment m_ide;
         private readonly bool[] m_existed;
