@@ -154,7 +154,8 @@ namespace Agilent.Vee.Ide.Services
 		#endregion
 
 		/// <summary>
-		/// Has the engine fill the browser with every category; the tree is then shown expanded.
+		/// Has the engine fill the browser with every category; the tree is then shown expanded,
+		/// once the engine has given it its categories.
 		/// </summary>
 		public void Initialize()
 		{
@@ -164,7 +165,7 @@ namespace Agilent.Vee.Ide.Services
 			{
 				IsEventOnly(this, new BoolEventArgs(false));
 			}
-			if (InitializeCompleted != null)
+			if (InitializeCompleted != null && m_categoryTree.Count > 0)
 			{
 				InitializeCompleted(this, EventArgs.Empty);
 			}

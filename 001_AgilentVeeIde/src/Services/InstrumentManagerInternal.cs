@@ -164,13 +164,19 @@ namespace Agilent.Vee.Ide.Services
 		}
 
 		/// <summary>
-		/// Opens the web page of the selected LAN instrument in the LXI web browser window.
+		/// Opens the web page of the selected LAN instrument in the LXI web browser window, which
+		/// its command shows first.
 		/// </summary>
 		public void RequestOpenLxiWebpage()
 		{
 			string host = GetSelectedDeviceHost();
 			if (host != null)
 			{
+				ICommandBarManager commandBarManager = VeerServices.ServiceManager.Instance.GetService(typeof(SCommandBarManager)) as ICommandBarManager;
+				if (commandBarManager != null)
+				{
+					commandBarManager.RaiseCommand("View.LxiWebBrowser");
+				}
 				LxiWebBrowserWindowService.NavigateTo("http://" + host);
 			}
 		}

@@ -181,6 +181,10 @@ namespace Agilent.Vee.Ide.ToolWindows
             set
             {
                 this.m_findResultBindingSource.DataSource = value;
+                // The grid binds its columns to the rows' properties when its own data source is
+                // set (Mono's grid only then), so it is given the binding source again.
+                this.m_findResultDataGridView.DataSource = null;
+                this.m_findResultDataGridView.DataSource = this.m_findResultBindingSource;
             }
         }
 

@@ -35,7 +35,7 @@ namespace Agilent.Vee.Ide.ToolWindows
 					{
 						service = new Agilent.Vee.Ide.Services.OutputWindow();
 						ServiceManager.Instance.AddService(
-							typeof(Agilent.Vee.Ide.Services.OutputWindow),
+							typeof(SOutputWindow),
 							service 
 							);
 					}
