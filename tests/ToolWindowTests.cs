@@ -201,14 +201,9 @@ namespace Agilent.Vee.Tests
             ToolStripButton webPage = Field<ToolStripButton>(control, "m_lxiWebBrowserBtn");
             try
             {
-                // The engine fills the tree with the program's instruments, the handle as data.
-                IInstrumentManagerInternal manager = (IInstrumentManagerInternal)ServiceManager.Instance.GetService(typeof(SInstrumentManagerInternal));
-                manager.IOClearTreeView();
-                IntPtr root = manager.IOInsertItem("My Configuration", IntPtr.Zero, IntPtr.Zero, (int)IMNodeImage.RootImage);
-                IntPtr lan = manager.IOInsertItem("TCPIP0", IntPtr.Zero, root, (int)IMNodeImage.LanInterfaceImage);
-                IntPtr scope = manager.IOInsertItem("scope", Instrument("TCPIP0::192.168.1.5::inst0::INSTR"), lan, (int)IMNodeImage.InstrumentImage);
-                IntPtr gpib = manager.IOInsertItem("GPIB0", IntPtr.Zero, root, (int)IMNodeImage.ComInterfaceImage);
-                IntPtr dmm = manager.IOInsertItem("dmm", Instrument("GPIB0::22::INSTR"), gpib, (int)IMNodeImage.InstrumentImage);
+                IInstrumentManagerInternal manager = InstrumentManager;
+                IntPtr lan, scope, gpib, dmm;
+                FillInstrumentTree(out lan, out scope, out gpib, out dmm);
                 Assert.Equal(new[] { "GPIB0", "TCPIP0" }, tree.Nodes[0].Nodes.Cast<TreeNode>().Select(node => node.Text));
                 Assert.Equal(dmm, manager.IOGetChildItem(gpib));
                 Assert.Equal(scope, manager.IOGetChildItem(lan));
@@ -223,13 +218,139 @@ namespace Agilent.Vee.Tests
                 LxiBrowserWindowControl browser = (LxiBrowserWindowControl)WindowManager.ToolWindows[ToolWindowId.LxiWebBrowserWindow].ChildControl;
                 TabControl pages = Field<TabControl>(browser, "m_pageTabControl");
                 Assert.Contains("http://192.168.1.5", Field<ComboBox>(browser, "m_cmbAddress").Items.Cast<string>());
-                Field<ToolStrip>(browser, "m_toolStrip").Items.Cast<ToolStripItem>().First(item => item.Name == "m_StopTabButton").PerformClick();
-                Field<ToolStrip>(browser, "m_toolStrip").Items.Cast<ToolStripItem>().First(item => item.Name == "m_CloseTabButton").PerformClick();
+                Click(Field<ToolStrip>(browser, "m_toolStrip"), "m_StopTabButton");
                 Close(ToolWindowId.LxiWebBrowserWindow);
             }
             finally
             {
                 Close(ToolWindowId.InstrumentManagerWindow);
+            }
+        }
+
+        [Fact]
+        public void InstrumentManagerDialogsEditAnInstrumentItsGatewayAndAnInterface()
+        {
+            Open("IO.InstrumentManager", ToolWindowId.InstrumentManagerWindow);
+            IInstrumentManagerInternal manager = InstrumentManager;
+            try
+            {
+                IntPtr lan, scope, gpib, dmm;
+                FillInstrumentTree(out lan, out scope, out gpib, out dmm);
+
+                // The engine fills the instrument dialog with the selected instrument and reads it
+                // back; the SICL address takes digits only.
+                manager.IOSelectItem(scope);
+                manager.IOInstrAddBusType("GPIB", 1);
+                manager.IOInstrAddBusType("LAN", 6);
+                manager.IOInstrInitialBusType(6);
+                manager.IOInstrSetInstrName("scope");
+                manager.IOInstrSetVisaAddress(Marshal.PtrToStringAnsi(VeerunNativeMethods.instrumentManager_GetSelectDeviceAddress()));
+                int busType = -1;
+                bool letterTaken = true, digitTaken = false;
+                WhenShown<IOInstrumentEditDialog>(dialog =>
+                {
+                    busType = manager.IOInstrGetBusTypeValue();
+                    TextBox sicl = Field<TextBox>(dialog, "m_siclAddress");
+                    KeyPressEventArgs letter = new KeyPressEventArgs('x'), digit = new KeyPressEventArgs('7');
+                    Raise(sicl, "OnKeyPress", letter);
+                    Raise(sicl, "OnKeyPress", digit);
+                    letterTaken = !letter.Handled;
+                    digitTaken = !digit.Handled;
+                    Field<TextBox>(dialog, "m_instrName").Text = "scope2";
+                    Field<Button>(dialog, "m_okButton").PerformClick();
+                });
+                Assert.True(manager.IOInstrPropEditDlg());
+                Assert.Equal(6, busType);
+                Assert.False(letterTaken);
+                Assert.True(digitTaken);
+                Assert.Equal("scope2", manager.IOInstrGetInstrName());
+                Assert.Equal("TCPIP0::192.168.1.5::inst0::INSTR", manager.IOInstrGetVisaAddress());
+
+                manager.IOInstrAddGateway("This host");
+                manager.IOInstrAddGateway("vxi-gateway");
+                manager.IOInstrSetGatewaySelection("vxi-gateway");
+                WhenShown<IOShowGatewayListDialog>(dialog => Field<Button>(dialog, "m_okButton").PerformClick());
+                Assert.True(manager.IOInstrShowGatewaySelectionDialog());
+                Assert.Equal("vxi-gateway", manager.IOInstrGetGatewaySelection());
+
+                // An initial bus type the list lacks selects its first entry.
+                manager.IOInterfaceSelectAddBusType("GPIB", 1);
+                manager.IOInterfaceSelectAddBusType("LAN", 6);
+                manager.IOInterfaceSelectInitialBusTypeValue(99);
+                WhenShown<IOInterfaceSelectDialog>(dialog => Field<Button>(dialog, "m_okButton").PerformClick());
+                Assert.Equal(1, manager.IOInterfaceSelectShowDialog());
+
+                // Properties of the GPIB interface: a board number the engine refuses is put back.
+                manager.IOSelectItem(gpib);
+                int refused = -1, taken = -1;
+                WhenShown<IOInterfaceEditDialog>(dialog =>
+                {
+                    manager.IOInterfaceEditAddBusType("GPIB", 1);
+                    manager.IOInterfaceEditSetBoardNumber(0);
+                    NumericUpDown board = Field<NumericUpDown>(dialog, "m_editInterfaceAddressNumericUpDown");
+                    board.Value = 150;
+                    refused = manager.IOInterfaceEditGetBoardNumber();
+                    board.Value = 7;
+                    taken = manager.IOInterfaceEditGetBoardNumber();
+                    Assert.Equal(1, manager.IOInterfaceEditGetBusType());
+                    Field<Button>(dialog, "m_okButton").PerformClick();
+                });
+                Assert.True(manager.IOInterfaceEditShowDialog());
+                Assert.Equal(0, refused);
+                Assert.Equal(7, taken);
+
+                WhenShown<IOInstrumentSetting>(dialog =>
+                {
+                    Field<RadioButton>(dialog, "m_radioDetectN").Checked = true;
+                    Field<Button>(dialog, "m_okButton").PerformClick();
+                });
+                Assert.True(manager.IOShowAutoConfig(true, false));
+                Assert.True(manager.IOGetAutoConfigCheckIDNResult());
+                Assert.True(manager.IOGetAutoConfigMultiDetectResult());
+            }
+            finally
+            {
+                Close(ToolWindowId.InstrumentManagerWindow);
+            }
+        }
+
+        [Fact]
+        public void LxiWebBrowserFromItsCommandShowsAPageInANewTab()
+        {
+            LxiBrowserWindowControl control = (LxiBrowserWindowControl)Open("View.LxiWebBrowser", ToolWindowId.LxiWebBrowserWindow);
+            TabControl pages = Field<TabControl>(control, "m_pageTabControl");
+            ToolStrip toolStrip = Field<ToolStrip>(control, "m_toolStrip");
+            Button go = Field<Button>(control, "m_buttonGo");
+            string page = Path.Combine(m_ide.Home, "scope.html");
+            File.WriteAllText(page, "<html><head><title>scope</title></head><body>TCPIP0::192.168.1.5::inst0::INSTR</body></html>");
+            string url = new Uri(page).AbsoluteUri;
+            try
+            {
+                int tabs = pages.TabCount;
+                Click(toolStrip, "m_NewTabButton");
+                Assert.Equal(tabs + 1, pages.TabCount);
+
+                // Go without an address goes nowhere; with one the page opens in the tab.
+                control.m_cmbAddress.Text = string.Empty;
+                go.PerformClick();
+                Assert.DoesNotContain(url, control.m_cmbAddress.Items.Cast<string>());
+                control.m_cmbAddress.Text = url;
+                go.PerformClick();
+                for (int i = 0; i < 100 && pages.SelectedTab.Text != "scope"; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(50);
+                }
+                Assert.Equal("scope", pages.SelectedTab.Text);
+                Assert.Equal(url, control.m_cmbAddress.Text);
+                Assert.Contains(url, control.m_cmbAddress.Items.Cast<string>());
+
+                Click(toolStrip, "m_CloseTabButton");
+                Assert.Equal(tabs, pages.TabCount);
+            }
+            finally
+            {
+                Close(ToolWindowId.LxiWebBrowserWindow);
             }
         }
 
@@ -274,6 +395,26 @@ namespace Agilent.Vee.Tests
             {
                 Close(ToolWindowId.FunctionAndObjectBrowserWindow);
             }
+        }
+
+        private static IInstrumentManagerInternal InstrumentManager
+        {
+            get { return (IInstrumentManagerInternal)ServiceManager.Instance.GetService(typeof(SInstrumentManagerInternal)); }
+        }
+
+        /// <summary>
+        /// Fills the instrument manager's tree as the engine does, with the program's instruments
+        /// and their handles as item data.
+        /// </summary>
+        private static void FillInstrumentTree(out IntPtr lan, out IntPtr scope, out IntPtr gpib, out IntPtr dmm)
+        {
+            IInstrumentManagerInternal manager = InstrumentManager;
+            manager.IOClearTreeView();
+            IntPtr root = manager.IOInsertItem("My Configuration", IntPtr.Zero, IntPtr.Zero, (int)IMNodeImage.RootImage);
+            lan = manager.IOInsertItem("TCPIP0", IntPtr.Zero, root, (int)IMNodeImage.LanInterfaceImage);
+            scope = manager.IOInsertItem("scope", Instrument("TCPIP0::192.168.1.5::inst0::INSTR"), lan, (int)IMNodeImage.InstrumentImage);
+            gpib = manager.IOInsertItem("GPIB0", IntPtr.Zero, root, (int)IMNodeImage.ComInterfaceImage);
+            dmm = manager.IOInsertItem("dmm", Instrument("GPIB0::22::INSTR"), gpib, (int)IMNodeImage.InstrumentImage);
         }
 
         private static IWindowManager WindowManager
@@ -354,6 +495,12 @@ namespace Agilent.Vee.Tests
                 }
             }
             throw new MissingFieldException(owner.GetType().Name, name);
+        }
+
+        /// <summary>Clicks a button of a tool strip that handles its items' clicks.</summary>
+        private static void Click(ToolStrip toolStrip, string item)
+        {
+            Raise(toolStrip, "OnItemClicked", new ToolStripItemClickedEventArgs(toolStrip.Items[item]));
         }
 
         /// <summary>Raises a control's event as the user's action does (On... method).</summary>
