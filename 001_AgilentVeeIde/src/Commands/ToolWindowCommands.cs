@@ -1,6 +1,7 @@
 using Agilent.Vee.Ide.Properties;
+using Agilent.Vee.Ide.Services;
 using Agilent.Vee.Ide.ToolWindows;
-using Agilent.Vee.VeerunInterop;
+using Agilent.Vee.Services;
 
 namespace Agilent.Vee.Ide.Commands
 {
@@ -45,12 +46,12 @@ namespace Agilent.Vee.Ide.Commands
         }
 
         /// <summary>
-        /// The engine fills the browser for the mode it is started in; the window then shows it.
+        /// The window is shown, then the engine fills it for the mode it is opened in.
         /// </summary>
         protected override void ExecuteCore()
         {
-            VeerunNativeMethods.fobInitialize(false, false);
             base.ExecuteCore();
+            ((FOBInternal)ServiceManager.Instance.GetService(typeof(SFOBInternal))).Initialize(false, false);
         }
     }
 
@@ -68,8 +69,8 @@ namespace Agilent.Vee.Ide.Commands
 
         protected override void ExecuteCore()
         {
-            VeerunNativeMethods.fobInitialize(true, false);
             base.ExecuteCore();
+            ((FOBInternal)ServiceManager.Instance.GetService(typeof(SFOBInternal))).Initialize(true, false);
         }
     }
 
@@ -87,8 +88,8 @@ namespace Agilent.Vee.Ide.Commands
 
         protected override void ExecuteCore()
         {
-            VeerunNativeMethods.fobInitialize(false, true);
             base.ExecuteCore();
+            ((FOBInternal)ServiceManager.Instance.GetService(typeof(SFOBInternal))).Initialize(false, true);
         }
     }
 }

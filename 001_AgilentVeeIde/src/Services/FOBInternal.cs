@@ -75,6 +75,8 @@ namespace Agilent.Vee.Ide.Services
 		private CategoryUpdateMode m_modifyType;
 		private bool m_isModifyingFunctionList;
 		private bool m_activated;
+		private bool m_eventOnly;
+		private bool m_userFunctionsOnly;
 		private FobState m_fobMode = FobState.NONE;
 		private string m_funcString = string.Empty;
 		private string m_description = string.Empty;
@@ -154,21 +156,31 @@ namespace Agilent.Vee.Ide.Services
 		#endregion
 
 		/// <summary>
-		/// Has the engine fill the browser with every category; the tree is then shown expanded,
-		/// once the engine has given it its categories.
+		/// Has the engine fill the browser in the mode it was last opened in (every category at
+		/// first); the tree is then shown expanded, once the engine has given it its categories.
 		/// </summary>
 		public void Initialize()
 		{
 			m_fobMode = FobState.INITIALIZED;
-			VeerunNativeMethods.fobInitialize(false, false);
+			VeerunNativeMethods.fobInitialize(m_eventOnly, m_userFunctionsOnly);
 			if (IsEventOnly != null)
 			{
-				IsEventOnly(this, new BoolEventArgs(false));
+				IsEventOnly(this, new BoolEventArgs(m_eventOnly));
 			}
 			if (InitializeCompleted != null && m_categoryTree.Count > 0)
 			{
 				InitializeCompleted(this, EventArgs.Empty);
 			}
+		}
+
+		/// <summary>
+		/// Fills the browser with the events only, the user functions only, or every category.
+		/// </summary>
+		public void Initialize(bool eventOnly, bool userFunctionsOnly)
+		{
+			m_eventOnly = eventOnly;
+			m_userFunctionsOnly = userFunctionsOnly;
+			Initialize();
 		}
 
 		/// <summary>
