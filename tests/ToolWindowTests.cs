@@ -114,21 +114,21 @@ namespace Agilent.Vee.Tests
                 Raise(list, "OnColumnClick", new ColumnClickEventArgs(0));
                 Field<ToolStripButton>(control, "m_buttonSaveProfiler").PerformClick();
                 string[] rows = File.ReadAllLines(results).Skip(1).ToArray();
-                Assert.Contains("Main/Scale reading,1,", rows.Select(row => row.Substring(0, row.IndexOf(',', row.IndexOf(',') + 1) + 1)));
+                Assert.Contains(rows, row => row.StartsWith("Main/Scale reading,1,"));
+                Assert.Contains(rows, row => row.StartsWith("Offset/Add offset,1,"));
                 string[] names = rows.Select(row => row.Split(',')[0]).ToArray();
                 string[] titles = names.Select(name => name.Split('/').Last()).ToArray();
-                Assert.Contains("Main/Scale reading", names);
-                Assert.Contains("Offset/Add offset", names);
                 Assert.Equal(titles.OrderByDescending(title => title, StringComparer.Ordinal), titles);
 
                 // The engine lists the rows; a double-click with none selected does nothing, on a
                 // row it shows that object.
+                IProfilerInternal profiler = (IProfilerInternal)ServiceManager.Instance.GetService(typeof(SProfilerInternal));
                 for (int row = 0; row < rows.Length; row++)
                 {
                     string[] cells = rows[row].Split(',');
                     for (int column = 0; column < cells.Length; column++)
                     {
-                        ((IProfilerInternal)ServiceManager.Instance.GetService(typeof(SProfilerInternal))).SetProfilerData(cells[column], row, column, 1, (IntPtr)(row + 1));
+                        profiler.SetProfilerData(cells[column], row, column, 1, (IntPtr)(row + 1));
                     }
                 }
                 Assert.Equal(names, list.Items.Cast<ListViewItem>().Select(item => item.Text));
@@ -216,8 +216,7 @@ namespace Agilent.Vee.Tests
                 Assert.True(webPage.Enabled);
                 webPage.PerformClick();
                 LxiBrowserWindowControl browser = (LxiBrowserWindowControl)WindowManager.ToolWindows[ToolWindowId.LxiWebBrowserWindow].ChildControl;
-                TabControl pages = Field<TabControl>(browser, "m_pageTabControl");
-                Assert.Contains("http://192.168.1.5", Field<ComboBox>(browser, "m_cmbAddress").Items.Cast<string>());
+                Assert.Contains("http://192.168.1.5", browser.m_cmbAddress.Items.Cast<string>());
                 Click(Field<ToolStrip>(browser, "m_toolStrip"), "m_StopTabButton");
                 Close(ToolWindowId.LxiWebBrowserWindow);
             }
@@ -282,7 +281,7 @@ namespace Agilent.Vee.Tests
 
                 // Properties of the GPIB interface: a board number the engine refuses is put back.
                 manager.IOSelectItem(gpib);
-                int refused = -1, taken = -1;
+                int refused = -1, taken = -1, interfaceBusType = -1;
                 WhenShown<IOInterfaceEditDialog>(dialog =>
                 {
                     manager.IOInterfaceEditAddBusType("GPIB", 1);
@@ -292,12 +291,13 @@ namespace Agilent.Vee.Tests
                     refused = manager.IOInterfaceEditGetBoardNumber();
                     board.Value = 7;
                     taken = manager.IOInterfaceEditGetBoardNumber();
-                    Assert.Equal(1, manager.IOInterfaceEditGetBusType());
+                    interfaceBusType = manager.IOInterfaceEditGetBusType();
                     Field<Button>(dialog, "m_okButton").PerformClick();
                 });
                 Assert.True(manager.IOInterfaceEditShowDialog());
                 Assert.Equal(0, refused);
                 Assert.Equal(7, taken);
+                Assert.Equal(1, interfaceBusType);
 
                 WhenShown<IOInstrumentSetting>(dialog =>
                 {
@@ -390,6 +390,7 @@ namespace Agilent.Vee.Tests
                 Field<ToolStripButton>(control, "m_buttonCall").PerformClick();
                 Assert.Equal(new[] { "Scale" }, Selected().Select(name => name.Split('(')[0]));
                 m_ide.Raise("Edit.Undo");
+                Assert.Empty(Selected());
             }
             finally
             {
@@ -478,7 +479,14 @@ namespace Agilent.Vee.Tests
                 if (dialog != null)
                 {
                     Application.Idle -= handler;
-                    act(dialog);
+                    try
+                    {
+                        act(dialog);
+                    }
+                    finally
+                    {
+                        dialog.Close();
+                    }
                 }
             };
             Application.Idle += handler;
