@@ -1853,12 +1853,31 @@ void httpStopServer(void) { M.httpon = 0; }
 
 H workspaceLoadManagedImageFromResource(const char *name) { return blank_hbitmap(16, 16, 0); }
 
-BOOL MiniMapWindowGetBMP(H *bmp, int *top, int *left, int *height, int *width)
+/* The mini map: the active window's workspace reaches past its objects by a margin and is at
+ * least the detail view, whose size this stand-in, drawing nothing, takes as 320 by 240. */
+#define VIEW_W 320
+#define VIEW_H 240
+static void workspace_size(int *w, int *h)
 {
+	int i;
+	*w = VIEW_W; *h = VIEW_H;
+	for (i = 1; i < M.nn; i++)
+		if ((M.n[i].kind == K_OBJ || M.n[i].kind == K_UO) && M.n[i].parent == M.active && live(i)) {
+			if (M.n[i].x + M.n[i].w + 20 > *w) *w = M.n[i].x + M.n[i].w + 20;
+			if (M.n[i].y + M.n[i].h + 20 > *h) *h = M.n[i].y + M.n[i].h + 20;
+		}
+}
+
+/* The mini map reads the four numbers as the view's horizontal and vertical scroll position,
+ * width and height, in that order. */
+BOOL MiniMapWindowGetBMP(H *bmp, int *x, int *y, int *width, int *height)
+{
+	int w, h;
 	if (!workspaceOpenWindowsExist()) return 0;
+	workspace_size(&w, &h);
 	free_hbitmap(*bmp);
-	*bmp = blank_hbitmap(640, 480, 0xFFFFFFFF); /* the workspace, drawn blank */
-	*top = M.scrolly; *left = M.scrollx; *height = 240; *width = 320;
+	*bmp = blank_hbitmap(w, h, 0xFFFFFFFF); /* the workspace, drawn blank */
+	*x = M.scrollx; *y = M.scrolly; *width = VIEW_W; *height = VIEW_H;
 	return 1;
 }
 
@@ -1869,10 +1888,12 @@ BOOL ReleaseBMPhandle(H *bmp)
 	return 1;
 }
 
-BOOL ScrollDetailView(int x, int y)
+BOOL ScrollDetailView(int dx, int dy) /* by an offset, kept inside the workspace */
 {
-	M.scrollx = x < 0 ? 0 : x > 320 ? 320 : x;
-	M.scrolly = y < 0 ? 0 : y > 240 ? 240 : y;
+	int w, h, x = M.scrollx + dx, y = M.scrolly + dy;
+	workspace_size(&w, &h);
+	M.scrollx = x < 0 ? 0 : x > w - VIEW_W ? w - VIEW_W : x;
+	M.scrolly = y < 0 ? 0 : y > h - VIEW_H ? h - VIEW_H : y;
 	return 1;
 }
 

@@ -20,6 +20,7 @@ namespace Agilent.Vee.Ide.ToolWindows
         public event EventHandler AllBreakpointsCleared;
         public event EventHandler AllBreakpointsActivated;
         public event EventHandler<IntEventArgs> ConditionClicked;
+        public event EventHandler<IntEventArgs> ConditionMenuOpening;
         public event EventHandler CallF1Help;
 
         #region Constructor
@@ -197,6 +198,10 @@ namespace Agilent.Vee.Ide.ToolWindows
             if (selCount != 1)
             {
                 m_conditionToolStripMenuItem.Enabled = false;
+            }
+            else if (ConditionMenuOpening != null)
+            {
+                ConditionMenuOpening(sender, new IntEventArgs(selRows[0].Index));
             }
             // The menu always opens; only the condition item's state varies.
             e.Cancel = false;

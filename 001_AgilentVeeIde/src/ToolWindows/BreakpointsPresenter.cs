@@ -38,6 +38,7 @@ namespace Agilent.Vee.Ide.ToolWindows
             BreakpointsView.AllBreakpointsCleared += BreakpointsView_AllBreakpointsCleared;
             BreakpointsView.AllBreakpointsActivated += BreakpointsView_AllBreakpointsActivated;
             BreakpointsView.ConditionClicked += BreakpointsView_ConditionClicked;
+            BreakpointsView.ConditionMenuOpening += BreakpointsView_ConditionMenuOpening;
             BreakpointsView.CallF1Help += BreakpointsView_CallF1Help;
         }
 
@@ -158,6 +159,14 @@ namespace Agilent.Vee.Ide.ToolWindows
             VDebugger.EditBreakpointCondition(e.IntNumber);
         }
 
+        /// <summary>
+        /// The condition of a breakpoint in an imported library cannot be edited.
+        /// </summary>
+        private void BreakpointsView_ConditionMenuOpening(object sender, IntEventArgs e)
+        {
+            BreakpointsView.EnableConditionButton(!VDebugger.IsBreakpointImported(e.IntNumber));
+        }
+
         private void BreakpointsView_CallF1Help(object sender, EventArgs e)
         {
             // CallF1Help is static, so it does not need the shared debugger instance.
@@ -242,6 +251,7 @@ namespace Agilent.Vee.Ide.ToolWindows
             BreakpointsView.AllBreakpointsCleared -= BreakpointsView_AllBreakpointsCleared;
             BreakpointsView.AllBreakpointsActivated -= BreakpointsView_AllBreakpointsActivated;
             BreakpointsView.ConditionClicked -= BreakpointsView_ConditionClicked;
+            BreakpointsView.ConditionMenuOpening -= BreakpointsView_ConditionMenuOpening;
             BreakpointsView.CallF1Help -= BreakpointsView_CallF1Help;
 
             (windowManager as Services.IWindowManagerInternal).RemovePresenter(ToolWindowId.BreakpointsWindow);

@@ -17,6 +17,10 @@ namespace Agilent.Vee.Ide.ToolWindows
         event EventHandler AllBreakpointsCleared;
         event EventHandler AllBreakpointsActivated;
         event EventHandler<IntEventArgs> ConditionClicked;
+        /// <summary>
+        /// The context menu opens on one row; the presenter then enables its condition item.
+        /// </summary>
+        event EventHandler<IntEventArgs> ConditionMenuOpening;
         event EventHandler CallF1Help;
 
         // Properties

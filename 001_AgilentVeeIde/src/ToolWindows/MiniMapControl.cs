@@ -481,7 +481,7 @@ namespace Agilent.Vee.Ide.ToolWindows
             return;
          }
          GetCenterPoint(m_ImageRectangle,ref CenterPoint);
-         ScrollTheDetailView(CursorPoint.X - CenterPoint.X,CursorPoint.Y - CenterPoint.Y);         
+         RaiseScrollWorkspaceEvent(new Point(CursorPoint.X - CenterPoint.X,CursorPoint.Y - CenterPoint.Y));         
       }
       
       private void pictureBox_MouseMove(object sender, MouseEventArgs e)
@@ -550,7 +550,7 @@ namespace Agilent.Vee.Ide.ToolWindows
          {
             return;
          }
-         ScrollTheDetailView(iMoved_x, iMoved_y);            
+         RaiseScrollWorkspaceEvent(new Point(iMoved_x, iMoved_y));
       }
       
       private bool MoveTheRectAngle(int aiMovex, int aiMovey)

@@ -45,6 +45,9 @@ namespace Agilent.Vee.Ide.ToolWindows
             // Main comes first: the library nodes hang their handlers on its variables.
             DeleteContextEventHandlers(codeModel.Main);
             HandleContextVeeObjectAdded(this, new VeeObjectEventArgs(codeModel.Main));
+            // A deleted variable of Main can leave event handlers without their object.
+            codeModel.Main.ContextVariableDeleted -= new EventHandler<VariableEventArgs>(HandleLocalUserFunctionRefresh);
+            codeModel.Main.ContextVariableDeleted += new EventHandler<VariableEventArgs>(HandleLocalUserFunctionRefresh);
 
             List<ILibrary> libraries = new List<ILibrary>();
             if (codeModel.LocalUserFunctionLibrary != null)

@@ -1,0 +1,363 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Agilent.Vee.Ide;
+using Agilent.Vee.Ide.Services;
+using Agilent.Vee.Ide.ToolWindows;
+using Agilent.Vee.ObjectModel;
+using Agilent.Vee.Services;
+using Agilent.Vee.VeerunInterop;
+using Xunit;
+
+namespace Agilent.Vee.Tests
+{
+    /// <summary>
+    /// The program windows of the development environment, each opened from its command and
+    /// showing example.prog. Where the engine hands data to a window, the test does it as the
+    /// engine would.
+    /// </summary>
+    [Collection("Development environment")]
+    public class ProgramWindowsTests
+    {
+        private readonly DevelopmentEnvironment m_ide;
+
+        public ProgramWindowsTests(DevelopmentEnvironment ide)
+        {
+            m_ide = ide;
+        }
+
+        private static WindowManager WindowManager
+        {
+            get { return (WindowManager)ServiceManager.Instance.GetService(typeof(SWindowManager)); }
+        }
+
+        /// <summary>The engine has read the program: it tells the application, which opens the solution.</summary>
+        private static ICodeModel OpenProgram()
+        {
+            IApplicationInternal application = (IApplicationInternal)ServiceManager.Instance.GetService(typeof(SApplication));
+            application.RaiseSolutionOpeningEvent();
+            application.RaiseSolutionOpenedEvent();
+            return ((IApplication)application).Solution.StartupProject.CodeModel;
+        }
+
+        /// <summary>The engine closes the program again, and the windows it opened are hidden.</summary>
+        private void CloseProgram(params Guid[] toolWindows)
+        {
+            foreach (Guid id in toolWindows)
+            {
+                WindowManager.ToolWindows[id].Close();
+            }
+            m_ide.MainForm.Hide();
+            IApplicationInternal application = (IApplicationInternal)ServiceManager.Instance.GetService(typeof(SApplication));
+            application.RaiseSolutionClosingEvent();
+            application.RaiseSolutionClosedEvent();
+        }
+
+        private static object Field(object target, string name)
+        {
+            return target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+        }
+
+        private static void Invoke(object target, string method, params object[] args)
+        {
+            target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
+        }
+
+        private static TreeNode Node(TreeNodeCollection nodes, params string[] path)
+        {
+            TreeNode node = null;
+            foreach (string text in path)
+            {
+                node = nodes.Cast<TreeNode>().FirstOrDefault(n => n.Text == text);
+                Assert.True(node != null, text);
+                nodes = node.Nodes;
+            }
+            return node;
+        }
+
+        /// <summary>Runs the action; the first modal dialog it opens is handed to the handler, which closes it.</summary>
+        private static void WithDialog(Action action, Action<Form> handle)
+        {
+            EventHandler idle = null;
+            idle = delegate
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                if (dialog != null)
+                {
+                    Application.Idle -= idle;
+                    handle(dialog);
+                }
+            };
+            Application.Idle += idle;
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Application.Idle -= idle;
+            }
+        }
+
+        private static IntPtr Handle(IVeeObject veeObject)
+        {
+            return ((IVeeObjectInternal)veeObject).NPortDevicePtr;
+        }
+
+        [Fact]
+        public void ProgramExplorerShowsTheProgramAndActsOnTheSelectedNode()
+        {
+            ICodeModel codeModel = OpenProgram();
+            try
+            {
+                // The engine reports the libraries the program imports.
+                IProgramExplorerInternal programExplorer = (IProgramExplorerInternal)ServiceManager.Instance.GetService(typeof(SProgramExplorerInternal));
+                foreach (int kind in new int[] { VeeConstants.def_USER_FUNC_EXTERNAL, VeeConstants.def_USER_FUNC_RPC, VeeConstants.def_USER_FUNC_DLL })
+                {
+                    IntPtr libraries = VeerunNativeMethods.rootCtxGetLibrariesOfType(kind);
+                    ((ICodeModelInternal)codeModel).RaiseLibraryLoadedEvent(VeerunNativeMethods.collectionGetItemAtIndex(libraries, 0), kind);
+                    programExplorer.RaiseLibraryLoadedEvent(codeModel.ImportedLibraries.Last());
+                }
+
+                m_ide.Raise("View.ProgramExplorerWindow");
+                ProgramExplorerPresenter presenter = (ProgramExplorerPresenter)WindowManager.GetPresenter(ToolWindowId.ProgramExplorerWindow);
+                TreeNodeCollection tree = presenter.TreeView.Nodes;
+                Node(tree, "example.prog", "Main", "Local Variables", "count");
+                Node(tree, "example.prog", "Local User Functions", "Scale", "Local Variables", "factor");
+                Node(tree, "example.prog", "Local User Functions", "Private User Functions", "Offset");
+                Node(tree, "example.prog", "Local User Functions", "Event Handlers", "OkButton_Click");
+                Node(tree, "example.prog", "Imported User Functions", "shared", "Clamp");
+                Node(tree, "example.prog", "Compiled User Functions", "mathlib", "Mean");
+                Node(tree, "example.prog", "Remote User Functions", "station", "Measure");
+                Node(tree, "example.prog", "Globals", "gain");
+
+                // Properties of the selected user function go to the Properties window.
+                TreeNode scale = Node(tree, "example.prog", "Local User Functions", "Scale");
+                presenter.TreeView.SelectedNode = (ProgramExplorerTreeNode)scale;
+                ContextMenuRetriever.GetContextMenu(ContextMenuNameCollection.UserFunctionContextMenuText);
+                m_ide.Raise(ContextMenuNameCollection.UserFunctionContextMenuText + ".Properties");
+                PropertyGrid grid = WindowManager.ToolWindows[ToolWindowId.PropertiesWindow].ChildControl.Controls.OfType<PropertyGrid>().Single();
+                Assert.Equal("Scale", TypeDescriptor.GetProperties(grid.SelectedObject)["Title"].GetValue(grid.SelectedObject));
+
+                // Renaming it to an empty name leaves its name.
+                Invoke(presenter.TreeView, "OnAfterLabelEdit", new NodeLabelEditEventArgs(scale, ""));
+                Assert.Contains("Scale", codeModel.LocalUserFunctionLibrary.Functions.Select(f => f.Name));
+            }
+            finally
+            {
+                CloseProgram(ToolWindowId.PropertiesWindow);
+            }
+        }
+
+        [Fact]
+        public void PropertiesWindowShowsTheSelectedObject()
+        {
+            ICodeModel codeModel = OpenProgram();
+            try
+            {
+                m_ide.Raise("View.PropertiesWindow");
+                Control control = WindowManager.ToolWindows[ToolWindowId.PropertiesWindow].ChildControl;
+                ComboBox combo = control.Controls.OfType<ComboBox>().Single();
+                PropertyGrid grid = control.Controls.OfType<PropertyGrid>().Single();
+                // The drop-down offers the objects of the active window.
+                Invoke(combo, "OnDropDown", EventArgs.Empty);
+                Assert.Equal(new string[] { "(No object selected)", "Main", "Main/Display", "Main/OkButton", "Main/Scale", "Main/Scale reading" },
+                    combo.Items.Cast<object>().Select(i => i.ToString()));
+
+                // The engine selects the object the user clicks and tells the selection service.
+                ITrackSelectionInternal selection = (ITrackSelectionInternal)ServiceManager.Instance.GetService(typeof(STrackSelection));
+                VeerunNativeMethods.ctxAddSelection(selection.ActiveWindowClientView, Handle(codeModel.Main.VeeObjects.First(o => o.Title == "Display")));
+                selection.RaiseSelectionChangedEvent(SelectionType.VeeView);
+                PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(grid.SelectedObject);
+                Assert.Equal("Main/Display", combo.Text);
+                Assert.Equal("AlphaNumeric", properties["Type"].GetValue(grid.SelectedObject));
+                Assert.Equal("Yellow", properties["Background Color"].Converter.ConvertToString(properties["Background Color"].GetValue(grid.SelectedObject)));
+
+                // With nothing selected the window says so.
+                VeerunNativeMethods.ctxUnselectAll(selection.ActiveWindowClientView);
+                selection.RaiseSelectionChangedEvent(SelectionType.VeeView);
+                Assert.Empty(grid.SelectedObjects);
+                Assert.Equal("(No object selected)", combo.Text);
+            }
+            finally
+            {
+                CloseProgram(ToolWindowId.PropertiesWindow);
+            }
+        }
+
+        [Fact]
+        public void WatchWindowsShowTheVariablesAndAddEditAndDeleteEntries()
+        {
+            OpenProgram();
+            try
+            {
+                m_ide.Raise("View.WatchWindow.Global");
+                m_ide.Raise("View.WatchWindow.Variable");
+                VeeTreeGridView globals = (VeeTreeGridView)WindowManager.ToolWindows[ToolWindowId.GlobalWatchWindow].ChildControl;
+                VeeTreeGridView variables = (VeeTreeGridView)WindowManager.ToolWindows[ToolWindowId.VariableWatchWindow].ChildControl;
+                // The engine fills the windows: the program's globals, and its watch entry.
+                WatchWindowInternal watch = WatchWindowPresenter.WatchWindowService;
+                watch.AddToTreeGridView(WatchWindowType.Global, IntPtr.Zero, "label", "Reading", "Text", false);
+                watch.AddToTreeGridView(WatchWindowType.Global, IntPtr.Zero, "gain", "1.5", "Real64", false);
+                watch.AddToTreeGridView(WatchWindowType.Variable, IntPtr.Zero, "gain", "1.5", "Real64", false);
+                Assert.Equal(new string[] { "gain", "label" }, globals.VeeTreeView.Nodes.Cast<TreeNode>().Select(n => n.Name));
+
+                // Add Watch on the selected global adds it to the program's watch entries.
+                globals.VeeTreeView.SelectNode((VeeTreeNode)globals.VeeTreeView.Nodes[1]);
+                ((System.Windows.Forms.ContextMenu)globals.VeeTreeView.ContextMenu).MenuItems.Cast<MenuItem>().Last().PerformClick();
+                Assert.Contains("watch label", SavedProgram());
+                // The engine shows the new entry.
+                watch.AddToTreeGridView(WatchWindowType.Variable, IntPtr.Zero, "label", "Reading", "Text", false);
+                VeeTreeNode label = variables.VeeTreeView.Nodes.Cast<VeeTreeNode>().Single(n => n.Name == "label");
+
+                // Editing a value sets the variable; the window shows it as the engine writes it.
+                VeeTreeNode gain = variables.VeeTreeView.Nodes.Cast<VeeTreeNode>().Single(n => n.Name == "gain");
+                variables.SetContentOnNode(gain, "2.50", VeeTextBox.ContentType.Value);
+                Assert.Equal("2.5", gain.Value);
+                Assert.Contains("global gain Real64 2.5", SavedProgram());
+                // A value that is no number is refused.
+                string refusal = null;
+                WithDialog(() => variables.SetContentOnNode(gain, "two", VeeTextBox.ContentType.Value), dialog => { refusal = dialog.Text; dialog.Close(); });
+                Assert.Equal("Invalid value", refusal);
+                Assert.Equal("2.5", gain.Value);
+                variables.SetContentOnNode(gain, "1.5", VeeTextBox.ContentType.Value);
+
+                // Delete takes the selected entry out of the window and the program.
+                variables.VeeTreeView.SelectNode(label);
+                ((System.Windows.Forms.ContextMenu)variables.VeeTreeView.ContextMenu).MenuItems.Cast<MenuItem>().First(i => i.Text == "Delete").PerformClick();
+                Assert.DoesNotContain(label, variables.VeeTreeView.Nodes.Cast<TreeNode>());
+                Assert.DoesNotContain("watch label", SavedProgram());
+            }
+            finally
+            {
+                CloseProgram(ToolWindowId.GlobalWatchWindow, ToolWindowId.VariableWatchWindow);
+            }
+        }
+
+        /// <summary>The program as the engine holds it, written back to its file.</summary>
+        private string SavedProgram()
+        {
+            IntPtr selector = VeerunNativeMethods.ocmsgGetSelector("save:");
+            VeerunNativeMethods.ocmsgCallMethodWithParmsVoidReturningVoid(VeerunNativeMethods.ocmsgFindCmdTargetReceiverForSelector(selector), selector);
+            return System.IO.File.ReadAllText(m_ide.Program);
+        }
+
+        [Fact]
+        public void CallStackWindowListsTheCallsAndLocatesOne()
+        {
+            ICodeModel codeModel = OpenProgram();
+            try
+            {
+                m_ide.Raise("View.CallStack");
+                ListView list = WindowManager.ToolWindows[ToolWindowId.CallStackWindow].ChildControl.Controls.OfType<ListView>().Single();
+                // The engine hands the window the stack of a run paused in Scale, top first.
+                ICallStackWindow callStack = (ICallStackWindow)ServiceManager.Instance.GetService(typeof(SCallStackWindow));
+                IUserFunction scale = (IUserFunction)codeModel.LocalUserFunctionLibrary.Functions.Single(f => f.Name == "Scale");
+                IVeeObject call = codeModel.Main.VeeObjects.Single(o => o.Title == "Scale");
+                callStack.RequestAddOneItem("Scale", Handle(scale.VeeObjects.First()), true);
+                callStack.RequestAddOneItem("Main", Handle(call), false);
+                Assert.Equal(new string[] { "Scale", "Main" }, list.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text));
+
+                // A double click without a chosen entry does nothing; on Main it shows the call there.
+                ITrackSelection selection = (ITrackSelection)ServiceManager.Instance.GetService(typeof(STrackSelection));
+                Invoke(list, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
+                Assert.Equal(0, selection.CountSelectedVeeViews());
+                list.Items[1].Selected = true;
+                Invoke(list, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
+                Assert.Equal("Main/Scale", selection.GetSelectedItems(SelectionType.VeeView).Single().VeeView.FullName);
+                VeerunNativeMethods.ctxUnselectAll(((ITrackSelectionInternal)selection).ActiveWindowClientView);
+            }
+            finally
+            {
+                CloseProgram(ToolWindowId.CallStackWindow);
+            }
+        }
+
+        [Fact]
+        public void BreakpointsWindowListsTheBreakpointsAndEditsACondition()
+        {
+            ICodeModel codeModel = OpenProgram();
+            VeeDebugger debugger = (VeeDebugger)ServiceManager.Instance.GetService(typeof(SDebugger));
+            try
+            {
+                // The engine reports the program's breakpoint.
+                debugger.InsertBreakpoint(Handle(codeModel.Main.VeeObjects.First(o => o.Title == "Scale reading")).ToInt32());
+                debugger.DisplayBreakpoints(null);
+                m_ide.MainForm.Show();
+                m_ide.Raise("View.BreakpointsWindow");
+                Control control = WindowManager.ToolWindows[ToolWindowId.BreakpointsWindow].ChildControl;
+                DataGridView grid = control.Controls.OfType<DataGridView>().Single();
+                Assert.Equal("Main/Scale reading", grid.Rows.Cast<DataGridViewRow>().Single().Cells[1].FormattedValue);
+
+                // Without a chosen row the context menu offers no Condition...
+                ToolStripMenuItem condition = (ToolStripMenuItem)Field(control, "m_conditionToolStripMenuItem");
+                object menu = Field(control, "m_breakpointContextMenuStrip");
+                grid.ClearSelection();
+                Invoke(menu, "OnOpening", new CancelEventArgs());
+                Assert.False(condition.Enabled);
+
+                // On the row it opens the condition dialog, whose settings go to the breakpoint.
+                grid.Rows[0].Selected = true;
+                Invoke(menu, "OnOpening", new CancelEventArgs());
+                Assert.True(condition.Enabled);
+                WithDialog(() => condition.PerformClick(), dialog =>
+                {
+                    ((CheckBox)Field(dialog, "m_conditionCheckBox")).Checked = true;
+                    ((TextBox)Field(dialog, "m_conditionTextBox")).Text = "reading > 2";
+                    ((ComboBox)Field(dialog, "m_hitCountComboBox")).SelectedIndex = (int)HitCountOption.BreakWhenMultiple;
+                    ((TextBox)Field(dialog, "m_hitCountTextBox")).Text = "3";
+                    ((CheckBox)Field(dialog, "m_messageCheckBox")).Checked = true;
+                    ((TextBox)Field(dialog, "m_messageTextBox")).Text = "reading is high";
+                    ((Button)Field(dialog, "m_okButton")).PerformClick();
+                });
+                Assert.Equal(new object[] { "when 'reading > 2' is true", "when hit count is a multiple of 3 ", "Print message 'reading is high'" },
+                    grid.Rows[0].Cells.Cast<DataGridViewCell>().Skip(2).Select(c => c.FormattedValue));
+            }
+            finally
+            {
+                // The breakpoint keeps the program's condition.
+                Breakpoint breakpoint = debugger.BreakpointResults.FirstOrDefault();
+                if (breakpoint != null)
+                {
+                    breakpoint.Expression = "reading > 1";
+                    breakpoint.HitCountType = HitCountOption.BreakAlways;
+                    breakpoint.GotPrintMessage = false;
+                    breakpoint.ContinueRun = false;
+                    debugger.ClearBreakpoints();
+                }
+                CloseProgram(ToolWindowId.BreakpointsWindow);
+            }
+        }
+
+        [Fact]
+        public void MiniMapShowsTheActiveWindowAndScrollsIt()
+        {
+            OpenProgram();
+            try
+            {
+                m_ide.MainForm.Show();
+                m_ide.Raise("View.MiniMap");
+                Control control = WindowManager.ToolWindows[ToolWindowId.MiniMapWindow].ChildControl;
+                // The engine asks for the map of Main.
+                ((IMiniMapInternal)ServiceManager.Instance.GetService(typeof(SMiniMapInternal))).RequestUpdateMiniMap();
+                // Main's objects reach to 510 by 80: with a margin, the map is wider than the view.
+                Assert.Equal(new System.Drawing.Size(530, 240), ((System.Drawing.Image)Field(control, "m_Image")).Size);
+                System.Drawing.Rectangle frame = (System.Drawing.Rectangle)Field(control, "m_ImageRectangle");
+                Assert.Equal(0, frame.X);
+                Assert.InRange(frame.Width, 1, control.Width / 2 + 30);
+                // Dragging the view's frame past the edge scrolls Main to its last part.
+                ((IMiniMapView)control).RaiseScrollWorkspaceEvent(new System.Drawing.Point(1000, 1000));
+                frame = (System.Drawing.Rectangle)Field(control, "m_ImageRectangle");
+                Assert.InRange(frame.Right, control.Width - 2, control.Width);
+                Assert.Equal(0, frame.Y);
+                ((IMiniMapView)control).RaiseScrollWorkspaceEvent(new System.Drawing.Point(-1000, -1000));
+            }
+            finally
+            {
+                CloseProgram(ToolWindowId.MiniMapWindow);
+            }
+        }
+    }
+}
