@@ -280,10 +280,11 @@ namespace Agilent.Vee.Tests
         {
             ICodeModel codeModel = OpenProgram();
             VeeDebugger debugger = (VeeDebugger)ServiceManager.Instance.GetService(typeof(SDebugger));
+            IntPtr scaleReading = Handle(codeModel.Main.VeeObjects.First(o => o.Title == "Scale reading"));
             try
             {
                 // The engine reports the program's breakpoint.
-                debugger.InsertBreakpoint(Handle(codeModel.Main.VeeObjects.First(o => o.Title == "Scale reading")).ToInt32());
+                debugger.InsertBreakpoint(scaleReading.ToInt32());
                 debugger.DisplayBreakpoints(null);
                 m_ide.MainForm.Show();
                 m_ide.Raise("View.BreakpointsWindow");
@@ -314,19 +315,26 @@ namespace Agilent.Vee.Tests
                 });
                 Assert.Equal(new object[] { "when 'reading > 2' is true", "when hit count is a multiple of 3 ", "Print message 'reading is high'" },
                     grid.Rows[0].Cells.Cast<DataGridViewCell>().Skip(2).Select(c => c.FormattedValue));
+                Assert.Equal("reading > 2", System.Runtime.InteropServices.Marshal.PtrToStringAnsi(VeerunNativeMethods.DebuggerInternal_GetBreakpointExpression(scaleReading)));
+
+                // Delete All, once agreed to, clears the breakpoint; the engine reports it gone.
+                WithDialog(() => control.Controls.OfType<ToolStrip>().Single().Items["m_deleteAllToolStripButton"].PerformClick(),
+                    dialog => dialog.DialogResult = DialogResult.Yes);
+                Assert.False(VeerunNativeMethods.DebuggerInternal_GetActivateBreakpoint(scaleReading));
+                debugger.RemoveBreakpoint(scaleReading.ToInt32());
+                Assert.Equal(0, grid.RowCount);
             }
             finally
             {
-                // The breakpoint keeps the program's condition.
-                Breakpoint breakpoint = debugger.BreakpointResults.FirstOrDefault();
-                if (breakpoint != null)
+                // The program's breakpoint as it was: set afresh, with its condition.
+                if (VeerunNativeMethods.DebuggerInternal_GetActivateBreakpoint(scaleReading))
                 {
-                    breakpoint.Expression = "reading > 1";
-                    breakpoint.HitCountType = HitCountOption.BreakAlways;
-                    breakpoint.GotPrintMessage = false;
-                    breakpoint.ContinueRun = false;
-                    debugger.ClearBreakpoints();
+                    VeerunNativeMethods.DebuggerInternal_ToggleBreakpoint(scaleReading);
                 }
+                VeerunNativeMethods.DebuggerInternal_ToggleBreakpoint(scaleReading);
+                VeerunNativeMethods.DebuggerInternal_SetGotBreakpointExpression(scaleReading, true);
+                VeerunNativeMethods.DebuggerInternal_SetBreakpointExpression(scaleReading, "reading > 1");
+                debugger.ClearBreakpoints();
                 CloseProgram(ToolWindowId.BreakpointsWindow);
             }
         }

@@ -391,6 +391,8 @@ namespace Agilent.Vee.Ide {
             commandBarManager.Commands.AddButtonCommand(new DeviceImportDotNetNamespacesCommand());
 
             commandBarManager.Commands.AddButtonCommand(new BreakpointsCommand());
+            commandBarManager.Commands.AddButtonCommand(new DeleteAllBreakpointsCommand());
+            commandBarManager.Commands.AddButtonCommand(new ActivateAllBreakpointsCommand());
 
             commandBarManager.Commands.AddButtonCommand(new ViewLxiWebBrowserCommand());
         }
