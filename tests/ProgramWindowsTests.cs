@@ -193,16 +193,32 @@ namespace Agilent.Vee.Tests
             OpenProgram();
             try
             {
-                m_ide.Raise("View.WatchWindow.Global");
-                m_ide.Raise("View.WatchWindow.Variable");
+                foreach (string command in new string[] { "Global", "Local", "Terminal", "Variable" })
+                {
+                    m_ide.Raise("View.WatchWindow." + command);
+                }
                 VeeTreeGridView globals = (VeeTreeGridView)WindowManager.ToolWindows[ToolWindowId.GlobalWatchWindow].ChildControl;
+                VeeTreeGridView locals = (VeeTreeGridView)WindowManager.ToolWindows[ToolWindowId.LocalWatchWindow].ChildControl;
+                VeeTreeGridView terminals = (VeeTreeGridView)WindowManager.ToolWindows[ToolWindowId.TerminalWatchWindow].ChildControl;
                 VeeTreeGridView variables = (VeeTreeGridView)WindowManager.ToolWindows[ToolWindowId.VariableWatchWindow].ChildControl;
-                // The engine fills the windows: the program's globals, and its watch entry.
+                // The engine fills the windows: the program's globals, Main's local, a watched
+                // terminal of Main's formula, and the program's watch entry.
                 WatchWindowInternal watch = WatchWindowPresenter.WatchWindowService;
                 watch.AddToTreeGridView(WatchWindowType.Global, IntPtr.Zero, "label", "Reading", "Text", false);
                 watch.AddToTreeGridView(WatchWindowType.Global, IntPtr.Zero, "gain", "1.5", "Real64", false);
+                watch.AddToTreeGridView(WatchWindowType.Local, IntPtr.Zero, "count", "0", "Int32", false);
+                IntPtr formula = watch.AddContainerToTreeGridView(WatchWindowType.Terminal, IntPtr.Zero, "Scale reading", "", "", true, (int)NodeDataContainerType.Scope, (int)IconType.NodeNormal);
+                watch.AddToTreeGridView(WatchWindowType.Terminal, formula, "reading", "2.5", "Real64", false);
                 watch.AddToTreeGridView(WatchWindowType.Variable, IntPtr.Zero, "gain", "1.5", "Real64", false);
                 Assert.Equal(new string[] { "gain", "label" }, globals.VeeTreeView.Nodes.Cast<TreeNode>().Select(n => n.Name));
+                Assert.Equal("count", locals.VeeTreeView.Nodes[0].Name);
+
+                // Locate on the terminal shows its object.
+                terminals.VeeTreeView.SelectNode((VeeTreeNode)terminals.VeeTreeView.Nodes[0].Nodes[0]);
+                ((System.Windows.Forms.ContextMenu)terminals.VeeTreeView.ContextMenu).MenuItems.Cast<MenuItem>().First(i => i.Text == "Locate").PerformClick();
+                ITrackSelection selection = (ITrackSelection)ServiceManager.Instance.GetService(typeof(STrackSelection));
+                Assert.Equal("Main/Scale reading", selection.GetSelectedItems(SelectionType.VeeView).Single().VeeView.FullName);
+                VeerunNativeMethods.ctxUnselectAll(((ITrackSelectionInternal)selection).ActiveWindowClientView);
 
                 // Add Watch on the selected global adds it to the program's watch entries.
                 globals.VeeTreeView.SelectNode((VeeTreeNode)globals.VeeTreeView.Nodes[1]);
@@ -232,7 +248,11 @@ namespace Agilent.Vee.Tests
             }
             finally
             {
-                CloseProgram(ToolWindowId.GlobalWatchWindow, ToolWindowId.VariableWatchWindow);
+                foreach (int window in new int[] { WatchWindowType.Global, WatchWindowType.Local, WatchWindowType.Terminal, WatchWindowType.Variable })
+                {
+                    WatchWindowPresenter.WatchWindowService.DeleteAllValuesFromTreeView(window);
+                }
+                CloseProgram(ToolWindowId.GlobalWatchWindow, ToolWindowId.LocalWatchWindow, ToolWindowId.TerminalWatchWindow, ToolWindowId.VariableWatchWindow);
             }
         }
 
