@@ -715,6 +715,7 @@ static void put_obj(FILE *f, int o)
 		e = t + strcspn(t, "\n");
 		fprintf(f, "text %d %.*s\n", n->id, (int)(e - t), t);
 	}
+	if (n->kind == K_OBJ) put_terms(f, o, ref);
 	fprintf(f, "place %d %d %d %d %d\n", n->id, n->x, n->y, n->w, n->h);
 	if (n->bg >= 0) fprintf(f, "color %d %d\n", n->id, n->bg);
 	if (n->bp) fprintf(f, "breakpoint %d%s\n", n->id, n->active ? "" : " off");
