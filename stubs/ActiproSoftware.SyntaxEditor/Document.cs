@@ -151,6 +151,7 @@ namespace ActiproSoftware.SyntaxEditor
         {
             m_language = Language.Read(stream);
             m_tokens = null;
+            m_owner.Colour();
         }
 
         public string GetSubstring(int offset, int length)

@@ -5,9 +5,11 @@
 //     <LineComment Start="#" />                           text from Start to the line end is a comment
 //     <String Delimiter="&quot;" />                        string literal delimiter (default ")
 //     <Character Delimiter="'" />                          character literal delimiter (default none)
+//     <Style Key="StringToken" ForeColor="Maroon" />      tokens of that key are drawn in that colour
 //   </Language>
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Xml;
 
@@ -42,6 +44,7 @@ namespace ActiproSoftware.SyntaxEditor
         internal readonly List<string> LineComments = new List<string>();
         internal char StringDelimiter = '"';
         internal char CharacterDelimiter = '\0';
+        internal readonly Dictionary<string, Color> Styles = new Dictionary<string, Color>();
 
         internal static Language Read(Stream stream)
         {
@@ -68,6 +71,9 @@ namespace ActiproSoftware.SyntaxEditor
                         break;
                     case "Character":
                         language.CharacterDelimiter = FirstChar(element, "Delimiter");
+                        break;
+                    case "Style":
+                        language.Styles[element.GetAttribute("Key")] = Color.FromName(element.GetAttribute("ForeColor"));
                         break;
                 }
             }

@@ -2,6 +2,7 @@
 // document, caret, selection, typing events, triggers, member list and parameter tip the callers use.
 using System;
 using System.ComponentModel;
+using System.Drawing;
 using System.Windows.Forms;
 using ActiproSoftware.Drawing;
 
@@ -27,6 +28,7 @@ namespace ActiproSoftware.SyntaxEditor
         private bool m_bracketHighlightingVisible;
         private bool m_bracketHighlightingInclusive;
         private SyntaxEditorSplitType m_splitType = SyntaxEditorSplitType.None;
+        private bool m_colouring;
 
         public event KeyTypingEventHandler KeyTyping;
         public event KeyTypedEventHandler KeyTyped;
@@ -226,10 +228,35 @@ namespace ActiproSoftware.SyntaxEditor
                 last.Substring(prefix, last.Length - prefix - suffix), text.Substring(prefix, text.Length - prefix - suffix));
             m_document.UndoRedo.Record(change);
             m_document.OnTextChanged(change);
+            Colour();
+        }
+
+        /// <summary>Draws each token in the colour the language gives its key, the rest in ForeColor.</summary>
+        internal void Colour()
+        {
+            if (m_colouring || m_document.Language.Styles.Count == 0)
+            {
+                return;
+            }
+            m_colouring = true;
+            int start = SelectionStart, length = SelectionLength;
+            TokenCollection tokens = m_document.Tokens;
+            for (int i = 0; i < tokens.Count; i++)
+            {
+                Color colour;
+                Select(tokens[i].StartOffset, tokens[i].Length);
+                SelectionColor = m_document.Language.Styles.TryGetValue(tokens[i].Key, out colour) ? colour : ForeColor;
+            }
+            Select(start, length);
+            m_colouring = false;
         }
 
         protected override void OnSelectionChanged(EventArgs e)
         {
+            if (m_colouring)
+            {
+                return;
+            }
             if (m_document == null)
             {
                 base.OnSelectionChanged(e);

@@ -134,6 +134,10 @@
  * Command line (veerunInitialize): the first word that is no switch is the program file; -r runs
  * it at start and ends when it stops, -secure, -loadandrun, -automation and -callserver set the
  * matching modes.  Backslashes in file names are taken as slashes.
+ *
+ * WEB SERVER
+ * httpStartServer(port) serves the "www" folder beside this library on 127.0.0.1 only (http.c);
+ * port 0 takes a free port, which httpGetPortNumber then gives.
  */
 #define _GNU_SOURCE
 #include <ctype.h>
@@ -1848,8 +1852,23 @@ int httpGetPortNumber(void) { return M.httpport; }
 void httpGetDirectory(char *buf, int capacity) { out(buf, capacity, M.httpdir); }
 double httpGetTimeout(void) { return M.httptimeout; }
 void httpSetTimemout(double seconds) { M.httptimeout = seconds; }
-void httpStartServer(int port) { M.httpon = 1; M.httpport = port; }
-void httpStopServer(void) { M.httpon = 0; }
+int http_listen(int port, const char *dir, double timeout); /* http.c */
+void http_close(void);
+void httpStopServer(void) { http_close(); M.httpon = 0; }
+
+void httpStartServer(int port)
+{
+	char msg[64];
+	int p;
+	httpStopServer();
+	if ((p = http_listen(port, M.httpdir, M.httptimeout)) < 0) {
+		snprintf(msg, sizeof msg, "cannot start the web server on port %d", port);
+		report("caution", msg);
+		return;
+	}
+	M.httpon = 1;
+	M.httpport = p;
+}
 
 H workspaceLoadManagedImageFromResource(const char *name) { return blank_hbitmap(16, 16, 0); }
 

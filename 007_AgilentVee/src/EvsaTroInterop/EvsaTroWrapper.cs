@@ -113,7 +113,7 @@ namespace Agilent.Vee.EvsaTroInterop
 
             // The resolver is constructed inside the target domain. The returned reference is not
             // kept.
-            appDomain.CreateInstanceAndUnwrap(veeResolverAssembly.FullName,
+            appDomain.CreateInstanceFromAndUnwrap(veeResolverAssembly.Location,
                                                        "Agilent.Vee.Utils.VeeResolver",
                                                        true, 	// ignorecase
                                                        BindingFlags.Default,
