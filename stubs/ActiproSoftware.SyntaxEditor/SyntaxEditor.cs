@@ -29,6 +29,7 @@ namespace ActiproSoftware.SyntaxEditor
         private bool m_bracketHighlightingInclusive;
         private SyntaxEditorSplitType m_splitType = SyntaxEditorSplitType.None;
         private bool m_colouring;
+        private ScrollBarType m_scrollBarType = ScrollBarType.Both;
 
         public event KeyTypingEventHandler KeyTyping;
         public event KeyTypedEventHandler KeyTyped;
@@ -64,10 +65,15 @@ namespace ActiproSoftware.SyntaxEditor
             }
         }
 
+        /// <summary>The text box takes the horizontal and vertical bits; other bits of a value are kept only here.</summary>
         public ScrollBarType ScrollBarType
         {
-            get { return (ScrollBarType)ScrollBars; }
-            set { ScrollBars = (RichTextBoxScrollBars)value; }
+            get { return m_scrollBarType; }
+            set
+            {
+                m_scrollBarType = value;
+                ScrollBars = (RichTextBoxScrollBars)((int)value & (int)ScrollBarType.Both);
+            }
         }
 
         // The following are kept for the callers; the text box has no indicator margin, indentation
