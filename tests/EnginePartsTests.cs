@@ -66,6 +66,21 @@ namespace Agilent.Vee.Tests
             return Marshal.PtrToStringAnsi(VeerunNativeMethods.VeeGetDefaultTransText(view));
         }
 
+        private static readonly MethodInfo s_wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
+
+        /// <summary>Hands the control a window message as the message loop would.</summary>
+        private static void Send(Control control, int message, int wParam)
+        {
+            s_wndProc.Invoke(control, new object[] { Message.Create(control.Handle, message, (IntPtr)wParam, IntPtr.Zero) });
+        }
+
+        /// <summary>Types the text as the keyboard does, one WM_CHAR after another.</summary>
+        private static void Type(Control control, string text)
+        {
+            foreach (char c in text)
+                Send(control, 0x0102, c);
+        }
+
         private static T Find<T>(Control parent) where T : Control
         {
             foreach (Control child in parent.Controls)
@@ -88,7 +103,8 @@ namespace Agilent.Vee.Tests
             box.Document.SpanIndicatorLayers.Add(errors);
             errors.Add(0, 1);
 
-            box.Text = "gain * 2.5 + \"V\" # scaled";
+            box.Text = "";
+            Type(box, "gain * 2.5 + \"V\" # scaled");
 
             Assert.Equal(0, errors.Count);
             Func<string, Color> colourOf = word => { box.Select(box.Text.IndexOf(word), word.Length); return box.SelectionColor; };
@@ -98,6 +114,23 @@ namespace Agilent.Vee.Tests
             Assert.Equal(box.ForeColor.ToArgb(), colourOf("gain").ToArgb());
             box.UpdateVEEModel();
             Assert.Equal("gain * 2.5 + \"V\" # scaled", EngineText(view));
+        }
+
+        [Fact]
+        public void CommandTypedIntoTheScpiEditBoxIsCompletedFromTheCommandTreeAndFormatted()
+        {
+            UIControls.DotNetScpiEditBox box = new UIControls.DotNetScpiEditBox(m_host.Handle, 0, 0, 300, 24);
+            m_host.Controls.Add(box);
+            // No command file of this instrument: the common commands.
+            box.ScpiXmlFileName = "dmm";
+
+            Type(box, "\"*i");
+            Assert.True(box.IntelliPrompt.MemberList.Visible);
+            Assert.Equal("*IDN?", box.IntelliPrompt.MemberList.SelectedItem.Text);
+            Send(box, 0x0100, (int)Keys.Enter);
+
+            Assert.Equal("\"*IDN?\"", box.Text);
+            Assert.Equal(box.Text.Length - 1, box.Caret.Offset);
         }
 
         [Fact]
