@@ -103,7 +103,6 @@ namespace Agilent.Vee.Tests
             box.Document.SpanIndicatorLayers.Add(errors);
             errors.Add(0, 1);
 
-            box.Text = "";
             Type(box, "gain * 2.5 + \"V\" # scaled");
 
             Assert.Equal(0, errors.Count);
