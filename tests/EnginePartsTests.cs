@@ -74,11 +74,16 @@ namespace Agilent.Vee.Tests
             s_wndProc.Invoke(control, new object[] { Message.Create(control.Handle, message, (IntPtr)wParam, IntPtr.Zero) });
         }
 
-        /// <summary>Types the text as the keyboard does, one WM_CHAR after another.</summary>
+        /// <summary>Types the text as the keyboard does: key down, character, key up for each.</summary>
         private static void Type(Control control, string text)
         {
             foreach (char c in text)
+            {
+                int key = char.IsLetterOrDigit(c) || c == ' ' || c == '\r' ? char.ToUpperInvariant(c) : 0;
+                Send(control, 0x0100, key);
                 Send(control, 0x0102, c);
+                Send(control, 0x0101, key);
+            }
         }
 
         private static T Find<T>(Control parent) where T : Control
@@ -123,13 +128,16 @@ namespace Agilent.Vee.Tests
             // No command file of this instrument: the common commands.
             box.ScpiXmlFileName = "dmm";
 
-            Type(box, "\"*i");
+            Type(box, "\"*es");
             Assert.True(box.IntelliPrompt.MemberList.Visible);
-            Assert.Equal("*IDN?", box.IntelliPrompt.MemberList.SelectedItem.Text);
-            Send(box, 0x0100, (int)Keys.Enter);
-
-            Assert.Equal("\"*IDN?\"", box.Text);
+            Assert.Equal("*ESE", box.IntelliPrompt.MemberList.SelectedItem.Text);
+            Type(box, "\r");
+            Assert.Equal("\"*ESE\"", box.Text);
             Assert.Equal(box.Text.Length - 1, box.Caret.Offset);
+
+            Type(box, " ");
+            Assert.True(box.IntelliPrompt.ParameterInfo.Visible);
+            Assert.Contains("enableValue", box.IntelliPrompt.ParameterInfo.Info[0]);
         }
 
         [Fact]
