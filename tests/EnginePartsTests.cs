@@ -45,6 +45,10 @@ namespace Agilent.Vee.Tests
                 "xydisplay 4 2 cartesian",
                 "trace 4 Volts 0 2 12 0",
                 "trace 4 Amps 1 3 12 1",
+                "object 5 Formula Comp",
+                "userfunction Comp_Disposed eventhandler",
+                "terminal . in sender old",
+                "terminal . in e old",
             });
             Assert.True(VeerunNativeMethods.workspaceOpenFile(m_program));
             m_host.Show();
@@ -250,25 +254,60 @@ namespace Agilent.Vee.Tests
                 ErrorUtils.GetVeeErrorInfoFromDotNetException(thrown));
         }
 
+        /// <summary>
+        /// The EvsaTro the wrapper gives. Its domain stays for the rest of the run: Mono cannot
+        /// unload a domain that has handed out a COM pointer (CreateInstance). The domain's base, the
+        /// Cache folder of the programs folder in the documents folder, is not needed after the start.
+        /// </summary>
+        private static EvsaTro WrapperEvsaTro()
+        {
+            EvsaTro evsaTro = EvsaTroWrapper.g_evsaTroWrapper.GetEvsaTroObject();
+            string cache = EvsaTroWrapper.g_evsaTroWrapper.GetAppBaseDir(false), programs = Path.GetDirectoryName(cache);
+            if (Directory.Exists(cache))
+                Directory.Delete(cache, true);
+            if (Directory.Exists(programs) && !Directory.EnumerateFileSystemEntries(programs).Any())
+                Directory.Delete(programs);
+            return evsaTro;
+        }
+
         [Fact]
         public void EvsaTroWrapperGivesTheTypeBrowserInItsOwnDomainWhereTheResolverFoundIt()
         {
-            EvsaTro evsaTro = EvsaTroWrapper.g_evsaTroWrapper.GetEvsaTroObject();
-            // The domain is based in the Cache folder of the programs folder in the documents folder.
-            string programs = Path.GetDirectoryName(EvsaTroWrapper.g_evsaTroWrapper.GetAppBaseDir(false));
-            try
-            {
-                Assert.True(RemotingServices.IsTransparentProxy(evsaTro));
-                Assembly assembly = typeof(Uri).Assembly;
-                ManagedAssemblyInfo info = evsaTro.GetAssemblyReflector().QueryAdvancedAssemblyInfo(assembly.FullName, assembly.Location);
-                Assert.Contains("System.Uri", info.ManagedTypeInfos.Keys.Cast<string>());
-            }
-            finally
-            {
-                EvsaTroWrapper.g_evsaTroWrapper.ReleaseEvsaTroObject();
-                if (!Directory.EnumerateFileSystemEntries(programs).Any())
-                    Directory.Delete(programs);
-            }
+            EvsaTro evsaTro = WrapperEvsaTro();
+            Assert.True(RemotingServices.IsTransparentProxy(evsaTro));
+            Assembly assembly = typeof(Uri).Assembly;
+            ManagedAssemblyInfo info = evsaTro.GetAssemblyReflector().QueryAdvancedAssemblyInfo(assembly.FullName, assembly.Location);
+            Assert.Contains("System.Uri", info.ManagedTypeInfos.Keys.Cast<string>());
+        }
+
+        [Fact]
+        public void DotNetEventRunsTheHandlerUserFunctionWhenTheObjectsEventFires()
+        {
+            string saved = Path.Combine(Path.GetTempPath(), "engineparts-" + Guid.NewGuid().ToString("N") + ".prog");
+            // The engine's part: the object, created in the .NET domain, and its type's handle.
+            EvsaTro evsaTro = WrapperEvsaTro();
+            Assembly system = typeof(System.ComponentModel.Component).Assembly;
+            IntPtr component = evsaTro.CreateInstance(system.FullName, "System.ComponentModel.Component", new IntPtr[0], 0);
+            ManagedTypeInfo type = (ManagedTypeInfo)evsaTro.GetAssemblyReflector()
+                .QueryAdvancedAssemblyInfo(system.FullName, system.Location).ManagedTypeInfos["System.ComponentModel.Component"];
+            DotNetEvent events = new DotNetEvent("Comp", View("Comp"), (IntPtr)type.Type, component, 1, new[] { "Comp_Disposed" });
+            Assert.True(events.Connect());
+
+            // Disposing it raises its Disposed event.
+            short flags = (short)System.Runtime.InteropServices.ComTypes.INVOKEKIND.INVOKE_FUNC;
+            string returnType = null;
+            IntPtr result = Marshal.AllocCoTaskMem(24);
+            evsaTro.InvokeMember(IntPtr.Zero, "", component, IntPtr.Zero, ref flags, "Dispose", new IntPtr[0], 0, 0, result, ref returnType);
+            Marshal.FreeCoTaskMem(result);
+            Assert.True(events.Disconnect(null));
+
+            // The handler ran with the event's arguments on its input terminals.
+            IntPtr saveAs = VeerunNativeMethods.ocmsgGetSelector("saveAs:");
+            VeerunNativeMethods.ocmsgCallMethodWithParmsStringReturningVoid(VeerunNativeMethods.ocmsgFindCmdTargetReceiverForSelector(saveAs), saveAs, saved);
+            string[] lines = File.ReadAllLines(saved);
+            File.Delete(saved);
+            Assert.Contains("terminal . in sender ", lines);
+            Assert.DoesNotContain("terminal . in sender old", lines);
         }
     }
 }
