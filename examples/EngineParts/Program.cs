@@ -25,7 +25,7 @@ namespace Agilent.Vee.Examples
     /// </summary>
     internal static class Program
     {
-        private const string c_usage = "EngineParts controls | traces | fit X Y X Y ... | serve PORT | validate FILE | browse [ASSEMBLY] | report";
+        private const string c_usage = "EngineParts controls | events | traces | fit X Y X Y ... | serve PORT | validate FILE | browse [ASSEMBLY] | report";
 
         [STAThread]
         private static int Main(string[] args)
@@ -39,6 +39,7 @@ namespace Agilent.Vee.Examples
             switch (args[0])
             {
                 case "controls": return Controls();
+                case "events": return Events();
                 case "traces": return Traces();
                 case "fit": return Fit(args.Skip(1).Select(double.Parse).ToArray());
                 case "serve": return Serve(int.Parse(args[1]));
@@ -78,6 +79,32 @@ namespace Agilent.Vee.Examples
             Application.Run(window);
             Console.WriteLine("Scale: {0}\nSCPI: {1}\nLog selection: {2}\nRange: {3}", EngineText("Scale"), scpi.Text,
                 string.Join(" ", list.CurrentSelectedItems), EngineText("Range"));
+            return 0;
+        }
+
+        /// <summary>
+        /// A .NET object's Disposed event hooked to its handler user function, then raised; the
+        /// program, written out, shows the handler's inputs set. The .NET domain is not released:
+        /// Mono cannot unload it once it has handed out a COM pointer.
+        /// </summary>
+        private static int Events()
+        {
+            EvsaTro evsaTro = EvsaTroWrapper.g_evsaTroWrapper.GetEvsaTroObject();
+            Assembly system = typeof(System.ComponentModel.Component).Assembly;
+            IntPtr component = evsaTro.CreateInstance(system.FullName, "System.ComponentModel.Component", new IntPtr[0], 0);
+            ManagedTypeInfo type = (ManagedTypeInfo)evsaTro.GetAssemblyReflector()
+                .QueryAdvancedAssemblyInfo(system.FullName, system.Location).ManagedTypeInfos["System.ComponentModel.Component"];
+            DotNetEvent events = new DotNetEvent("Comp", View("Comp"), (IntPtr)type.Type, component, 1, new[] { "Comp_Disposed" });
+            if (!events.Connect())
+                return 1;
+            short flags = (short)System.Runtime.InteropServices.ComTypes.INVOKEKIND.INVOKE_FUNC;
+            string returnType = null;
+            IntPtr result = Marshal.AllocCoTaskMem(24);
+            evsaTro.InvokeMember(IntPtr.Zero, "", component, IntPtr.Zero, ref flags, "Dispose", new IntPtr[0], 0, 0, result, ref returnType);
+            Marshal.FreeCoTaskMem(result);
+            events.Disconnect(null);
+            IntPtr saveAs = VeerunNativeMethods.ocmsgGetSelector("saveAs:");
+            VeerunNativeMethods.ocmsgCallMethodWithParmsStringReturningVoid(VeerunNativeMethods.ocmsgFindCmdTargetReceiverForSelector(saveAs), saveAs, "/dev/stdout");
             return 0;
         }
 
