@@ -2,6 +2,7 @@
 // document, caret, selection, typing events, triggers, member list and parameter tip the callers use.
 using System;
 using System.ComponentModel;
+using System.Drawing;
 using System.Windows.Forms;
 using ActiproSoftware.Drawing;
 
@@ -27,6 +28,8 @@ namespace ActiproSoftware.SyntaxEditor
         private bool m_bracketHighlightingVisible;
         private bool m_bracketHighlightingInclusive;
         private SyntaxEditorSplitType m_splitType = SyntaxEditorSplitType.None;
+        private bool m_colouring;
+        private ScrollBarType m_scrollBarType = ScrollBarType.Both;
 
         public event KeyTypingEventHandler KeyTyping;
         public event KeyTypedEventHandler KeyTyped;
@@ -62,10 +65,15 @@ namespace ActiproSoftware.SyntaxEditor
             }
         }
 
+        /// <summary>The text box takes the horizontal and vertical bits; other bits of a value are kept only here.</summary>
         public ScrollBarType ScrollBarType
         {
-            get { return (ScrollBarType)ScrollBars; }
-            set { ScrollBars = (RichTextBoxScrollBars)value; }
+            get { return m_scrollBarType; }
+            set
+            {
+                m_scrollBarType = value;
+                ScrollBars = (RichTextBoxScrollBars)((int)value & (int)ScrollBarType.Both);
+            }
         }
 
         // The following are kept for the callers; the text box has no indicator margin, indentation
@@ -226,10 +234,35 @@ namespace ActiproSoftware.SyntaxEditor
                 last.Substring(prefix, last.Length - prefix - suffix), text.Substring(prefix, text.Length - prefix - suffix));
             m_document.UndoRedo.Record(change);
             m_document.OnTextChanged(change);
+            Colour();
+        }
+
+        /// <summary>Draws each token in the colour the language gives its key, the rest in ForeColor.</summary>
+        internal void Colour()
+        {
+            if (m_colouring || m_document.Language.Styles.Count == 0)
+            {
+                return;
+            }
+            m_colouring = true;
+            int start = SelectionStart, length = SelectionLength;
+            TokenCollection tokens = m_document.Tokens;
+            for (int i = 0; i < tokens.Count; i++)
+            {
+                Color colour;
+                Select(tokens[i].StartOffset, tokens[i].Length);
+                SelectionColor = m_document.Language.Styles.TryGetValue(tokens[i].Key, out colour) ? colour : ForeColor;
+            }
+            Select(start, length);
+            m_colouring = false;
         }
 
         protected override void OnSelectionChanged(EventArgs e)
         {
+            if (m_colouring)
+            {
+                return;
+            }
             if (m_document == null)
             {
                 base.OnSelectionChanged(e);
