@@ -10,6 +10,8 @@ using Agilent.Vee.Ide.Dialogs;
 using Agilent.Vee.Ide.Services;
 using Agilent.Vee.ObjectModel;
 using Agilent.Vee.Services;
+using Agilent.Vee.VeerunInterop;
+using Agilent.Vee.Ide.Commands;
 using Xunit;
 
 namespace Agilent.Vee.Tests
@@ -74,6 +76,38 @@ namespace Agilent.Vee.Tests
         public void AnAddInWhoseClassIsNotInItsAssemblyGivesNull()
         {
             Assert.Null(new AddInLoader().LoadAddIn(ExampleAssembly, "ExampleAddIn.NoSuchAddIn"));
+        }
+
+        [Fact]
+        public void AnExtensibleObjectInItsConfigurationFolderIsOfferedInTheDeviceMenuAndPlacedByTheEngine()
+        {
+            Install("ExampleAddIn.evo");
+            object started = ServiceManager.Instance.GetService(typeof(SEvoManager));
+            try
+            {
+                // As at start: a new EVO manager reads the configuration folders for the Device menu.
+                ServiceManager.Instance.AddService(typeof(SEvoManager), new EvoManager());
+                typeof(AppControllerPro).GetMethod("LoadEvoMenuItems", DevelopmentEnvironment.Flags).Invoke(null, new object[] { m_ide.CommandBarManager });
+
+                ICommandLinkPopupButton device = (ICommandLinkPopupButton)m_ide.CommandBarManager.CommandBars["MainMenu"].CommandLinks["MainMenu.Device"];
+                ICommandLinkPopupButton evo = device.CommandLinks.OfType<ICommandLinkPopupButton>().Single(link => link.Command.FullName == "category.Evo");
+                ICommandExpanderButton expander = (ICommandExpanderButton)evo.CommandLinks[0].Command;
+                RoutedObjcCommand scale = Assert.IsType<DeviceCreateEvoCommand>(expander.CommandLinks.Cast<ICommandLink>().Single().Command);
+                Assert.Equal("Scale", scale.Caption);
+                Assert.Equal(ExampleAssembly, scale.Arg2);
+
+                // The engine places an object that holds the add-in's class in the open window.
+                m_ide.Raise(scale.FullName);
+                bool callerFrees;
+                IntPtr selection = VeerunNativeMethods.ctxGetSelectedObjectCollection(out callerFrees);
+                IntPtr placed = VeerunNativeMethods.carrierGetModel(VeerunNativeMethods.collectionGetItemAtIndex(selection, 0));
+                Assert.Equal("ScaleObject", VeerunNativeMethods.nportTitle(placed));
+                m_ide.Raise("Edit.Undo");
+            }
+            finally
+            {
+                ServiceManager.Instance.AddService(typeof(SEvoManager), started);
+            }
         }
 
         /// <summary>
