@@ -216,7 +216,7 @@ namespace Agilent.Vee.Tests
                 Assert.True(webPage.Enabled);
                 webPage.PerformClick();
                 LxiBrowserWindowControl browser = (LxiBrowserWindowControl)WindowManager.ToolWindows[ToolWindowId.LxiWebBrowserWindow].ChildControl;
-                Assert.Contains("http://192.168.1.5", browser.m_cmbAddress.Items.Cast<string>());
+                Assert.Contains("http://127.0.0.1", browser.m_cmbAddress.Items.Cast<string>());
                 Click(Field<ToolStrip>(browser, "m_toolStrip"), "m_StopTabButton");
                 Close(ToolWindowId.LxiWebBrowserWindow);
             }
@@ -263,7 +263,7 @@ namespace Agilent.Vee.Tests
                 Assert.False(letterTaken);
                 Assert.True(digitTaken);
                 Assert.Equal("scope2", manager.IOInstrGetInstrName());
-                Assert.Equal("TCPIP0::192.168.1.5::inst0::INSTR", manager.IOInstrGetVisaAddress());
+                Assert.Equal("TCPIP0::127.0.0.1::inst0::INSTR", manager.IOInstrGetVisaAddress());
 
                 manager.IOInstrAddGateway("This host");
                 manager.IOInstrAddGateway("vxi-gateway");
@@ -322,7 +322,7 @@ namespace Agilent.Vee.Tests
             ToolStrip toolStrip = Field<ToolStrip>(control, "m_toolStrip");
             Button go = Field<Button>(control, "m_buttonGo");
             string page = Path.Combine(m_ide.Home, "scope.html");
-            File.WriteAllText(page, "<html><head><title>scope</title></head><body>TCPIP0::192.168.1.5::inst0::INSTR</body></html>");
+            File.WriteAllText(page, "<html><head><title>scope</title></head><body>TCPIP0::127.0.0.1::inst0::INSTR</body></html>");
             string url = new Uri(page).AbsoluteUri;
             try
             {
@@ -413,7 +413,7 @@ namespace Agilent.Vee.Tests
             manager.IOClearTreeView();
             IntPtr root = manager.IOInsertItem("My Configuration", IntPtr.Zero, IntPtr.Zero, (int)IMNodeImage.RootImage);
             lan = manager.IOInsertItem("TCPIP0", IntPtr.Zero, root, (int)IMNodeImage.LanInterfaceImage);
-            scope = manager.IOInsertItem("scope", Instrument("TCPIP0::192.168.1.5::inst0::INSTR"), lan, (int)IMNodeImage.InstrumentImage);
+            scope = manager.IOInsertItem("scope", Instrument("TCPIP0::127.0.0.1::inst0::INSTR"), lan, (int)IMNodeImage.InstrumentImage);
             gpib = manager.IOInsertItem("GPIB0", IntPtr.Zero, root, (int)IMNodeImage.ComInterfaceImage);
             dmm = manager.IOInsertItem("dmm", Instrument("GPIB0::22::INSTR"), gpib, (int)IMNodeImage.InstrumentImage);
         }
