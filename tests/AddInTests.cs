@@ -58,9 +58,17 @@ namespace Agilent.Vee.Tests
         {
             Install("ExampleAddIn.addin");
             OutputWindow outputWindow = (OutputWindow)ServiceManager.Instance.GetService(typeof(SOutputWindow));
+            string savedLayout = Path.Combine(((IUserSettingsInternal)ServiceManager.Instance.GetService(typeof(SUserSettings))).VeeUserFolderPath, "CommandBar.config");
+            m_ide.Raise("Window.SaveUserWindowLayout");
 
             SetAvailable("Example Add-In", true);
             Assert.True(m_ide.CommandBarManager.Commands.Contains("ExampleAddIn.SayHello"));
+            // As at start, the layout saved before the add-in came, then the default one, is applied after it connects.
+            MethodInfo applyLayout = m_ide.Controller.GetType().GetMethod("LoadUserSettingsCommandBarLayoutAndToolWindowLayout", DevelopmentEnvironment.Flags);
+            applyLayout.Invoke(m_ide.Controller, null);
+            Assert.True(m_ide.CommandBarManager.CommandBars["Tools"].CommandLinks.Contains("ExampleAddIn.SayHello"));
+            File.Delete(savedLayout);
+            applyLayout.Invoke(m_ide.Controller, null);
             Assert.True(m_ide.CommandBarManager.CommandBars["Tools"].CommandLinks.Contains("ExampleAddIn.SayHello"));
             OutputWindowPane pane = (OutputWindowPane)outputWindow.GetPane("Example Add-In");
             m_ide.Raise("ExampleAddIn.SayHello");

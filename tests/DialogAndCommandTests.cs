@@ -307,14 +307,14 @@ namespace Agilent.Vee.Tests
             IUserSettings settings = (IUserSettings)ServiceManager.Instance.GetService(typeof(SUserSettings));
             string savedList = settings.Read(UserSettingSection.PropertiesSetting, "MruFiles", string.Empty);
             IMruFiles mruFiles = (IMruFiles)ServiceManager.Instance.GetService(typeof(SMruFiles));
-            string first = WriteFile("first.prog", "main Main\nobject 1 Formula A\n");
+            string first = WriteFile("First.prog", "main Main\nobject 1 Formula A\n");
             string gone = WriteFile("gone.prog", "main Main\n");
             try
             {
                 // The engine's part: the files it opened.
                 mruFiles.Add(gone);
                 mruFiles.Add(first);
-                Assert.Equal(first, mruFiles[0]);
+                Assert.Equal(first.ToLowerInvariant(), mruFiles[0]);
 
                 m_ide.Raise("File.RecentFiles.Files.OpenFile1");
                 Assert.Equal(first, LoadedProgram());
@@ -328,7 +328,7 @@ namespace Agilent.Vee.Tests
                 using (barManager)
                 {
                     IMruFiles restarted = new MruFiles(commandBarManager, (IApplication)ServiceManager.Instance.GetService(typeof(SApplication)), settings);
-                    Assert.Equal(new[] { first }, restarted.ToArray());
+                    Assert.Equal(new[] { first.ToLowerInvariant() }, restarted.ToArray());
                     Assert.StartsWith("&1 ", commandBarManager.Commands["File.RecentFiles.Files.OpenFile1"].Caption);
                     Assert.False(commandBarManager.Commands["File.RecentFiles.Files.OpenFile2"].Enabled);
                 }

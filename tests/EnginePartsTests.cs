@@ -41,10 +41,6 @@ namespace Agilent.Vee.Tests
                 "object 2 To_File Log",
                 "text 2 WRITE TEXT a EOL",
                 "object 3 Radio_Buttons Range",
-                "object 4 XY_Trace Plot",
-                "xydisplay 4 2 cartesian",
-                "trace 4 Volts 0 2 12 0",
-                "trace 4 Amps 1 3 12 1",
                 "object 5 Formula Comp",
                 "userfunction Comp_Disposed eventhandler",
                 "terminal . in sender old",
@@ -90,7 +86,7 @@ namespace Agilent.Vee.Tests
             }
         }
 
-        private static T Find<T>(Control parent) where T : Control
+        internal static T Find<T>(Control parent) where T : Control
         {
             foreach (Control child in parent.Controls)
             {
@@ -160,28 +156,6 @@ namespace Agilent.Vee.Tests
             combo.Items.AddRange(new object[] { "Low", "High" });
             combo.SelectedIndex = 1;
             Assert.Equal("High", EngineText(View("Range")));
-        }
-
-        [Fact]
-        public void XyTracesEditorWritesNameColourAndLineTypeOfTheSelectedTraceToTheEngine()
-        {
-            IntPtr display = View("Plot");
-            using (DotNetXyTracesEditor editor = new DotNetXyTracesEditor(display, false))
-            {
-                editor.Show();
-                Find<ListBox>(editor).SelectedIndex = 1;
-                Find<TextBox>(editor).Text = "Current";
-                Find<DotNetVeeColorComboBox>(editor).SelectedColorIndex = 4;
-                Find<DotNetXyLineTypeComboBox>(editor).SelectedIndex = 3;
-                ((Button)editor.AcceptButton).PerformClick();
-            }
-
-            IntPtr volts = VeerunNativeMethods.xyDisplayGetTraceAt(display, 0), amps = VeerunNativeMethods.xyDisplayGetTraceAt(display, 1);
-            Assert.Equal("Current", Marshal.PtrToStringAnsi(VeerunNativeMethods.xyTraceGetName(amps)));
-            Assert.Equal(4, VeerunNativeMethods.xyTraceGetColorIndex(amps));
-            Assert.Equal(14, VeerunNativeMethods.xyTraceGetLineType(amps)); // dotted
-            Assert.Equal("Volts", Marshal.PtrToStringAnsi(VeerunNativeMethods.xyTraceGetName(volts)));
-            Assert.Equal(12, VeerunNativeMethods.xyTraceGetLineType(volts));
         }
 
         [Fact]

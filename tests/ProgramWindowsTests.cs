@@ -1,13 +1,16 @@
 using System;
 using System.ComponentModel;
+using System.Drawing.Design;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Agilent.Vee.Ide;
 using Agilent.Vee.Ide.Services;
 using Agilent.Vee.Ide.ToolWindows;
 using Agilent.Vee.ObjectModel;
 using Agilent.Vee.Services;
+using Agilent.Vee.UIControls;
 using Agilent.Vee.VeerunInterop;
 using Xunit;
 
@@ -183,6 +186,49 @@ namespace Agilent.Vee.Tests
             }
             finally
             {
+                CloseProgram(ToolWindowId.PropertiesWindow);
+            }
+        }
+
+        [Fact]
+        public void TracesOfAnXyDisplayOpenFromThePropertiesWindowAndChangeTheEnginesTrace()
+        {
+            // The engine places an XY display with two traces in the open window.
+            IntPtr createObject = VeerunNativeMethods.ocmsgGetSelector("createObject:");
+            VeerunNativeMethods.ocmsgCallMethodWithParmsStringReturningVoid(VeerunNativeMethods.ocmsgFindCmdTargetReceiverForSelector(createObject), createObject,
+                "object 90 XY_Trace Plot\nxydisplay 90 2 cartesian\ntrace 90 Volts 0 2 12 0\ntrace 90 Amps 1 3 12 1");
+            ICodeModel codeModel = OpenProgram();
+            try
+            {
+                m_ide.Raise("View.PropertiesWindow");
+                PropertyGrid grid = WindowManager.ToolWindows[ToolWindowId.PropertiesWindow].ChildControl.Controls.OfType<PropertyGrid>().Single();
+                IntPtr display = Handle(codeModel.Main.VeeObjects.First(o => o.Title == "Plot"));
+                ITrackSelectionInternal selection = (ITrackSelectionInternal)ServiceManager.Instance.GetService(typeof(STrackSelection));
+                VeerunNativeMethods.ctxAddSelection(selection.ActiveWindowClientView, display);
+                selection.RaiseSelectionChangedEvent(SelectionType.VeeView);
+                PropertyDescriptor traces = TypeDescriptor.GetProperties(grid.SelectedObject)["Traces"];
+                Assert.Equal("X, Y Traces Properties", traces.Converter.ConvertToString(traces.GetValue(grid.SelectedObject)));
+
+                // As the grid's button does: the editor on the display; the second trace renamed, coloured and dotted.
+                UITypeEditor editor = (UITypeEditor)traces.GetEditor(typeof(UITypeEditor));
+                WithDialog(() => traces.SetValue(grid.SelectedObject, editor.EditValue(null, null, traces.GetValue(grid.SelectedObject))), dialog =>
+                {
+                    EnginePartsTests.Find<ListBox>(dialog).SelectedIndex = 1;
+                    EnginePartsTests.Find<TextBox>(dialog).Text = "Current";
+                    EnginePartsTests.Find<DotNetVeeColorComboBox>(dialog).SelectedColorIndex = 4;
+                    EnginePartsTests.Find<DotNetXyLineTypeComboBox>(dialog).SelectedIndex = 3;
+                    ((Button)dialog.AcceptButton).PerformClick();
+                });
+                IntPtr volts = VeerunNativeMethods.xyDisplayGetTraceAt(display, 0), amps = VeerunNativeMethods.xyDisplayGetTraceAt(display, 1);
+                Assert.Equal("Current", Marshal.PtrToStringAnsi(VeerunNativeMethods.xyTraceGetName(amps)));
+                Assert.Equal(4, VeerunNativeMethods.xyTraceGetColorIndex(amps));
+                Assert.Equal(14, VeerunNativeMethods.xyTraceGetLineType(amps)); // dotted
+                Assert.Equal("Volts", Marshal.PtrToStringAnsi(VeerunNativeMethods.xyTraceGetName(volts)));
+                Assert.Equal(12, VeerunNativeMethods.xyTraceGetLineType(volts));
+            }
+            finally
+            {
+                m_ide.Raise("Edit.Undo");
                 CloseProgram(ToolWindowId.PropertiesWindow);
             }
         }

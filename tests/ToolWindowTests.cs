@@ -329,6 +329,9 @@ namespace Agilent.Vee.Tests
                 int tabs = pages.TabCount;
                 Click(toolStrip, "m_NewTabButton");
                 Assert.Equal(tabs + 1, pages.TabCount);
+                // The new tab shows the blank page at once, empty.
+                Assert.Equal("Done", control.m_statusBar.Text);
+                Assert.Equal(string.Empty, pages.SelectedTab.Controls[0].Controls[0].Text);
 
                 // Go without an address goes nowhere; with one the page opens in the tab.
                 control.m_cmbAddress.Text = string.Empty;
@@ -345,8 +348,21 @@ namespace Agilent.Vee.Tests
                 Assert.Equal(url, control.m_cmbAddress.Text);
                 Assert.Contains(url, control.m_cmbAddress.Items.Cast<string>());
 
+                // Closing the first tab while it is selected: the tab selected after it takes the next address.
+                pages.SelectedIndex = 0;
                 Click(toolStrip, "m_CloseTabButton");
                 Assert.Equal(tabs, pages.TabCount);
+                Control view = pages.SelectedTab.Controls[0].Controls[0];
+                string bench = Path.Combine(m_ide.Home, "bench.html");
+                File.WriteAllText(bench, "<html><body>GPIB0::22::INSTR</body></html>");
+                control.m_cmbAddress.Text = new Uri(bench).AbsoluteUri;
+                go.PerformClick();
+                for (int i = 0; i < 100 && !view.Text.Contains("GPIB0"); i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(50);
+                }
+                Assert.Contains("GPIB0", view.Text);
             }
             finally
             {

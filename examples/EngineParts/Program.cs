@@ -11,7 +11,6 @@ using Agilent.Vee.ErrorManagement;
 using Agilent.Vee.EvsaTroInterop;
 using Agilent.Vee.InstrumentSampleFinder;
 using Agilent.Vee.ObjectModel;
-using Agilent.Vee.ObjectProperties;
 using Agilent.Vee.Services;
 using Agilent.Vee.UIControls;
 using Agilent.Vee.VeerunInterop;
@@ -25,7 +24,7 @@ namespace Agilent.Vee.Examples
     /// </summary>
     internal static class Program
     {
-        private const string c_usage = "EngineParts controls | events | traces | fit X Y X Y ... | serve PORT | validate FILE | browse [ASSEMBLY] | report";
+        private const string c_usage = "EngineParts controls | events | fit X Y X Y ... | serve PORT | validate FILE | browse [ASSEMBLY] | report";
 
         [STAThread]
         private static int Main(string[] args)
@@ -40,7 +39,6 @@ namespace Agilent.Vee.Examples
             {
                 case "controls": return Controls();
                 case "events": return Events();
-                case "traces": return Traces();
                 case "fit": return Fit(args.Skip(1).Select(double.Parse).ToArray());
                 case "serve": return Serve(int.Parse(args[1]));
                 case "validate": return Validate(args[1]);
@@ -108,20 +106,6 @@ namespace Agilent.Vee.Examples
             return 0;
         }
 
-        /// <summary>The XY traces editor of the display, as its Traces property opens it.</summary>
-        private static int Traces()
-        {
-            IntPtr display = View("Plot");
-            new VeeXyTracesEditor().EditValue(null, null, new VeeXyTraces(display, "", false));
-            for (int i = 0; i < VeerunNativeMethods.xyDisplayGetNumOfTraces(display); i++)
-            {
-                IntPtr trace = VeerunNativeMethods.xyDisplayGetTraceAt(display, i);
-                Console.WriteLine("{0}: colour {1}, line type {2}", Marshal.PtrToStringAnsi(VeerunNativeMethods.xyTraceGetName(trace)),
-                    VeerunNativeMethods.xyTraceGetColorIndex(trace), VeerunNativeMethods.xyTraceGetLineType(trace));
-            }
-            return 0;
-        }
-
         private static int Fit(double[] xyData)
         {
             double[] coefficients, fitted;
@@ -166,7 +150,6 @@ namespace Agilent.Vee.Examples
                 IntPtr dialog = evsaTro.ShowDotNetSelectMemberDlg(IntPtr.Zero, typeName, file, false, ref member, ref prefix, ref isSet, ref isStatic, assembly.GetName().Name);
                 if (dialog == IntPtr.Zero)
                     return 1;
-                GCHandle.FromIntPtr(dialog).Free();
                 Console.WriteLine("{0}\n{1}{2}", typeName, prefix, member);
                 return 0;
             }

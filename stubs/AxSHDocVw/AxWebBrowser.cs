@@ -1,6 +1,6 @@
 // Stand-in for AxSHDocVw.AxWebBrowser, the web browser ActiveX control: a plain control that
-// downloads the page at a URL and shows its text, keeps a back and forward history, and raises
-// the browser events the project handles.
+// downloads the page at a URL and shows its text (about:blank is the empty page), keeps a back and
+// forward history, and raises the browser events the project handles.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -175,6 +175,11 @@ namespace AxSHDocVw
                 return false;
             }
             Stop();
+            if (string.Equals(url, "about:blank", StringComparison.OrdinalIgnoreCase))
+            {
+                Show(url, string.Empty);
+                return true;
+            }
             Uri uri;
             if (!Uri.TryCreate(url, UriKind.Absolute, out uri) && !Uri.TryCreate("http://" + url, UriKind.Absolute, out uri))
             {

@@ -90,8 +90,9 @@
  * filter bits tell the views it is shown in (1 detail, 2 panel; the carrier call hands out 2 in
  * panel view, else 1).  Rows: Title, Type, Id, Description, Text, Private, Location, Size, Show On
  * Panel, Background Color, Breakpoint, Hit Count (Always, Equal To, Multiple Of, At Least), Hit
- * Count Value; each is browsable for the kinds of node it belongs to and read-only while the
- * program runs or is paused, inside a secured context or an imported library (Type and Id always).
+ * Count Value, Traces (an XY display's: the display, and its type as the help link); each is
+ * browsable for the kinds of node it belongs to and read-only while the program runs or is
+ * paused, inside a secured context or an imported library (Type and Id always).
  *
  * INSTRUMENT MANAGER
  * The tree item data of an instrument is its handle; selecting it (focus 3) makes it the one whose
@@ -704,6 +705,13 @@ static void put_flags(FILE *f, int o) /* the flag words, each with a blank befor
 
 static void put_ctx(FILE *f, int c, const char *ref);
 
+static int isxy(int o) /* an XY display: it has traces, is polar or has more than one scale */
+{
+	int k;
+	for (k = 1; k < M.nn; k++) if (M.n[k].kind == K_TRACE && M.n[k].parent == o) return 1;
+	return M.n[o].polar || M.n[o].scales != 1;
+}
+
 static void put_obj(FILE *f, int o)
 {
 	Node *n = &M.n[o];
@@ -727,8 +735,7 @@ static void put_obj(FILE *f, int o)
 	if (n->hittype || n->hitvalue) fprintf(f, "hitcount %d %d %d\n", n->id, n->hittype, n->hitvalue);
 	if (n->gotmsg) fprintf(f, "message %d %s\n", n->id, S(n->msg));
 	if (n->cont) fprintf(f, "continue %d\n", n->id);
-	for (k = 1; k < M.nn; k++) if (M.n[k].kind == K_TRACE && M.n[k].parent == o) break;
-	if (k < M.nn || n->polar || n->scales != 1) fprintf(f, "xydisplay %d %d %s\n", n->id, n->scales, n->polar ? "polar" : "cartesian");
+	if (isxy(o)) fprintf(f, "xydisplay %d %d %s\n", n->id, n->scales, n->polar ? "polar" : "cartesian");
 	for (k = 1; k < M.nn; k++)
 		if (M.n[k].kind == K_TRACE && M.n[k].parent == o)
 			fprintf(f, "trace %d %s %d %d %d %d\n", n->id, M.n[k].title, M.n[k].scale, M.n[k].color, M.n[k].line, M.n[k].point);
@@ -2187,9 +2194,9 @@ BOOL ctxCarrierCloneAllowed(H carrier) { return changeable(carrier); }
 /* The property record both sides share (VeeProperty.cs): which property, its type, and the views
  * it shows in (1 detail, 2 panel). The handle is T_PROP plus the row of the table below plus 1. */
 typedef struct { intptr_t handle; int type; int filter; } VeeProp;
-enum { PT_STRING = 1, PT_LONG = 4, PT_MULTILINE = 6, PT_COLOR = 7, PT_BOOLEAN = 10, PT_ENUM = 11, PT_SIZE = 18, PT_LOCATION = 19 };
-enum { PK_OBJ = 1, PK_UO = 2, PK_UF = 4, PK_MAIN = 8 };
-enum { P_TITLE, P_TYPE, P_ID, P_DESC, P_TEXT, P_PRIVATE, P_LOC, P_SIZE, P_PANEL, P_COLOR, P_BP, P_HITKIND, P_HITVALUE, NPROPS };
+enum { PT_STRING = 1, PT_LONG = 4, PT_MULTILINE = 6, PT_COLOR = 7, PT_BOOLEAN = 10, PT_ENUM = 11, PT_SIZE = 18, PT_LOCATION = 19, PT_XYTRACES = 32 };
+enum { PK_OBJ = 1, PK_UO = 2, PK_UF = 4, PK_MAIN = 8, PK_XY = 16 };
+enum { P_TITLE, P_TYPE, P_ID, P_DESC, P_TEXT, P_PRIVATE, P_LOC, P_SIZE, P_PANEL, P_COLOR, P_BP, P_HITKIND, P_HITVALUE, P_TRACES, NPROPS };
 static const struct { const char *name, *category, *desc; int type, filter, kinds; } props[NPROPS] = {
 	{"Title", "General", "The title the object shows.", PT_STRING, 3, PK_OBJ | PK_UO | PK_UF | PK_MAIN},
 	{"Type", "General", "The kind of object.", PT_STRING, 3, PK_OBJ},
@@ -2203,7 +2210,8 @@ static const struct { const char *name, *category, *desc; int type, filter, kind
 	{"Background Color", "Appearance", "The color the object is drawn in.", PT_COLOR, 3, PK_OBJ | PK_UO},
 	{"Breakpoint", "Debug", "The run pauses before the object.", PT_BOOLEAN, 1, PK_OBJ | PK_UO},
 	{"Hit Count", "Debug", "When the breakpoint pauses the run.", PT_ENUM, 1, PK_OBJ | PK_UO},
-	{"Hit Count Value", "Debug", "The count the hit count compares with.", PT_LONG, 1, PK_OBJ | PK_UO}};
+	{"Hit Count Value", "Debug", "The count the hit count compares with.", PT_LONG, 1, PK_OBJ | PK_UO},
+	{"Traces", "Appearance", "The names, scales, colors, line and point types of the display's traces.", PT_XYTRACES, 3, PK_XY}};
 static const char *const hitkinds[] = {"Always", "Equal To", "Multiple Of", "At Least"};
 static const char *const colornames[16] = {"Black", "White", "Red", "Green", "Blue", "Yellow", "Cyan", "Magenta", "Gray",
 	"Light Gray", "Dark Gray", "Orange", "Brown", "Pink", "Purple", "Navy"};
@@ -2218,7 +2226,7 @@ static int pid(const VeeProp *p)
 static int kindbit(int i)
 {
 	int k = i > 0 ? M.n[i].kind : 0;
-	return k == K_OBJ ? PK_OBJ : k == K_UO ? PK_UO : k == K_UF ? PK_UF : k == K_MAIN ? PK_MAIN : 0;
+	return k == K_OBJ ? PK_OBJ | (isxy(i) ? PK_XY : 0) : k == K_UO ? PK_UO : k == K_UF ? PK_UF : k == K_MAIN ? PK_MAIN : 0;
 }
 
 static int pnode(const VeeProp *p, H receiver) /* the receiver's node when the property is its, else 0 */
@@ -2398,6 +2406,16 @@ void propEnumGetEnumValueAtIndex(const VeeProp *p, H r, int index, char *buf, in
 }
 
 BOOL propGetPropertyIsBrowsable(const VeeProp *p, H r) { return pnode(p, r) > 0; }
+
+/* An XY display's Traces property: the display itself, and its type as the help link. */
+static int pxy(const VeeProp *p, H r) { return pid(p) == P_TRACES ? pnode(p, r) : 0; }
+void propGetPropertyValueXyTracesStringLength(const VeeProp *p, H r, int *len) { int i = pxy(p, r); *len = i ? (int)strlen(M.n[i].type) : 0; }
+void propGetPropertyValueXyTracesValues(const VeeProp *p, H r, H *disp, char *buf, int len)
+{
+	int i = pxy(p, r);
+	*disp = i ? h(T_NODE, i) : NULL;
+	out(buf, len, i ? M.n[i].type : "");
+}
 BOOL propGetPropertyIsReadOnly(const VeeProp *p, H r) { int i = pnode(p, r); return !i || readonly(pid(p), i); }
 void propRepaintViewAndSetModified(const VeeProp *p, H r) { if (pnode(p, r)) M.modified = 1; }
 

@@ -50,10 +50,9 @@ namespace Agilent.Vee.Ide.Commands
             IVeeObjectInternal iVeeObject = context as IVeeObjectInternal;
             if(iVeeObject != null)
             {                      
-                int scConn;
                 IntPtr npdIntPtr = iVeeObject.NPortDevicePtr;
-                // The status returned by the native call is stored but never checked, so a failed
-                // documentation run gives no feedback here.
+                // The native call returns no status, so a failed documentation run gives no
+                // feedback here.
                 VeerunNativeMethods.appDocumentFromPETYPEstartContext(peType, npdIntPtr);
             }
             

@@ -56,19 +56,9 @@ namespace Agilent.Vee.Ide.Services
 			}
 		}
 
-		/// <summary>
-		/// The host of the selected instrument's LAN address ("TCPIP0::192.168.1.5::inst0::INSTR"
-		/// gives 192.168.1.5), or null when it has none.
-		/// </summary>
-		private static string GetSelectedDeviceHost()
+		private static string SelectedDeviceAddress
 		{
-			string address = Marshal.PtrToStringAnsi(VeerunNativeMethods.instrumentManager_GetSelectDeviceAddress());
-			if (address == null || !address.StartsWith("TCPIP", StringComparison.OrdinalIgnoreCase))
-			{
-				return null;
-			}
-			string[] parts = address.Split(new string[] { "::" }, StringSplitOptions.None);
-			return parts.Length > 1 ? parts[1] : null;
+			get { return Marshal.PtrToStringAnsi(VeerunNativeMethods.instrumentManager_GetSelectDeviceAddress()); }
 		}
 
 		#region IInstrumentManagerInternal Members
@@ -169,24 +159,24 @@ namespace Agilent.Vee.Ide.Services
 		/// </summary>
 		public void RequestOpenLxiWebpage()
 		{
-			string host = GetSelectedDeviceHost();
-			if (host != null)
+			string address = SelectedDeviceAddress;
+			if (VisaAddressFormat.CheckVisaAddress(address))
 			{
 				ICommandBarManager commandBarManager = VeerServices.ServiceManager.Instance.GetService(typeof(SCommandBarManager)) as ICommandBarManager;
 				if (commandBarManager != null)
 				{
 					commandBarManager.RaiseCommand("View.LxiWebBrowser");
 				}
-				LxiWebBrowserWindowService.NavigateTo("http://" + host);
+				LxiWebBrowserWindowService.NavigateTo("http://" + VisaAddressFormat.GetHostNameFromVisaAddress(address));
 			}
 		}
 
 		/// <summary>
-		/// Whether the selected instrument is reached over LAN (its address is TCPIP...::host::...).
+		/// Whether the selected instrument is reached over LAN (its address is TCPIP...INSTR).
 		/// </summary>
 		public bool RequestCheckSelectIMIsTCPIP()
 		{
-			return GetSelectedDeviceHost() != null;
+			return VisaAddressFormat.CheckVisaAddress(SelectedDeviceAddress);
 		}
 
 		/// <summary>

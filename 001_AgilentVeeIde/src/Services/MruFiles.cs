@@ -213,7 +213,7 @@ namespace Agilent.Vee.Ide.Services
             {
                 // Remove if the file no longer exists.
                 string filename = GetFilenameForComparison(m_filenames[index]);
-                if (!File.Exists(filename))
+                if (!File.Exists(m_mruFiles[filename].Filename))
                 {
                     m_filenames.Remove(filename);
                     m_mruFiles.Remove(filename);

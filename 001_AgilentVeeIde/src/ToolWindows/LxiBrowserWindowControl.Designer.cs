@@ -589,6 +589,8 @@ namespace Agilent.Vee.Ide.ToolWindows
 			if (tabPage != null)
 			{
 				tabPage.Dispose();
+				// Mono's tab control raises no SelectedIndexChanged when the selected page is disposed.
+				m_pageTabControl_SelectedIndexChanged(m_pageTabControl, EventArgs.Empty);
 			}
 
 			if (m_pageTabControl.Controls.Count == 0)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing.Design;
 using System.Globalization;
 using System.Text;
 using Agilent.Vee.ObjectProperties;
@@ -70,8 +71,8 @@ namespace Agilent.Vee.Ide.ToolWindows
 
         /// <summary>
         /// One engine property. Numbers, flags and texts are edited as such, enumerations as a
-        /// choice of their names, pairs as "x, y" and colors by name; the kinds that need the
-        /// engine's own editors are shown read-only.
+        /// choice of their names, pairs as "x, y", colors by name and an XY display's traces in the
+        /// traces editor; the kinds that need the engine's own editors are shown read-only.
         /// </summary>
         private sealed class VeePropertyDescriptor : PropertyDescriptor
         {
@@ -92,7 +93,8 @@ namespace Agilent.Vee.Ide.ToolWindows
 
             public override bool IsReadOnly
             {
-                get { return !IsEditable || VeerunNativeMethods.propGetPropertyIsReadOnly(m_property, m_receiver); }
+                // The traces editor opens read-only by itself.
+                get { return !IsEditable || (m_property.PropertyType != VeePropertyType.Prop_XyTraces && VeerunNativeMethods.propGetPropertyIsReadOnly(m_property, m_receiver)); }
             }
 
             public override Type PropertyType
@@ -111,6 +113,8 @@ namespace Agilent.Vee.Ide.ToolWindows
                             return typeof(double);
                         case VeePropertyType.Prop_Boolean:
                             return typeof(bool);
+                        case VeePropertyType.Prop_XyTraces:
+                            return typeof(VeeXyTraces);
                         default:
                             return typeof(string);
                     }
@@ -186,6 +190,13 @@ namespace Agilent.Vee.Ide.ToolWindows
                         StringBuilder colorName = new StringBuilder(VeerunNativeMethods.propMaxNameLengthStandardColors() + 1);
                         VeerunNativeMethods.propNameForVeeColorIndex(colorIndex, colorName, colorName.Capacity);
                         return colorName.ToString();
+                    case VeePropertyType.Prop_XyTraces:
+                        int helpLinkLength;
+                        VeerunNativeMethods.propGetPropertyValueXyTracesStringLength(m_property, m_receiver, out helpLinkLength);
+                        StringBuilder helpLink = new StringBuilder(helpLinkLength + 1);
+                        IntPtr xyDisplay;
+                        VeerunNativeMethods.propGetPropertyValueXyTracesValues(m_property, m_receiver, out xyDisplay, helpLink, helpLink.Capacity);
+                        return new VeeXyTraces(xyDisplay, helpLink.ToString(), VeerunNativeMethods.propGetPropertyIsReadOnly(m_property, m_receiver));
                     default:
                         int length = VeerunNativeMethods.propGetPropertyValueStringLength(m_property, m_receiver);
                         StringBuilder text = new StringBuilder(length + 1);
@@ -233,6 +244,9 @@ namespace Agilent.Vee.Ide.ToolWindows
                     case VeePropertyType.Prop_Color:
                         VeerunNativeMethods.propSetPropertyValueColorIndex(m_property, VeerunNativeMethods.propColorIndexForName((string)value), m_receiver);
                         break;
+                    case VeePropertyType.Prop_XyTraces:
+                        // The traces editor has changed the display itself.
+                        break;
                     default:
                         VeerunNativeMethods.propSetPropertyValueAnsiString(m_property, (string)value, m_receiver);
                         break;
@@ -268,6 +282,7 @@ namespace Agilent.Vee.Ide.ToolWindows
                         case VeePropertyType.Prop_2Int32s:
                         case VeePropertyType.Prop_2Real64s:
                         case VeePropertyType.Prop_Color:
+                        case VeePropertyType.Prop_XyTraces:
                             return true;
                         default:
                             return false;
@@ -327,6 +342,11 @@ namespace Agilent.Vee.Ide.ToolWindows
                 int descriptionLength = VeerunNativeMethods.propDescriptionStrlen(property);
                 StringBuilder description = new StringBuilder(descriptionLength + 1);
                 VeerunNativeMethods.propCopyDescription(property, description, descriptionLength + 1);
+                if (property.PropertyType == VeePropertyType.Prop_XyTraces)
+                {
+                    return new Attribute[] { new CategoryAttribute(category.ToString()), new DescriptionAttribute(description.ToString()),
+                        new TypeConverterAttribute(typeof(VeeXyTracesConverter)), new EditorAttribute(typeof(VeeXyTracesEditor), typeof(UITypeEditor)) };
+                }
                 return new Attribute[] { new CategoryAttribute(category.ToString()), new DescriptionAttribute(description.ToString()) };
             }
         }

@@ -5,7 +5,7 @@
 //       <Link Command="File.New" BeginGroup="true" Visible="true">  (a popup's child links nest inside)
 //     </ToolBar>
 //   </BarLayout>
-// A ToolBar without Link elements gets its DefaultCommandLinks when it has any, else keeps its links;
+// A ToolBar without Link elements keeps its links (loading a file restores the baseline first);
 // attributes left out keep the current values.
 using System;
 using System.Collections.Generic;
@@ -292,11 +292,6 @@ namespace ActiproSoftware.UIStudio.Bar
                 if (links.Length > 0)
                 {
                     ApplyLinks(bar.CommandLinks, links, bar.DefaultCommandLinks);
-                }
-                else if (bar.DefaultCommandLinks.Count > 0 && !SameLinks(bar.CommandLinks, bar.DefaultCommandLinks))
-                {
-                    bar.CommandLinks.Clear();
-                    bar.CommandLinks.AddRange(bar.DefaultCommandLinks.ToArray());
                 }
                 // Attributes left out keep the bar's current value.
                 bar.DockTo(element.HasAttribute("DockPosition") ? (DockStyle)Enum.Parse(typeof(DockStyle), element.GetAttribute("DockPosition")) : bar.DockPosition,
