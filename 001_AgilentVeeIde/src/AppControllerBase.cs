@@ -525,7 +525,7 @@ namespace Agilent.Vee.Ide
 
 			string productName = Agilent.Vee.VeerunInterop.ProductInfo.GetFullProductName(m_flavor);
 			VeerunNativeMethods.veerunWriteErrorEventLog(ex.ToString());
-			if (!m_application.BatchMode)
+			if (m_application == null || !m_application.BatchMode)
 			{
 				WriteMiniDumpWrapper.CreateMiniDumpFile();
 				DateTime d = DateTime.Now;
