@@ -348,7 +348,7 @@ namespace Agilent.Vee.Ide.Commands
 
 		/// <summary>
 		/// Every selected node is treated as a user function node; a node of another type becomes
-		/// null in the copy and throws when its Context is read.
+		/// null in the copy and is skipped.
 		/// </summary>
 		protected override void ExecuteCore()
 		{
@@ -367,7 +367,7 @@ namespace Agilent.Vee.Ide.Commands
 
 			foreach (ProgramExplorerUserFunctionTreeNode item in items)
 			{
-				if (item.Context != null)
+				if (item != null && item.Context != null)
 				{
 					IVeeObjectInternal devInternal = item.Context as IVeeObjectInternal;
 					IntPtr hDev = devInternal.NPortDevicePtr;
@@ -447,7 +447,7 @@ namespace Agilent.Vee.Ide.Commands
 
 			foreach (ProgramExplorerUserFunctionTreeNode item in items)
 			{
-				if (item.Context != null)
+				if (item != null && item.Context != null)
 				{
 					IVeeObjectInternal devInternal = item.Context as IVeeObjectInternal;
 					IntPtr hDev = devInternal.NPortDevicePtr;
