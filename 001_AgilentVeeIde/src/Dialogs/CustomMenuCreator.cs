@@ -1736,6 +1736,11 @@ namespace Agilent.Vee.Ide.Dialogs
         {
             TreeNode selectedTreeNode = m_CutomMenutreeView.SelectedNode;
 
+            if (selectedTreeNode.ImageIndex == (int)MenuItemType.EmbeddedMenuItem)
+            {
+                return;
+            }
+
             MenuItemProperty newMenuItemPerperty = (MenuItemProperty)selectedTreeNode.Tag;
             switch (m_comboBoxExecName.Text)
             {
