@@ -288,6 +288,8 @@ namespace Agilent.Vee.Tests
 
                 Drive<DefaultPreferencesDialog>("File.DefaultPreferences", dialog =>
                 {
+                    dialog.DebugFeatures = true;
+                    Assert.True(dialog.DebugFeatures);
                     dialog.AutoRouteLining = true;
                     Click(dialog, "m_resetButton");
                     Assert.False(dialog.AutoRouteLining);

@@ -688,7 +688,7 @@ namespace Agilent.Vee.Ide.Dialogs
 			}
 			set
 			{
-				m_debugNode.TagControl.DebugFeature = !value;
+				m_debugNode.TagControl.DebugFeature = value;
 			}
 		}
 		public bool CheckInstrumentAddress
