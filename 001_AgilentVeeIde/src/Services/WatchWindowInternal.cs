@@ -300,6 +300,7 @@ namespace Agilent.Vee.Ide.Services
 				VeeTreeView veeTreeView = veeTreeNode.TreeView as VeeTreeView;
 
 				veeTreeNode.Remove();
+				gc.Free();
 
 				if (veeTreeView != null)
 				{
