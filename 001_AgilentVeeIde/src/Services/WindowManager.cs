@@ -338,8 +338,9 @@ namespace Agilent.Vee.Ide.Services
 
             // Presenters are kept when the app is exiting or the window is only hidden, so a
             // hidden window can return with its state; a user close tears the presenter down. This
-            // runs even if a subscriber cancelled the close.
-            if (e.Reason != TabbedMdiWindowCloseReason.ApplicationClosing &&
+            // is skipped if a subscriber cancelled the close.
+            if (!e.Cancel &&
+                e.Reason != TabbedMdiWindowCloseReason.ApplicationClosing &&
                 e.Reason != TabbedMdiWindowCloseReason.ProgrammaticallyHidden)
             {
                 DestroyToolWindow(toolWindowId);
@@ -474,6 +475,7 @@ namespace Agilent.Vee.Ide.Services
         {
             // Detaches dock events so no window callbacks reach this manager while the form shuts
             // down its docked windows.
+            if (e.Cancel) return;
             m_dockManager.WindowInitializing -= HandleWindowInitializing;
             m_dockManager.WindowActivating -= HandleWindowActivating;
             m_dockManager.WindowActivated -= HandleWindowActivated;
