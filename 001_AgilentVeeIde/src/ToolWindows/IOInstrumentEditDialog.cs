@@ -243,7 +243,7 @@ namespace Agilent.Vee.Ide.ToolWindows
 
         void IIOIntstrumentEditView.DisableInterface()
         {
-            m_intfComboBox.Enabled = true;
+            m_intfComboBox.Enabled = false;
         }
 
         void IIOIntstrumentEditView.AddBusType(string typeStr, int value)
