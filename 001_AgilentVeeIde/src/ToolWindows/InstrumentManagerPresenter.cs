@@ -173,6 +173,15 @@ namespace Agilent.Vee.Ide.ToolWindows
             InstrumentManagerService.IOInstrShowMessageBox += m_instrumentManagerService_ShowMessageBox;
         }
 
+        private void RemoveServicesEventHandlers()
+        {
+            IDebugger debugger = Agilent.Vee.Services.ServiceManager.Instance.GetService(typeof(SDebugger)) as IDebugger;
+            if (debugger != null)
+                debugger.RunStateChanged -= debugger_RunStateChanged;
+
+            InstrumentManagerService.IOInstrShowMessageBox -= m_instrumentManagerService_ShowMessageBox;
+        }
+
 		/// <summary>
 		/// Hides the Instrument Manager window while a program runs and brings it back when the run
 		/// stops. m_isVisible records that this handler closed the window, so it is only reopened
@@ -236,7 +245,10 @@ namespace Agilent.Vee.Ide.ToolWindows
             // The view is built on the same service instance that is handed to the presenter, so
             // the view and presenter agree on the service without going through the lazy property.
             InstrumentManagerControl view = new InstrumentManagerControl (instrumentManager);
+            if (s_runtimePresenter != null)
+                s_runtimePresenter.RemoveServicesEventHandlers();
             InstrumentManagerPresenter presenter = new InstrumentManagerPresenter (instrumentManager, view);
+            s_runtimePresenter = presenter;
             // Registers this presenter with the service so calls from the native layer are routed
             // to it.
             instrumentManager.RuntimeSetPresenter(presenter);
@@ -743,8 +755,15 @@ namespace Agilent.Vee.Ide.ToolWindows
 			}
 
 			// The check avoids indexing a tool window that was never created. When m_windowManager
-			// is null, as on the runtime path, this line throws.
-			if( m_windowManager.ToolWindows.Contains( ToolWindowId.InstrumentManagerWindow ) )
+			// is null, as on the runtime path, the form hosting the view is closed instead.
+			if (m_windowManager == null)
+			{
+				Control ctrl = InstrumentManagerView as Control;
+				Form form = (ctrl != null) ? ctrl.FindForm() : null;
+				if (form != null)
+					form.Close();
+			}
+			else if( m_windowManager.ToolWindows.Contains( ToolWindowId.InstrumentManagerWindow ) )
 				m_windowManager.ToolWindows[ToolWindowId.InstrumentManagerWindow].Close();
 		}
 
@@ -1147,6 +1166,10 @@ namespace Agilent.Vee.Ide.ToolWindows
         /// Stored reference to the Window Manager Service
         /// </summary>
         private IWindowManager m_windowManager;
+        /// <summary>
+        /// The most recently created runtime presenter, whose handlers are removed when a new one replaces it.
+        /// </summary>
+        private static InstrumentManagerPresenter s_runtimePresenter;
         /// <summary>
         /// True only while this presenter has hidden the window because a program is running.
         /// </summary>
