@@ -392,8 +392,9 @@ namespace Agilent.Vee.Ide.ToolWindows
          
          // Thumbnails more than ten times the picture box in either direction are shrunk first;
          // smaller ones are taken as they are and stretched to the box when drawn.
-         if (m_ImageOriSize.Height > m_pictureBox.ClientRectangle.Height * 10
-            || m_ImageOriSize.Width > m_pictureBox.ClientRectangle.Width * 10)
+         if (m_pictureBox.ClientRectangle.Height > 0 && m_pictureBox.ClientRectangle.Width > 0
+            && (m_ImageOriSize.Height > m_pictureBox.ClientRectangle.Height * 10
+            || m_ImageOriSize.Width > m_pictureBox.ClientRectangle.Width * 10))
          {
             // The percent is the larger of the two integer ratios of image size to box size. For a
             // 3000x1200 image in a 200x100 box the ratios are 15 and 12, so percent is 15 and
@@ -607,14 +608,14 @@ namespace Agilent.Vee.Ide.ToolWindows
          // m_isPrinting stops ResponseToGetTheBmp from replacing m_Image while the page is being
          // printed.
          m_isPrinting = true;
+         //add the document to the dialog box...        
+         printDialog.Document = printDocument;             
          //show the dialog
          if (printDialog.ShowDialog() != DialogResult.OK)
          {
             m_isPrinting = false;
             return;
          }
-         //add the document to the dialog box...        
-         printDialog.Document = printDocument;             
          try
          {
             printDocument.Print();
@@ -622,10 +623,9 @@ namespace Agilent.Vee.Ide.ToolWindows
          catch (Exception ex)
          {
             MessageBox.Show(ex.Message, Properties.Resources.Minimap_PrintError, MessageBoxButtons.OK, MessageBoxIcon.Error);
-            // After a print error the controller is told printing has ended, and the exception is
-            // thrown again after the message is shown.
+            // After a print error the controller is told printing has ended, and the printing
+            // flag is cleared below after the message is shown.
             printDocument.PrintController.OnEndPrint(printDocument, new PrintEventArgs());
-            throw;
          }
          m_isPrinting = false;
       }
