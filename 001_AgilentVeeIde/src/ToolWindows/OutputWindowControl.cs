@@ -95,6 +95,12 @@ namespace Agilent.Vee.Ide.ToolWindows
 				if (this.InvokeRequired)
 				{
 					this.Invoke(new InvokeSelectItem(SelectItem), new object[] { value });
+					this.Invoke((MethodInvoker)delegate
+					{
+						m_dataGridView.RowCount = 
+							(value as OutputWindowPane).Lines.Count;
+					});
+					return;
 				}
 				else if (m_outputSelectComboBox.SelectedItem != value)
 				{
