@@ -165,6 +165,16 @@ namespace Agilent.Vee.Ide.ToolWindows
             m_checkBox_CommaDelimited.Checked = m_commaDelimited;
         }
 
+        /// <summary>
+        /// Closing by any route other than OK (such as the title-bar close box) reverts like Cancel.
+        /// </summary>
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            base.OnFormClosing(e);
+            if (!e.Cancel && this.DialogResult != System.Windows.Forms.DialogResult.OK)
+                m_buttonCancel_Click(this, EventArgs.Empty);
+        }
+
         private void ProfilerOptionsControl_KeyDown(object sender, KeyEventArgs e)
         {
             // Goes through the Cancel button so Escape reverts the controls the same way a click
