@@ -147,6 +147,17 @@ namespace Agilent.Vee.Tests
                 // Renaming it to an empty name leaves its name.
                 Invoke(presenter.TreeView, "OnAfterLabelEdit", new NodeLabelEditEventArgs(scale, ""));
                 Assert.Contains("Scale", codeModel.LocalUserFunctionLibrary.Functions.Select(f => f.Name));
+
+                // The engine deletes every local user function, then adds one again.
+                IUserFunctionLibraryInternal local = (IUserFunctionLibraryInternal)codeModel.LocalUserFunctionLibrary;
+                IntPtr[] functions = codeModel.LocalUserFunctionLibrary.Functions.Select(f => ((IVeeObjectInternal)f).NPortDevicePtr).ToArray();
+                foreach (IntPtr function in functions)
+                {
+                    local.RaiseLocalUserFunctionDeletedEvent(function);
+                }
+                Assert.DoesNotContain("Local User Functions", Node(tree, "example.prog").Nodes.Cast<TreeNode>().Select(n => n.Text));
+                local.RaiseLocalUserFunctionAddedEvent(functions[0]);
+                Assert.Single(Node(tree, "example.prog", "Local User Functions").Nodes);
             }
             finally
             {

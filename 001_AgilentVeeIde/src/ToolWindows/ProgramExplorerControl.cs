@@ -1772,9 +1772,7 @@ namespace Agilent.Vee.Ide.ToolWindows
 			if (m_localLibraryNode.Nodes.Count == 0)
 			{
 				m_localLibraryNode.Remove();
-				// The field is cleared with the node, so later code that tests it for null sees
-				// that there is no local library.
-				m_localLibraryNode = null;
+				// The field keeps the node, so a later add can attach it again.
 			}
 
 			//for the deleted user function, we need to remove the associate from the var and the node.
@@ -2476,7 +2474,7 @@ namespace Agilent.Vee.Ide.ToolWindows
 				}
 				// The old handler node is about to be removed. Its replacement takes over as the
 				// node to select once EndUpdate has run.
-				if (selectedNode.Equals(handlerNode) == true)
+				if (selectedNode != null && selectedNode.Equals(handlerNode) == true)
 				{
 					// the new node is selected after the old one has been removed from the tree view.
 					selectedNode = newNode;
