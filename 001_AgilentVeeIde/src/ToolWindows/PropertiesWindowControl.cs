@@ -98,17 +98,9 @@ namespace Agilent.Vee.Ide.ToolWindows
 
         void IPropertiesWidnowView.OnUpdateCarrierRClickContextProperty(PropertiesCarrierEventArgs e)
         {
-            // Show the Properties for the selected object(s)
-            ReadOnlyCollection<IVeeSelectedItem> all = m_trackSelectionService.GetSelectedItems(SelectionType.VeeView);
-            int selectedCount = all.Count;
-            // One proxy per selected item, but each wraps the carrier point, so the grid gets as
-            // many copies of the carrier as there are selected items.
-            object[] property = new object[selectedCount];
-            for (int i = 0; i < selectedCount; ++i)
-            {
-                VeePropertyProxy zz = new VeePropertyProxy(e.carrierPoint);
-                property[i] = zz;
-            }
+            // Show the Properties of the carrier, whatever the number of selected items.
+            object[] property = new object[1];
+            property[0] = new VeePropertyProxy(e.carrierPoint);
             m_propertyGrid.SelectedObjects = property;
 
             // Show all VeeViews in dropdown box
@@ -234,8 +226,8 @@ namespace Agilent.Vee.Ide.ToolWindows
 
             object objSelected = m_comboBox.SelectedItem;
             // A null pick, for instance after Items.Clear, falls back to NoneSelected without
-            // touching the native selection. Setting it re-enters this handler with a non-null
-            // item.
+            // touching the native selection. The recursion flag is held while it is set, so the
+            // re-entry returns at once.
             if (objSelected == null)
             {
                 // Null-combo-selection--->select <NoneSelected>
@@ -243,7 +235,15 @@ namespace Agilent.Vee.Ide.ToolWindows
                 if (!m_comboBox.Items.Contains(NoneSelected))
                     m_comboBox.Items.Add(NoneSelected);
 
-                m_comboBox.SelectedItem = NoneSelected;
+                m_refuseRecursion = true;
+                try
+                {
+                    m_comboBox.SelectedItem = NoneSelected;
+                }
+                finally
+                {
+                    m_refuseRecursion = false;
+                }
                 return;
             }
 
