@@ -54,6 +54,7 @@ namespace Agilent.Vee.Ide.ToolWindows
 	    public VeeListHeadCtrl(int columnNum)
 		{
 			m_columnNumber = columnNum;
+			InitializeComponent();
 		}
 
 	    private void InitializeComponent()
@@ -175,7 +176,7 @@ namespace Agilent.Vee.Ide.ToolWindows
 					if(e.X>=m_rectFirstSeperator.Right+adjustOffset)
 					{
 						if(e.X>ClientRectangle.Width-adjustOffset)return;
-						m_columnWidthPercentage[1] = 1f*e.X/(Size.Width+Xoffset);
+						m_columnWidthPercentage[1] = 1f*e.X/(Size.Width-Xoffset);
 						ChangeSeperatorRect();
 						if(columWidthChanged!=null)
 						{
