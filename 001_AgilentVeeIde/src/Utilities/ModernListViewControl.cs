@@ -274,7 +274,7 @@ namespace Agilent.Vee.Ide.Utilities
                 // before it is added to destination.
                 item.Remove();
                 source.OnItemRemoved(new ListViewItemEventArgs(item));
-                destination.Items.Add(item);
+                ((ListView)destination).Items.Add(item);
                 destination.OnItemAdded(new ListViewItemEventArgs(item));
                 // Cleared so moved items do not arrive selected in the destination.
                 item.Selected = false;
@@ -288,8 +288,8 @@ namespace Agilent.Vee.Ide.Utilities
             destination.Columns[0].AutoResize(ColumnHeaderAutoResizeStyle.ColumnContent);
 
             // Focus stays on source while it still has a focused item. Otherwise it moves to
-            // destination. Either way, that list's focused item is selected and scrolled into
-            // view.
+            // destination. Either way, that list's focused item, if any, is selected and scrolled
+            // into view.
             if (source.FocusedItem != null)
             {
                 source.Focus();
@@ -299,8 +299,11 @@ namespace Agilent.Vee.Ide.Utilities
             else
             {
                 destination.Focus();
-                destination.FocusedItem.Selected = true;
-                destination.FocusedItem.EnsureVisible();
+                if (destination.FocusedItem != null)
+                {
+                    destination.FocusedItem.Selected = true;
+                    destination.FocusedItem.EnsureVisible();
+                }
             }
 
             Cursor.Current = savedCursor;
