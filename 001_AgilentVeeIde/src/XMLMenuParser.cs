@@ -137,7 +137,8 @@ namespace Agilent.Vee.Ide
             // way must have a name attribute, or currentNode is null and the next line throws.
             while (parentNode.Name != "MainMenu")
             {
-                if ((attributeNode = parentNode.SelectSingleNode("@InsertionBefore")) != null)
+                if (parentNode == currentXmlNode
+                    && (attributeNode = parentNode.SelectSingleNode("@InsertionBefore")) != null)
                 {
                     string singleName = MenuItemInfo.GenerateNameFromMenuText(attributeNode.Value.ToString());
                     insertionPoint.Append(singleName);                        
