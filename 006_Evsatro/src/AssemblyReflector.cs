@@ -1882,9 +1882,10 @@ public class AssemblyReflector : MarshalByRefObject, ITypeLibImporterNotifySink
 
             if (propertyInfo != null)
             {
-                // A null property or field value throws NullReferenceException on ToString. Note
+                // A null property or field value yields empty text. Note
                 // that the field lookup uses GetField's default flags.
-                varTxt = propertyInfo.GetValue(a, null).ToString();
+                object propValue = propertyInfo.GetValue(a, null);
+                varTxt = propValue != null ? propValue.ToString() : "";
                 return varTxt;
             }
 
@@ -1892,7 +1893,8 @@ public class AssemblyReflector : MarshalByRefObject, ITypeLibImporterNotifySink
             fieldInfo = a.GetType().GetField(restOfPath);
             if (fieldInfo != null)
             {
-                varTxt = fieldInfo.GetValue(a).ToString();
+                object fieldValue = fieldInfo.GetValue(a);
+                varTxt = fieldValue != null ? fieldValue.ToString() : "";
                 return varTxt;
             }
         }
