@@ -459,6 +459,10 @@ public partial class DotNetEditMemberDlg : System.Windows.Forms.Form
                 {
                     dir = Direction.In_Out;
                 }
+                else
+                {
+                    dir = Direction.In;
+                }
             }
             
             realType = type;
