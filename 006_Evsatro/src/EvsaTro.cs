@@ -881,6 +881,10 @@ public partial class EvsaTro :
         gridItem = e.NewSelection;
         pd = gridItem.PropertyDescriptor;
 
+        if (pd == null)
+        {
+            return;
+        }
 
         if (m_lastControlPropName == pd.Name)
         {
