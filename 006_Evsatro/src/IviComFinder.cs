@@ -134,9 +134,9 @@ public class IviComFinder : MarshalByRefObject {
                     iviComInfo = new IviComInfo(prefix, progID, supportedInstrumentModels);
 
                     tmp = m_iviSharedComponent.GetSoftwareModuleName(softwareModule);
-                    // Add throws on a duplicate key, so calling this method twice on the same
-                    // instance fails once any module has already been added.
-                    m_iviComDrivers.Add(tmp, iviComInfo);
+                    // A repeated key replaces the earlier entry, so the method can run again on
+                    // the same instance.
+                    m_iviComDrivers[tmp] = iviComInfo;
                 }
             }
         }
@@ -170,7 +170,7 @@ public class IviComFinder : MarshalByRefObject {
                     sessionName = m_iviSharedComponent.GetDriverSessionName(driverSession);
                     // The suffix keeps session keys apart from module keys;
                     // GetIOResourceDescriptor strips it again.
-                    m_iviComDrivers.Add(sessionName + " - Session Name", iviComInfo);
+                    m_iviComDrivers[sessionName + " - Session Name"] = iviComInfo;
                 }
             }
         }
