@@ -13,7 +13,7 @@ public class IviSharedComponent : MarshalByRefObject
 	// Private fields and methods.
 	private static IviSharedComponent m_sInstance;
 	/// <summary>
-	/// Starts true so the first access tries to load; cleared after an ApplicationException so
+	/// Starts true so the first access tries to load; cleared after any load exception so
 	/// Instance never tries again.
 	/// </summary>
 	private static Boolean m_succeedLoaded = true;
@@ -37,7 +37,7 @@ public class IviSharedComponent : MarshalByRefObject
 
 	/// <summary>
 	/// Throws ApplicationException when either type library key is missing under
-	/// HKEY_CLASSES_ROOT\TypeLib; Instance depends on that exception type to record the failure.
+	/// HKEY_CLASSES_ROOT\TypeLib; Instance records any exception thrown here as the failure.
 	/// </summary>
 	private IviSharedComponent ()
 	{
@@ -204,7 +204,7 @@ public class IviSharedComponent : MarshalByRefObject
 			{
 				m_sInstance = new IviSharedComponent ();
 			}
-			catch (ApplicationException)
+			catch (Exception)
 			{
 				m_succeedLoaded = false;
 			}
