@@ -175,7 +175,7 @@ namespace Agilent.Vee.Services
         /// <summary>
         /// Only this event is marshalled. When the synchronizing object needs an invoke, the method
         /// calls itself on that object's thread and raises the event there. With no synchronizing
-        /// object set, the event is never raised. All the other events fire on the calling thread.
+        /// object set, the event is raised on the calling thread. All the other events fire on the calling thread.
         /// </summary>
         void IHttpServerInternal.RaiseProcessingWebRequestEvent(HttpProcessingWebRequestEventArgs ea)
         {
@@ -192,6 +192,10 @@ namespace Agilent.Vee.Services
                         m_processingWebRequest(this, ea);
                     }
                 }
+            }
+            else if (m_processingWebRequest != null)
+            {
+                m_processingWebRequest(this, ea);
             }
         }
 
