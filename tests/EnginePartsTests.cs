@@ -152,6 +152,13 @@ namespace Agilent.Vee.Tests
             list.HighlightAtLine(1);
             Assert.Equal(new[] { "READ TEXT x REAL64", "WRITE TEXT a EOL" }, new[] { list.GetItemTextAt(0), list.GetItemTextAt(list.DefaultItemIndex) });
             Assert.Equal(new[] { 1, -1 }, list.CurrentSelectedItems);
+            // Moving the selection replaces it, at either end and between.
+            list.MoveToNextLine();
+            Assert.Equal(new[] { 0, -1 }, list.CurrentSelectedItems);
+            list.MoveToPreLine();
+            Assert.Equal(new[] { 1, -1 }, list.CurrentSelectedItems);
+            list.MoveToPreLine();
+            Assert.Equal(new[] { 0, -1 }, list.CurrentSelectedItems);
 
             combo.Items.AddRange(new object[] { "Low", "High" });
             combo.SelectedIndex = 1;

@@ -235,10 +235,11 @@ namespace Agilent.Vee.UIControls
         protected override void OnGotFocus(EventArgs e)
         {
             base.OnGotFocus(e);
-            // Selection is cleared on focus loss, so the line remembered then is restored here;
-            // the index is not rechecked against Items.Count.
+            // Selection is cleared on focus loss, so the line remembered then is restored here
+            // when it is still within Items.Count.
             if (this.SelectedIndex < 0
-                && m_lastSelectedIndex >= 0)
+                && m_lastSelectedIndex >= 0
+                && m_lastSelectedIndex < this.Items.Count)
             {
                 this.SelectedIndex = m_lastSelectedIndex;
             }
@@ -585,12 +586,12 @@ namespace Agilent.Vee.UIControls
             }
             if (this.SelectedIndex == this.Items.Count - 1)
             {
-                // Moving past the last line wraps to the first. SetSelected adds to the current
-                // selection rather than replacing it.
+                // Moving past the last line wraps to the first, replacing the current selection.
+                this.SelectedItems.Clear();
                 this.SetSelected(0, true);
                 return;
             }
-            this.SelectedIndex += 1;
+            this.HighlightAtLine(this.SelectedIndex + 1);
         }
 
         public void MoveToPreLine()
@@ -606,12 +607,13 @@ namespace Agilent.Vee.UIControls
             }
             if (this.SelectedIndex == 0)
             {
-                // Moving above the first line wraps to the last, adding to the current selection
+                // Moving above the first line wraps to the last, replacing the current selection
                 // as at the other end.
+                this.SelectedItems.Clear();
                 this.SetSelected(this.Items.Count - 1, true);
                 return;
             }
-            this.SelectedIndex -= 1;
+            this.HighlightAtLine(this.SelectedIndex - 1);
         }
 
         public void HighlightAtLine(int line)
