@@ -32,6 +32,7 @@ namespace Agilent.Vee.UIControls
                 catch (Exception e)
                 {
                   ReportError(e); 
+                  return;
                 }
 
                 // The EVO receives the application before its events are hooked and its control is
