@@ -179,7 +179,7 @@ namespace Agilent.Vee.Ide.ToolWindows {
     #endregion
     #region Library
     private static void AddLibraryContextMenu(string category, IContextMenu contextMenu, ICommandBarManager commandBarManager) {
-      AddLibraryContextMenuOpenFindPrintDocument(category, commandBarManager, contextMenu);
+      AddLibraryContextMenuFindPrintDocument(category, commandBarManager, contextMenu);
     }
     #endregion
     #region Variable
@@ -430,7 +430,7 @@ namespace Agilent.Vee.Ide.ToolWindows {
     /// <summary>
     /// Libraries have no Open. Find, Print and Document are the whole menu.
     /// </summary>
-    private static void AddLibraryContextMenuOpenFindPrintDocument(string category, ICommandBarManager commandBarManager, IContextMenu menu) {
+    private static void AddLibraryContextMenuFindPrintDocument(string category, ICommandBarManager commandBarManager, IContextMenu menu) {
       // Find
       ProgramExplorerUserFunctionLibraryCommandBase command = new ProgramExplorerUserFunctionLibraryFindCommand(category,
         ContextMenuRetriever.c_find,
@@ -546,10 +546,8 @@ namespace Agilent.Vee.Ide.ToolWindows {
     private static ICommandLinkButton AddButtonCommand(ICommandBarManager commandBarManager, ProgramExplorerCommandBase command, IContextMenu menu, string toolTipText) {
       command.ToolTipText = toolTipText;
       command.ToolTipEnabled = true;
-      // The cast requires every ProgramExplorerCommandBase passed here to also implement
-      // ICommandButton. Otherwise this throws InvalidCastException.
-      commandBarManager.Commands.AddButtonCommand((ICommandButton)command);
-      ICommandLinkButton link = menu.CommandLinks.AddButtonCommandLink((ICommandButton)command);
+      commandBarManager.Commands.AddButtonCommand(command);
+      ICommandLinkButton link = menu.CommandLinks.AddButtonCommandLink(command);
       return link;
     }
     /// <summary>
@@ -573,8 +571,8 @@ namespace Agilent.Vee.Ide.ToolWindows {
                                                                          string toolTipText) {
       command.ToolTipText = toolTipText;
       command.ToolTipEnabled = true;
-      commandBarManager.Commands.AddButtonCommand((ICommandButton)command);
-      ICommandLinkButton link = popupButton.CommandLinks.AddButtonCommandLink((ICommandButton)command);
+      commandBarManager.Commands.AddButtonCommand(command);
+      ICommandLinkButton link = popupButton.CommandLinks.AddButtonCommandLink(command);
       return link;
     }
     #endregion

@@ -30,7 +30,7 @@ namespace Agilent.Vee.Ide.ToolWindows
         /// True from EditInterfaceShowDialog until OK. While false, AddBusType and the board-number
         /// validation handlers do nothing.
         /// </summary>
-        private bool m_isSessionReset;
+        private bool m_isEditSessionActive;
         //Store the value of numeric textbox before new input
         private int m_currentBoardNum;
         private IInstrumentManagerInternal m_imService;
@@ -65,7 +65,7 @@ namespace Agilent.Vee.Ide.ToolWindows
         {
             //Recieved dispaly data from VEE_PRIMITIVE_CPP 
             //when users select <Other > from Add Interface/Device.
-            if (m_isSessionReset)
+            if (m_isEditSessionActive)
             {
                 InstrumentManagerDataInfo info = m_imService.IOGetSelectedItem();
                 ComboBoxInterfaceItem item = new ComboBoxInterfaceItem(typeStr, value);
@@ -94,12 +94,12 @@ namespace Agilent.Vee.Ide.ToolWindows
         {
             // Set before the request so bus types added while properties are requested are
             // accepted.
-            m_isSessionReset = true;
+            m_isEditSessionActive = true;
             m_imService.RequestProperties();
             // Taken after the request so the first validation has the value present then to fall
             // back to.
             m_currentBoardNum = (int)m_editInterfaceAddressNumericUpDown.Value;
-            bool requestIOInterfaceSelectCome = (ShowDialog() == DialogResult.OK);
+            bool isAccepted = (ShowDialog() == DialogResult.OK);
 
             // Items are cleared so the next session starts from an empty list instead of
             // accumulating entries.
@@ -107,7 +107,7 @@ namespace Agilent.Vee.Ide.ToolWindows
             // Reset after the result is captured; from here IsInterfaceEdited returns false, so
             // callers must use the returned value.
             DialogResult = DialogResult.Cancel;
-            return requestIOInterfaceSelectCome;
+            return isAccepted;
         }
 
         //Check if a new interface has been created
@@ -205,7 +205,7 @@ namespace Agilent.Vee.Ide.ToolWindows
             DialogResult = DialogResult.OK;
             // Cleared before the native call and Close so later selection or value changes no
             // longer trigger validation or accept bus types.
-            m_isSessionReset = false;                      
+            m_isEditSessionActive = false;                      
 
             //Resets the flags in PRIMITVE_CPP
             VeerunNativeMethods.editInterface_InterfaceProperties();
@@ -280,7 +280,7 @@ namespace Agilent.Vee.Ide.ToolWindows
         {
             // Validation runs only during an edit session, so filling or clearing the list outside
             // one never calls the native check.
-            if (m_isSessionReset)
+            if (m_isEditSessionActive)
             {
                 SetValidBoardNumber();
             }
@@ -290,7 +290,7 @@ namespace Agilent.Vee.Ide.ToolWindows
         //when the value of numeric updown changes
         private void m_editInterfaceAddressNumericUpDown_ValueChanged(object sender, EventArgs e)
         {
-            if (m_isSessionReset)
+            if (m_isEditSessionActive)
             {
                 SetValidBoardNumber();
             }

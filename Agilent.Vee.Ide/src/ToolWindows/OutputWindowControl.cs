@@ -203,11 +203,9 @@ namespace Agilent.Vee.Ide.ToolWindows
                 String strHex = strText.Substring(nLeftOffset + 1, nRightOffset - nLeftOffset - 1);
                 if (strHex != null)
                 {
-                    string stringHex = strHex;
-
                     try
                     {
-                        int nBlockID = System.Convert.ToInt32(stringHex, 16);
+                        int nBlockID = System.Convert.ToInt32(strHex, 16);
                         VeerunNativeMethods.OutputWindow_LocateDevice(nBlockID);
                     }
                     catch (System.FormatException exception)

@@ -532,7 +532,7 @@ namespace Agilent.Vee.Ide.ToolWindows
 		{
 			if (this.InvokeRequired)
 			{
-				object result = (ProgramExplorerLibraryTreeNode)this.Invoke(new InvokeCreateLibraryTreeNode(CreateLibraryTreeNode_Internal), library, parentNode);
+				object result = this.Invoke(new InvokeCreateLibraryTreeNode(CreateLibraryTreeNode_Internal), library, parentNode);
 				return (ProgramExplorerLibraryTreeNode)result;
 			}
 			return CreateLibraryTreeNode_Internal(library, parentNode);
@@ -618,7 +618,7 @@ namespace Agilent.Vee.Ide.ToolWindows
 		{
 			if (this.InvokeRequired)
 			{
-				object result = (ProgramExplorerFolderTreeNode)this.Invoke(new InvokeCreateFolderTreeNode(CreateFolderTreeNode_Internal), name, parentNode);
+				object result = this.Invoke(new InvokeCreateFolderTreeNode(CreateFolderTreeNode_Internal), name, parentNode);
 				return (ProgramExplorerFolderTreeNode)result;
 			}
 
@@ -629,7 +629,7 @@ namespace Agilent.Vee.Ide.ToolWindows
 		{
 			if (this.InvokeRequired)
 			{
-				object result = (ProgramExplorerVariableTreeNode)this.Invoke(new InvokeCreateVariableTreeNode(CreateVariableTreeNode_Internal), variable, parentNode);
+				object result = this.Invoke(new InvokeCreateVariableTreeNode(CreateVariableTreeNode_Internal), variable, parentNode);
 				return (ProgramExplorerVariableTreeNode)result;
 			}
 			return CreateVariableTreeNode_Internal(variable, parentNode);
@@ -668,7 +668,7 @@ namespace Agilent.Vee.Ide.ToolWindows
 
 				if (localVariable != null)
 				{
-					ProgramExplorerContextTreeNode contextNode = (ProgramExplorerContextTreeNode)this.ContextTreeNode(localVariable.Context);
+					ProgramExplorerContextTreeNode contextNode = this.ContextTreeNode(localVariable.Context);
 					this.PopulateEventHandler(variable, (ProgramExplorerTreeNode)m_localLibraryNode,
 						(ProgramExplorerTreeNode)contextNode, true);
 
@@ -2608,9 +2608,8 @@ namespace Agilent.Vee.Ide.ToolWindows
 
 					// A valid handler gets a node under the new variable and one in the scope's
 					// event folder. The plain function node it came from is then removed.
-					ProgramExplorerUserFunctionTreeNode newNode = node;
-					this.CreateEventHandlerTreeNode(newNode.UserFunction, variable);
-					this.CreateEventHandlerTreeNode(newNode.UserFunction, variableScope);
+					this.CreateEventHandlerTreeNode(node.UserFunction, variable);
+					this.CreateEventHandlerTreeNode(node.UserFunction, variableScope);
 					node.Parent.Nodes.Remove(node);
 				}
 			}

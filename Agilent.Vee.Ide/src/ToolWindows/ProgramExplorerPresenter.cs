@@ -203,12 +203,11 @@ namespace Agilent.Vee.Ide.ToolWindows
 
         void HandleContextVeeObjectDeleted(object sender, VeeObjectEventArgs ea)
         {
-            // Despite the name, this is the deleted object, whose handlers are released before the
-            // view drops its node.
-            IContext newContext = ea.VeeObject as IContext;
-            if (newContext != null)
+            // The deleted object's handlers are released before the view drops its node.
+            IContext deletedContext = ea.VeeObject as IContext;
+            if (deletedContext != null)
             {
-                DeleteContextEventHandlers(newContext);
+                DeleteContextEventHandlers(deletedContext);
             }
             if (m_isUpdatesEnabled)
             {

@@ -83,8 +83,8 @@ namespace Agilent.Vee.Ide.ToolWindows
                 IntPtr prevOwner = prev.RealPropertyOwner;
                 // A fresh proxy over the same native owner makes the grid re-read descriptors,
                 // such as a changed display name, while the selected owners stay the same.
-                VeePropertyProxy currr = new VeePropertyProxy(prevOwner);
-                currSelection[i] = currr;
+                VeePropertyProxy currProxy = new VeePropertyProxy(prevOwner);
+                currSelection[i] = currProxy;
             }
             m_propertyGrid.SelectedObjects = currSelection;
         }
@@ -176,14 +176,14 @@ namespace Agilent.Vee.Ide.ToolWindows
                     continue;
 
                 {
-                    IVeeView preLoad = selectedItem.VeeView;
+                    IVeeView selectedView = selectedItem.VeeView;
                     // Early bound cast for speed.
-                    singleSelected = preLoad as VeeView;
+                    singleSelected = selectedView as VeeView;
 
                     if (singleSelected != null)
                     {
-                        IntPtr ench = singleSelected.Target;
-                        VeePropertyProxy p = new VeePropertyProxy(ench);
+                        IntPtr target = singleSelected.Target;
+                        VeePropertyProxy p = new VeePropertyProxy(target);
                         property[i] = p;
                     }
                 }

@@ -110,10 +110,9 @@ namespace Agilent.Vee.Ide.ToolWindows
         }
 
         /// <summary>
-        /// Despite its name, this handler serves the Reference item and launches find results for
-        /// the selected node.
+        /// Launches find results for the selected node.
         /// </summary>
-        private void menuItemAddWatch_onReference(object sender, System.EventArgs e)
+        private void menuItemReference_onClick(object sender, System.EventArgs e)
         {
             if (m_parentTreeView == null)
             {
@@ -216,7 +215,7 @@ namespace Agilent.Vee.Ide.ToolWindows
                 {
                     allMenuItems[(int)MenuItemIndex.Reference]
                         = new MenuItem("Reference",
-                            new EventHandler(menuItemAddWatch_onReference));
+                            new EventHandler(menuItemReference_onClick));
                 }
                 MenuItems.Add(allMenuItems[(int)MenuItemIndex.Reference]);
                 break;
