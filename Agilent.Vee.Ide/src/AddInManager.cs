@@ -227,7 +227,7 @@ namespace Agilent.Vee.Ide
                 // The addin receives itself as the second argument. If connection throws, the
                 // partly loaded addin is unloaded and the failure reported, leaving the item
                 // unavailable.
-                veeExtensibility.OnConnection(application as IApplication, veeExtensibility);
+                veeExtensibility.OnConnection(application, veeExtensibility);
             }
             catch (Exception ex)
             {
@@ -364,13 +364,13 @@ namespace Agilent.Vee.Ide
             ICommandBarManager commandBarManager = (ICommandBarManager)ServiceManager.Instance.GetService(typeof(SCommandBarManager));
             AddInManagerDialogCommand command = new AddInManagerDialogCommand();
             command.Caption = "&Add-In Manager...";
-            commandBarManager.Commands.AddButtonCommand(command as ICommandButton);
+            commandBarManager.Commands.AddButtonCommand(command);
 
             // Find the tool menu
             ICommandLinkPopupButton ToolMenu = commandBarManager.CommandBars["MainMenu"].CommandLinks["MainMenu.Tools"] as ICommandLinkPopupButton;
     
             // Add the menu to Tool
-            ICommandLinkButton newCommandLink = ToolMenu.CommandLinks.AddButtonCommandLink(command as ICommandButton);
+            ICommandLinkButton newCommandLink = ToolMenu.CommandLinks.AddButtonCommandLink(command);
             // We don't need any separation
             newCommandLink.BeginGroup = false;
        }

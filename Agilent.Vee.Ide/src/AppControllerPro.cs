@@ -152,15 +152,15 @@ namespace Agilent.Vee.Ide {
                 LoadUserSettingsForMainForm();
             }
 
-            bool requiresProgramStarting;
+            bool defaultSizeOverridden;
             // Runs after LoadAddins, so any program file named on the command line can use add-in
             // types when it is opened.
-            string fileNameOnCommandLine = PreprocessCommandLineArgs(args, out requiresProgramStarting);
+            string fileNameOnCommandLine = PreprocessCommandLineArgs(args, out defaultSizeOverridden);
 
             VeerunNativeMethods.veerunInitialize(
                 dispDriverSite.Handle,
                 fileNameOnCommandLine,
-                requiresProgramStarting);
+                defaultSizeOverridden);
 
             // Batch mode and server modes never restore the saved layouts. Batch mode also skips
             // the Program Explorer and the main form settings above.

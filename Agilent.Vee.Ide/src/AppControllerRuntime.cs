@@ -44,17 +44,17 @@ namespace Agilent.Vee.Ide
 
         /// <summary>
         /// Base services and main form settings are loaded before veerunInitialize receives the
-        /// display surface handle. PreprocessCommandLineArgs takes the splash flag out of args and
-        /// returns the command string that is passed on.
+        /// display surface handle. PreprocessCommandLineArgs takes the window size switches out of
+        /// args and returns the command string that is passed on.
         /// </summary>
         protected override void CustomInitApp(DispDriverSite dispDriverSite, string[] args)
         {
             InitializeBaseServices();
             LoadUserSettingsForMainForm();
 
-            bool showSplash;
-            string commandString = PreprocessCommandLineArgs(args, out showSplash);
-            VeerunNativeMethods.veerunInitialize(dispDriverSite.Handle, commandString, showSplash);
+            bool defaultSizeOverridden;
+            string commandString = PreprocessCommandLineArgs(args, out defaultSizeOverridden);
+            VeerunNativeMethods.veerunInitialize(dispDriverSite.Handle, commandString, defaultSizeOverridden);
         }
 
         protected override Form InitMainForm(DispDriverSite dispDriverSite, int flavor)

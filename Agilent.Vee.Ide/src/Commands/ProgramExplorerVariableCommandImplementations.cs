@@ -33,13 +33,13 @@ namespace Agilent.Vee.Ide.Commands
 					return null;
 				}
 
-				ProgramExplorerVariableTreeNode functionNode = node as ProgramExplorerVariableTreeNode;
-				if (functionNode == null)
+				ProgramExplorerVariableTreeNode variableNode = node as ProgramExplorerVariableTreeNode;
+				if (variableNode == null)
 				{
 					return null;
 				}
 
-				return functionNode.Variable;
+				return variableNode.Variable;
 			}
 		}
 

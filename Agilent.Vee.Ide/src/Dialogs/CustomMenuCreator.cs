@@ -324,7 +324,7 @@ namespace Agilent.Vee.Ide.Dialogs
             return newCreatedMenuItemTrees;
         }
 
-        private void CreateMenuItem(TreeNode menuItemTree, XmlNode m_currentXmlNode)
+        private void CreateMenuItem(TreeNode menuItemTree, XmlNode currentXmlNode)
         {
             // Disabled items are gray. Returning here drops the item and its whole subtree from
             // the file.
@@ -359,7 +359,7 @@ namespace Agilent.Vee.Ide.Dialogs
             if (menuItemTree.Parent.ImageIndex == (int)MenuItemType.EmbeddedMenuItem)
             {
                 string insertPoint = GetInsertPoint(menuItemTree);
-                // Index 0 is the root name and is skipped, because m_currentXmlNode starts at the
+                // Index 0 is the root name and is skipped, because currentXmlNode starts at the
                 // root element. Indexes 1 to Length-2 are ancestor menus, found or created. The
                 // last entry becomes InsertionBefore. Example: "R.F.O" has three parts, the loop
                 // visits only F, and index ends at 2, so the attribute gets "O".
@@ -369,25 +369,25 @@ namespace Agilent.Vee.Ide.Dialogs
                 for (index = 1; index < insertNameList.Length - 1; index++)
                 {
                     bool createMenu = true;
-                    XmlNamespaceManager nameSpacesets = new XmlNamespaceManager(m_currentXmlNode.OwnerDocument.NameTable);
+                    XmlNamespaceManager nameSpacesets = new XmlNamespaceManager(currentXmlNode.OwnerDocument.NameTable);
                     nameSpacesets.AddNamespace("mdl", c_customMenuNamespace);
                     string xpath = "descendant::MenuItem[@name = '" + insertNameList[index] + "']";
                     // A match anywhere below the current element is reused, so two new items under
                     // the same built-in menu share one container element instead of producing two.
-                    XmlNode node = m_currentXmlNode.SelectSingleNode(xpath, nameSpacesets);
+                    XmlNode node = currentXmlNode.SelectSingleNode(xpath, nameSpacesets);
                     if (node is XmlElement)
                     {
-                        // From here on m_currentXmlNode is the located container, so the item and
+                        // From here on currentXmlNode is the located container, so the item and
                         // its separators are appended there rather than to the element passed in.
-                        m_currentXmlNode = (XmlElement)node;
+                        currentXmlNode = (XmlElement)node;
                         createMenu = false;
                     }
                     if (createMenu)
                     {
                         XmlElement newMenuItemXmlElement = document.CreateElement("MenuItem");
                         newMenuItemXmlElement.SetAttribute("name", insertNameList[index]);
-                        m_currentXmlNode.AppendChild(newMenuItemXmlElement);
-                        m_currentXmlNode = newMenuItemXmlElement;
+                        currentXmlNode.AppendChild(newMenuItemXmlElement);
+                        currentXmlNode = newMenuItemXmlElement;
                     }
                 }
                 menuItemXmlElement.SetAttribute("InsertionBefore", insertNameList[index]);
@@ -431,17 +431,17 @@ namespace Agilent.Vee.Ide.Dialogs
             if (IsInsertSeparatorBefore(menuItemTree))
             {
                 XmlElement separatorXmlElement = document.CreateElement("Separator");
-                m_currentXmlNode.AppendChild(separatorXmlElement);
+                currentXmlNode.AppendChild(separatorXmlElement);
             }
 
             // The separator before, the item, and the separator after are appended in that order,
             // so the file keeps the tree order.
-            m_currentXmlNode.AppendChild(menuItemXmlElement);
+            currentXmlNode.AppendChild(menuItemXmlElement);
 
             if (IsInsertSeparatorAfter(menuItemTree))
             {
                 XmlElement separatorXmlElement = document.CreateElement("Separator");
-                m_currentXmlNode.AppendChild(separatorXmlElement);
+                currentXmlNode.AppendChild(separatorXmlElement);
             }
         }
 

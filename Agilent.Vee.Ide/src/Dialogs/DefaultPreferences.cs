@@ -106,8 +106,8 @@ namespace Agilent.Vee.Ide.Dialogs
 
 	internal class ProgramDevelopmentNode : DefaultPreferencesNode
 	{
-		public ProgramDevelopmentNode(String text, UserControl generalEnvironmentUserControl)
-			: base(text, generalEnvironmentUserControl)
+		public ProgramDevelopmentNode(String text, UserControl programDevelopmentUserControl)
+			: base(text, programDevelopmentUserControl)
 		{
 		}
 		public DefaultPreferenceUserControl.ProgramDevelopmentUC TagControl

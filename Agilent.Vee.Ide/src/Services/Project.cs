@@ -104,7 +104,7 @@ namespace Agilent.Vee.Ide.Services {
         #region IProjectInternal Members
 
         public ISourceFileInternal SourceFile {
-            get { return m_sourceFile as ISourceFileInternal; }
+            get { return m_sourceFile; }
         }
 
         public void RaiseExecutionModeChangedEvent(ExecutionMode execMode) {

@@ -72,8 +72,8 @@ namespace Agilent.Vee.Ide.Services
 
                         // The list is replaced here, so the empty collection created above stays
                         // empty and a new wrapper must be built after the loop.
-                        veeSelcetedItemList = new List<IVeeSelectedItem>((int)count);
-                        for (int i = 0; i < (int)count; i++)
+                        veeSelcetedItemList = new List<IVeeSelectedItem>(count);
+                        for (int i = 0; i < count; i++)
                         {
                             IntPtr item = VeerunNativeMethods.collectionGetItemAtIndex(p, i);
                             IVeeObjectView veeObj = solInternal.GetVeeObjectViewFromPointer(item);
@@ -129,7 +129,7 @@ namespace Agilent.Vee.Ide.Services
             // The context window is added before the selectable views are read, but the returned
             // wrapper is rebuilt only when there is at least one selectable view; with none, the
             // empty wrapper made above is returned.
-            veeSelcetedItemList.Add((IVeeView)contextWindow);
+            veeSelcetedItemList.Add(contextWindow);
 
             IntPtr pListOfSelectableViews = VeerunNativeMethods.ctxGetListOfSelectableViews(pActiveWindowClientView);
             if (pListOfSelectableViews != System.IntPtr.Zero)
@@ -138,7 +138,7 @@ namespace Agilent.Vee.Ide.Services
                 if (count > 0)
                 {
 
-                    for (int i = 0; i < (int)count; i++)
+                    for (int i = 0; i < count; i++)
                     {
                         IntPtr item = VeerunNativeMethods.collectionGetItemAtIndex(pListOfSelectableViews, i);
                         IVeeView veeObj = solInternal.GetVeeObjectViewFromPointer(item);

@@ -554,9 +554,9 @@ namespace Agilent.Vee.Ide.Utilities
         public override System.Windows.Forms.ListViewItem Add(System.Windows.Forms.ListViewItem value)
         {
             // ItemAdded is raised after the base add, with the item the base returned.
-            ListViewItem previousItem = OwnerItems.Add(value);
-            RaiseItemAddedEvent(previousItem);
-            return previousItem;
+            ListViewItem addedItem = OwnerItems.Add(value);
+            RaiseItemAddedEvent(addedItem);
+            return addedItem;
         }
 
         /// <summary>

@@ -239,17 +239,17 @@ namespace Agilent.Vee.Ide.Dialogs.DefaultPreferenceUserControl
 
             // This runs before the typed character reaches the text, so KeyUp applies the clamp
             // again once the text has changed.
-            ConvertIntBase();
+            ClampDigitCount();
         }
 
         private void m_significantDigitTextBox_KeyUp(object sender, KeyEventArgs e)
         {
-            ConvertIntBase();
+            ClampDigitCount();
         }
 
         private void m_significantDigitTextBox_Leave(object sender, EventArgs e)
         {
-            // Only the displayed text changes here, because ConvertIntBase skips empty text. The
+            // Only the displayed text changes here, because ClampDigitCount skips empty text. The
             // stored count keeps the last value parsed.
             if (String.IsNullOrEmpty(m_significantDigitTextBox.Text))
                 m_significantDigitTextBox.Text = "0";
@@ -260,7 +260,7 @@ namespace Agilent.Vee.Ide.Dialogs.DefaultPreferenceUserControl
         /// format: Fixed 15, Standard 18, Engineering and Scientific 310. For example, typing "400"
         /// under Scientific stores and shows 310. A format not listed leaves the cap at 0.
         /// </summary>
-        private void ConvertIntBase()
+        private void ClampDigitCount()
         {
             int maxAmount = 0;
 
@@ -306,7 +306,7 @@ namespace Agilent.Vee.Ide.Dialogs.DefaultPreferenceUserControl
         {
             NumberFormatElement element = m_integerComboBox.SelectedItem as NumberFormatElement;
             m_numberFormat = element.NumberFormat;
-            ConvertIntBase();
+            ClampDigitCount();
         }
 
         /// <summary>
@@ -325,7 +325,7 @@ namespace Agilent.Vee.Ide.Dialogs.DefaultPreferenceUserControl
                 m_significantDigitLabel.Text = global::Agilent.Vee.Ide.Properties.Resources.NumberUC_FractionalDigitsLabel;
                 m_significantDigitTextBox.Text = Convert.ToString(m_fractionDigit);
             }
-            ConvertIntBase();
+            ClampDigitCount();
         }
 
         private void m_realComboBox_SelectedIndexChanged(object sender, EventArgs e)
