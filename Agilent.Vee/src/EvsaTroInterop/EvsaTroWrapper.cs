@@ -436,7 +436,7 @@ namespace Agilent.Vee.EvsaTroInterop
 			
 			// The native side loads the image as an HBITMAP, which is then written out as BMP
 			// bytes.
-			IntPtr hBitmap = VeerunNativeMethods.workspaceLoadManagedImageFromResource((String)imageName);
+			IntPtr hBitmap = VeerunNativeMethods.workspaceLoadManagedImageFromResource(imageName);
 
 			MemoryStream ms = new MemoryStream();
 			System.Drawing.Image.FromHbitmap(hBitmap).Save(ms, System.Drawing.Imaging.ImageFormat.Bmp);

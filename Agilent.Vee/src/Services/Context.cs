@@ -57,7 +57,7 @@ namespace Agilent.Vee.Services {
             }
 
             // A zero carrier pointer means the context has no window, so ContextWindow stays null.
-            IntPtr ctxCarrierPoint = VeerunNativeMethods.ctxGetContextCarrier(((IVeeObjectInternal)this).NPortDevicePtr);
+            IntPtr ctxCarrierPoint = VeerunNativeMethods.ctxGetContextCarrier(NPortDevicePtr);
             if (IntPtr.Zero != ctxCarrierPoint) {
                 m_contextWindow = new ContextWindow(ctxCarrierPoint, this);
             }

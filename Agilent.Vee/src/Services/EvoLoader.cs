@@ -14,7 +14,7 @@ namespace Agilent.Vee.Services
     public class EvoLoader 
     {
         private IList<AddInToken> m_tokens;
-        string m_veeFlavor;
+        string m_evoPathVariableName;
 
         public EvoLoader()
         {
@@ -25,16 +25,16 @@ namespace Agilent.Vee.Services
             switch (flavor)
             {
                 case 2:
-                    m_veeFlavor = "VEE_RUN93_EVO_PATH";
+                    m_evoPathVariableName = "VEE_RUN93_EVO_PATH";
                     break;
                 case 5:
-                    m_veeFlavor = "VEE_EXP93_EVO_PATH";
+                    m_evoPathVariableName = "VEE_EXP93_EVO_PATH";
                     break;
                 case 6:
-                    m_veeFlavor = "VEE_STU93_EVO_PATH";
+                    m_evoPathVariableName = "VEE_STU93_EVO_PATH";
                     break;
                 default:
-                    m_veeFlavor = "VEE_PRO93_EVO_PATH";
+                    m_evoPathVariableName = "VEE_PRO93_EVO_PATH";
                     break;
             }
         }
@@ -93,7 +93,7 @@ namespace Agilent.Vee.Services
             string[] parts = assemblyName.Split(new char[] { Path.DirectorySeparatorChar });
 
             string fileName = parts[parts.Length - 1];
-            string alt = Environment.GetEnvironmentVariable(m_veeFlavor, EnvironmentVariableTarget.Machine);
+            string alt = Environment.GetEnvironmentVariable(m_evoPathVariableName, EnvironmentVariableTarget.Machine);
             string newFileName = string.Empty;
             if (!string.IsNullOrEmpty(alt))
             {

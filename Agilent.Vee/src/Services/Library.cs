@@ -33,16 +33,16 @@ namespace Agilent.Vee.Services
         protected virtual void CreateLibraryInfo()
         {
             // create function library list
-            IntPtr funcName; //will be SCollection pointer
-            funcName = Interop.VeerunNativeMethods.libraryGetFunctionCollection(m_library);
-            int iFuncCount = Interop.VeerunNativeMethods.collectionGetSize(funcName);
+            IntPtr funcCollection; //will be SCollection pointer
+            funcCollection = Interop.VeerunNativeMethods.libraryGetFunctionCollection(m_library);
+            int iFuncCount = Interop.VeerunNativeMethods.collectionGetSize(funcCollection);
             if (iFuncCount > 0)
             {
                 for (int i = 0; i < iFuncCount; i++)
                 {
                     IntPtr ufIntPtr; //will be Func ref ptr
                     //get userfunc/memberfunc ptr from collection
-                    ufIntPtr = Interop.VeerunNativeMethods.collectionGetItemAtIndex(funcName, i);
+                    ufIntPtr = Interop.VeerunNativeMethods.collectionGetItemAtIndex(funcCollection, i);
                     //create UserFunc object
                     AddFunction(ufIntPtr); 
                 }

@@ -119,8 +119,8 @@ namespace Agilent.Vee.Services
 		{
 			get
 			{
-				ILibraryInternal m_libraryInternal = this;
-				return m_libraryInternal != null ? VeerunNativeMethods.extUFLibIsSecured(m_libraryInternal.Target) : false;
+				ILibraryInternal libraryInternal = this;
+				return libraryInternal != null ? VeerunNativeMethods.extUFLibIsSecured(libraryInternal.Target) : false;
 			}
 		}
 
@@ -163,7 +163,7 @@ namespace Agilent.Vee.Services
 			IUserFunction uf = DeleteUserFunction(ufIntPtr);
 			if (UserFunctionDeleted != null)
 			{
-				UserFunctionEventArgs e = new UserFunctionEventArgs(uf as IUserFunction);
+				UserFunctionEventArgs e = new UserFunctionEventArgs(uf);
 				this.UserFunctionDeleted(this, e);
 			}
 		}
@@ -218,7 +218,7 @@ namespace Agilent.Vee.Services
 
 			// The lookup also searches inside each function. A match that is not an IUserFunction
 			// yields null, and removing null from the list changes nothing.
-			IUserFunction uf = (this as ICodeModelGetVeeObjectInternal).GetVeeObjectFromPointer(ufIntPtr) as IUserFunction;
+			IUserFunction uf = GetVeeObjectFromPointer(ufIntPtr) as IUserFunction;
 			m_functions.Remove(uf);
 
 			if (uf != null)

@@ -76,17 +76,17 @@ namespace Agilent.Vee.Services
         /// </summary>
         void breakpointResult_ActivatePropertyChanged(object sender, EventArgs e)
         {
-            bool didChange = false;
+            bool anyActive = false;
 
             foreach (Breakpoint brkPt in m_breakpointResults)
             {
                 if (brkPt.Activate)
                 {
-                    didChange = true;
+                    anyActive = true;
                     break;
                 }
             }
-            if (didChange)
+            if (anyActive)
             {
                 if (!Interop.VeerunNativeMethods.workspaceIsBreakpointsActivated())
                 {

@@ -47,8 +47,7 @@ namespace Agilent.Vee.UIControls
             // EvsaTro appdomain, which has it's own AddToEvent function
             bool ok = true;
 
-            EvsaTro evsaTro = null;
-            evsaTro = EvsaTroInterop.EvsaTroWrapper.g_evsaTroWrapper.GetEvsaTroObject();
+            EvsaTro evsaTro = EvsaTroInterop.EvsaTroWrapper.g_evsaTroWrapper.GetEvsaTroObject();
             if (evsaTro == null)
                 return false; // Fail
 

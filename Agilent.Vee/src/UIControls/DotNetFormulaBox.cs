@@ -751,7 +751,7 @@ namespace Agilent.Vee.UIControls
 
             // This finds the '(' of the call that encloses the caret. A value below 1 means there
             // is no open call, or the '(' is at the document start.
-            int startOffset = FindForwardMatchingBracket(")", this.Caret.Offset);
+            int startOffset = FindBackwardMatchingBracket(")", this.Caret.Offset);
             if (startOffset < 1)
                 return;
             
@@ -825,7 +825,7 @@ namespace Agilent.Vee.UIControls
             if (IsTokenCommentOrString(tmpToken))
                 return;
 
-            tmpToken = SkipSpaceAndLineTerminatorTokenForward(tmpToken);
+            tmpToken = SkipSpaceAndLineTerminatorTokenBackward(tmpToken);
 
             string expr = "";
             bool equationFlag = false;
@@ -836,7 +836,7 @@ namespace Agilent.Vee.UIControls
                 if (tmpToken.StartOffset != 0)
                 {
                     TokenStream tokenStream = this.Document.GetTokenStream(tmpToken);
-                    IToken prevToken = SkipSpaceAndLineTerminatorTokenForward(tokenStream.ReadReverse());
+                    IToken prevToken = SkipSpaceAndLineTerminatorTokenBackward(tokenStream.ReadReverse());
                     
                     if (this.Document.GetTokenText(prevToken) == ".")
                     {
@@ -968,7 +968,7 @@ namespace Agilent.Vee.UIControls
             }
 
             IToken readToken = this.Document.Tokens.GetTokenAtOffset(offset - 1);
-            readToken = SkipSpaceAndLineTerminatorTokenForward(readToken);
+            readToken = SkipSpaceAndLineTerminatorTokenBackward(readToken);
 
             string result = "";
 
@@ -986,7 +986,7 @@ namespace Agilent.Vee.UIControls
                         
                         // Jumps to the matching opener, so everything inside the brackets is
                         // skipped.
-                        offset = FindForwardMatchingBracket(text, readToken.StartOffset);
+                        offset = FindBackwardMatchingBracket(text, readToken.StartOffset);
                         if (offset < 1)
                         {
                             return "";
@@ -1008,7 +1008,7 @@ namespace Agilent.Vee.UIControls
 
                 TokenStream tokenStream = this.Document.GetTokenStream(readToken);
                 IToken prevToken = tokenStream.ReadReverse();
-                prevToken = SkipSpaceAndLineTerminatorTokenForward(prevToken);
+                prevToken = SkipSpaceAndLineTerminatorTokenBackward(prevToken);
 
                 // Two identifiers in a row without '.' are separate words, so the chain stops.
                 if (prevToken.Key == "IdentifierToken" && readToken.Key == "IdentifierToken")
@@ -1026,7 +1026,7 @@ namespace Agilent.Vee.UIControls
                     
                     tokenStream = this.Document.GetTokenStream(readToken);
                     readToken = tokenStream.ReadReverse();
-                    readToken = SkipSpaceAndLineTerminatorTokenForward(readToken);
+                    readToken = SkipSpaceAndLineTerminatorTokenBackward(readToken);
 
                 }
             }
@@ -1044,9 +1044,9 @@ namespace Agilent.Vee.UIControls
         {
             string lpInfoTip = infoTip;
             // A limit of 2 keeps any later "<br />" inside the description part.
-            string[] tmp = lpInfoTip.Split(new String[] { "<br />" }, 2, StringSplitOptions.RemoveEmptyEntries);
+            string[] tipParts = lpInfoTip.Split(new String[] { "<br />" }, 2, StringSplitOptions.RemoveEmptyEntries);
 
-            string values = tmp[0];
+            string values = tipParts[0];
             
             int idxLeftBracket = values.LastIndexOf('(');
             int idxRightBracket = values.LastIndexOf(')');
@@ -1098,10 +1098,10 @@ namespace Agilent.Vee.UIControls
             tmpParams = tmpParams.Remove(tmpParams.Length - 1);
 
             values = values.Substring(0, idxLeftBracket + 1) + tmpParams + ")";
-            if (tmp.Length == 1)
+            if (tipParts.Length == 1)
                 return values;
 
-            return values + "<br />" + tmp[1];
+            return values + "<br />" + tipParts[1];
         }
         
         /// <summary>
@@ -1124,7 +1124,7 @@ namespace Agilent.Vee.UIControls
                         continue;
                     case ")":
                     case "]":
-                        offset = FindForwardMatchingBracket(this.Document.GetTokenText(readToken), readToken.StartOffset);
+                        offset = FindBackwardMatchingBracket(this.Document.GetTokenText(readToken), readToken.StartOffset);
                         if (offset < 1)
                         {
                             return -1;
@@ -1151,12 +1151,12 @@ namespace Agilent.Vee.UIControls
             // position.
             StringCollection origInfoTips = IntelliPrompt.ParameterInfo.Info;
             StringCollection newInfoTips = new StringCollection();
-            bool[] tmp = new bool[origInfoTips.Count];
+            bool[] hasParameterAt = new bool[origInfoTips.Count];
 
             int index = 0;
             foreach (string s in origInfoTips)
             {
-                newInfoTips.Add(BoldParameterAt(s, position, out tmp[index++]));
+                newInfoTips.Add(BoldParameterAt(s, position, out hasParameterAt[index++]));
             }
 
             IntelliPrompt.ParameterInfo.Info.Clear();
@@ -1167,12 +1167,12 @@ namespace Agilent.Vee.UIControls
 
             // If the current overload cannot show that argument, the first overload that can is
             // selected. If none can, the selection stays.
-            if (IntelliPrompt.ParameterInfo.SelectedIndex < tmp.Length &&
-                !tmp[IntelliPrompt.ParameterInfo.SelectedIndex])
+            if (IntelliPrompt.ParameterInfo.SelectedIndex < hasParameterAt.Length &&
+                !hasParameterAt[IntelliPrompt.ParameterInfo.SelectedIndex])
             {
-                for (index = 0; index < tmp.Length; ++index)
+                for (index = 0; index < hasParameterAt.Length; ++index)
                 {
-                    if (tmp[index])
+                    if (hasParameterAt[index])
                     {
                         IntelliPrompt.ParameterInfo.SelectedIndex = index;
                         break;
@@ -1182,12 +1182,12 @@ namespace Agilent.Vee.UIControls
         }
 
         /// <summary>
-        /// Despite its name, this scans backward from offset - 1 and returns the start offset of
+        /// Scans backward from offset - 1 and returns the start offset of
         /// the opener matching bracket. The count starts at 1 for the closing bracket at offset,
         /// and nested pairs raise and lower it. Any bracket other than ")" is treated as "]".
         /// Returns -1 on reaching offset 0 first.
         /// </summary>
-        private int FindForwardMatchingBracket(string bracket, int offset)
+        private int FindBackwardMatchingBracket(string bracket, int offset)
         {
             int mismatchedBracket = 1;
             string bracketStart;
@@ -1255,10 +1255,10 @@ namespace Agilent.Vee.UIControls
         }
 
         /// <summary>
-        /// Despite its name, this moves backward over whitespace, line terminators and the document
+        /// Moves backward over whitespace, line terminators and the document
         /// end to the nearest meaningful token. It stops at offset 0.
         /// </summary>
-        private IToken SkipSpaceAndLineTerminatorTokenForward(IToken from)
+        private IToken SkipSpaceAndLineTerminatorTokenBackward(IToken from)
         {
             IToken token = this.Document.Tokens.GetTokenAtOffset(from.StartOffset);
 

@@ -418,7 +418,7 @@ namespace Agilent.Vee.UIControls
                 return;
             }
             else if (message.Msg == (int)Win32Enum.WindowsMessage.WM_KEYDOWN
-                && (int)(IntPtr)message.WParam == (int)Win32Enum.VirtualKeyStates.VK_DELETE)
+                && (int)message.WParam == (int)Win32Enum.VirtualKeyStates.VK_DELETE)
             {
                 // Delete and Insert are posted to the parent, which does the editing; the list
                 // never changes its own items for these keys.
@@ -430,7 +430,7 @@ namespace Agilent.Vee.UIControls
                 return;
             }
             else if (message.Msg == (int)Win32Enum.WindowsMessage.WM_KEYDOWN
-                && (int)(IntPtr)message.WParam == (int)Win32Enum.VirtualKeyStates.VK_INSERT)
+                && (int)message.WParam == (int)Win32Enum.VirtualKeyStates.VK_INSERT)
             {
                 Win32NativeMethods.PostMessage(
                    this.m_parentHandle, 
@@ -440,10 +440,10 @@ namespace Agilent.Vee.UIControls
                 return;
             }
             else if ((message.Msg == (int)Win32Enum.WindowsMessage.WM_KEYDOWN
-                    && ((Int32)(IntPtr)message.WParam == (Int32)Win32Enum.VirtualKeyStates.VK_F1
-                        || (Int32)(IntPtr)message.WParam == (Int32)Win32Enum.VirtualKeyStates.VK_F5))
-                || ((Int32)(IntPtr)message.WParam == (Int32)Win32Enum.VirtualKeyStates.VK_F10
-                    || (Int32)(IntPtr)message.WParam == (Int32)Win32Enum.VirtualKeyStates.VK_F11))
+                    && ((Int32)message.WParam == (Int32)Win32Enum.VirtualKeyStates.VK_F1
+                        || (Int32)message.WParam == (Int32)Win32Enum.VirtualKeyStates.VK_F5))
+                || ((Int32)message.WParam == (Int32)Win32Enum.VirtualKeyStates.VK_F10
+                    || (Int32)message.WParam == (Int32)Win32Enum.VirtualKeyStates.VK_F11))
             {
                     // Focus moves to the parent before the key is posted, so the parent handles it
                     // as the focused window.
@@ -551,7 +551,7 @@ namespace Agilent.Vee.UIControls
         public Bitmap RenderToBitmap()
         {
             // Takes Width and Height, not ClientSize, so the capture includes the 3D border.
-            Bitmap bmp = new Bitmap((int)this.Width, (int)this.Height, this.CreateGraphics());
+            Bitmap bmp = new Bitmap(this.Width, this.Height, this.CreateGraphics());
             Rectangle rc = this.Bounds;
             rc.Location = new Point(0, 0);
             this.DrawToBitmap(bmp, rc);

@@ -373,8 +373,8 @@ namespace Agilent.Vee.UIControls
         private void BuildMemberList(string itemStr)
         {
             // The node for the command prefix before the caret supplies the next level of choices.
-            ScpiTreeNode key = ScpiTree.GetNodeByCommmandString(m_scpiTree.RootTreeNode, FormatScpiCommand.GetCommandString(itemStr, Caret.Offset));
-            if (key == null)
+            ScpiTreeNode commandNode = ScpiTree.GetNodeByCommmandString(m_scpiTree.RootTreeNode, FormatScpiCommand.GetCommandString(itemStr, Caret.Offset));
+            if (commandNode == null)
                 return;
             // The shared image list is assigned only when it differs, to mark this as a command
             // list.
@@ -382,7 +382,7 @@ namespace Agilent.Vee.UIControls
                 IntelliPrompt.MemberList.ImageList = IconImageList;
             IntelliPrompt.MemberList.Clear();
             IntelliPrompt.MemberList.Sorted = true;
-            foreach (ScpiTreeNode treeNode in key.Nodes)
+            foreach (ScpiTreeNode treeNode in commandNode.Nodes)
             {
                 this. IntelliPrompt.MemberList.Add(new IntelliPromptMemberListItem(treeNode.Text, CommandTypeToIcon.MapCommandTypeToIcon(treeNode.CommandType), treeNode));
             }
@@ -518,23 +518,23 @@ namespace Agilent.Vee.UIControls
             bool isFirstParam = true;
             int iMatchDes = 0;
             ParamPropertyDescriptor selectedParam = null;
-            foreach (ParamPropertyDescriptor tmp in properties)
+            foreach (ParamPropertyDescriptor param in properties)
             {          
                 // Parameters with an empty DisplayName are skipped and are not counted in
                 // iMatchDes.
-                if (string.IsNullOrEmpty(tmp.DisplayName))
+                if (string.IsNullOrEmpty(param.DisplayName))
                     continue;
                 if (!isFirstParam)
                     formatedParameterString += ", ";
                 if (iMatchDes == currentParameterPos)
                 {
                     // selected parameter and unselected parameter are formatted differently
-                    selectedParam = tmp;
-                    formatedParameterString += string.Format("{0}{1}{2}", tmp.IsOptional ? "[<b><i>" : "&lt;<b>", tmp.DisplayName, tmp.IsOptional ? "</i></b>]" : "</b>&gt;");
+                    selectedParam = param;
+                    formatedParameterString += string.Format("{0}{1}{2}", param.IsOptional ? "[<b><i>" : "&lt;<b>", param.DisplayName, param.IsOptional ? "</i></b>]" : "</b>&gt;");
                 }
                 else
                 {
-                    formatedParameterString += string.Format("{0}{1}{2}", tmp.IsOptional ? "[<i style=\"color: gray;\">" : "&lt;", tmp.DisplayName, tmp.IsOptional ? "</i>]" : "&gt;");
+                    formatedParameterString += string.Format("{0}{1}{2}", param.IsOptional ? "[<i style=\"color: gray;\">" : "&lt;", param.DisplayName, param.IsOptional ? "</i>]" : "&gt;");
                 }
                 iMatchDes++;
                 isFirstParam = false;

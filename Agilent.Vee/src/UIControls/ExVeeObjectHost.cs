@@ -125,9 +125,7 @@ namespace Agilent.Vee.UIControls
         /// <param name="pinType">The type of the terminals.</param>
         public DataTypeSchema GetVeeDataTypeOfTerminal(string terminalName, int pinType)
         {            
-            Type dataType = null;
-            
-            dataType = GetDataTypeOfTerminal(terminalName, m_terminalNames[pinType], m_terminalTypes[pinType]);
+            Type dataType = GetDataTypeOfTerminal(terminalName, m_terminalNames[pinType], m_terminalTypes[pinType]);
 
             // Every path assigns both fields before returning. A name with no known type yields
             // DataType 0 and Dimension 0.
@@ -185,7 +183,7 @@ namespace Agilent.Vee.UIControls
             // Only pinType 2 selects control inputs; every other value uses data inputs. The
             // position comes from the name table for that pinType, which was built from the same
             // list.
-            if (pinType == 2)
+            if (pinType == (int)PinType.ControlInput)
             {
                 terminalList  = m_evo.ControlInputs;                
             }   
@@ -206,7 +204,7 @@ namespace Agilent.Vee.UIControls
         public object GetValueOfOutputTerminal(string terminalName)
         {
             // Output values always use table 1, the data outputs.
-            int index = m_terminalNames[1].IndexOf(terminalName);
+            int index = m_terminalNames[(int)PinType.DataOutput].IndexOf(terminalName);
             if (index >= 0)
             {
                 EvoTerminal terminal = m_evo.DataOutputs[index];
@@ -235,17 +233,17 @@ namespace Agilent.Vee.UIControls
         public void AddedTerminalEvent(string terminalName, int pinType)
         {
             // Output terminals (pinType 1) are not forwarded to the EVO.
-            if (pinType == 0)
+            if (pinType == (int)PinType.DataInput)
                 m_evo.InputEvoTerminalAdded(terminalName);
-            else if (pinType == 2)
+            else if (pinType == (int)PinType.ControlInput)
                 m_evo.ControlEvoTerminalAdded(terminalName);
         }
 
         public void RemovedTerminalEvent(string terminalName, int pinType)
         {
-            if( pinType == 0)
+            if( pinType == (int)PinType.DataInput)
                 m_evo.InputEvoTerminalRemoved(terminalName);
-            else if (pinType == 2)
+            else if (pinType == (int)PinType.ControlInput)
                 m_evo.ControlEvoTerminalRemoved(terminalName);
         }
 
@@ -380,7 +378,7 @@ namespace Agilent.Vee.UIControls
             terminals.Add(m_evo.DataOutputs);
             terminals.Add(m_evo.ControlInputs);
              
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < (int)PinType.NumOfPinType; i++)
             {
                 BuildTerminalInfo(out names, out types, terminals[i]);
                 m_terminalNames.Add(names);                

@@ -51,7 +51,7 @@ namespace Agilent.Vee.UIControls
         private void BuildRootNode(ScpiTreeNode parentNode, XmlNodeList rootNodeList)
         {
             XmlNodeList nodeList;
-            ScpiTreeNode noetNode;
+            ScpiTreeNode folderNode;
             foreach (XmlElement element in rootNodeList)
             {
                 nodeList = GetNodeListByName(element, "SubsystemCommand");
@@ -70,14 +70,14 @@ namespace Agilent.Vee.UIControls
                     continue;
                 }
 
-                noetNode = AddFolderNode(parentNode, element);
-                BuildNodes(noetNode, nodeList);
+                folderNode = AddFolderNode(parentNode, element);
+                BuildNodes(folderNode, nodeList);
 
                 // An optional folder's children are also added directly under the parent, so a
                 // command can be resolved with or without the optional level. The collection drops
                 // a duplicate Text and CommandType pair, so no second copy is added when names
                 // repeat.
-                if (noetNode.IsOptional)
+                if (folderNode.IsOptional)
                 {
                     nodeList = GetNodeListByName(element, "Node");
                     BuildNodes(parentNode, nodeList);
@@ -92,7 +92,7 @@ namespace Agilent.Vee.UIControls
         private void BuildNodes(ScpiTreeNode parentNode, XmlNodeList nodeList)
         {
             XmlNodeList subCommandList;
-            ScpiTreeNode noetNode;
+            ScpiTreeNode folderNode;
             foreach (XmlElement element in nodeList)
             {
                 subCommandList = GetNodeListByName(element, "SubsystemCommand");
@@ -108,10 +108,10 @@ namespace Agilent.Vee.UIControls
                     continue;
                 }
 
-                noetNode = AddFolderNode (parentNode, element);
-                BuildNodes(noetNode, subCommandList);
+                folderNode = AddFolderNode (parentNode, element);
+                BuildNodes(folderNode, subCommandList);
 
-                if (noetNode.IsOptional)
+                if (folderNode.IsOptional)
                 {
                     // Reassigns the loop's source list variable; the foreach already holds its
                     // enumerator, so the current iteration is not affected.
