@@ -556,12 +556,12 @@ using Microsoft.VisualBasic.CompilerServices;
 			if (e.KeyCode == Keys.Return)
 			{
 				// Marks that a search was started by Enter; the next other key clears the mark.
-				Module1.refIntegerSync = true;
+				DotNetFindState.searchStartedByEnter = true;
 				this.StartFind();
 			}
-			else if (Module1.refIntegerSync)
+			else if (DotNetFindState.searchStartedByEnter)
 			{
-				Module1.refIntegerSync = false;
+				DotNetFindState.searchStartedByEnter = false;
 				// Restart The Progress Bar
 				if ((m_progressBar.Value == m_progressBar.Maximum))
 				{
