@@ -329,9 +329,9 @@ public class AssemblyReflector : MarshalByRefObject, ITypeLibImporterNotifySink
         int i = 0;
         Assembly asm = null;
         Type[] types;
-        string exportPath = null;
+        string namespaceName = null;
         object[] attrGen = null;
-        string[] nameSpace = null;
+        string[] namespaceParts = null;
 
         ManagedTypeInfo app = null;
         ManagedTypeInfo app2 = null;
@@ -440,20 +440,20 @@ public class AssemblyReflector : MarshalByRefObject, ITypeLibImporterNotifySink
                 continue;
             }
 
-            exportPath = types[i].Namespace;
-            if (exportPath != null)
+            namespaceName = types[i].Namespace;
+            if (namespaceName != null)
             {
-                if (!exportPath.StartsWith("_"))
+                if (!namespaceName.StartsWith("_"))
                 {
-                    nameSpace = exportPath.Split(new Char[] { '.' });
-                    if (nameSpace != null && nameSpace.Length > 0 && !asmInfoPair.TopLevelNamespaces.Contains(nameSpace[0]))
+                    namespaceParts = namespaceName.Split(new Char[] { '.' });
+                    if (namespaceParts != null && namespaceParts.Length > 0 && !asmInfoPair.TopLevelNamespaces.Contains(namespaceParts[0]))
                     {
-                        asmInfoPair.TopLevelNamespaces.Add(nameSpace[0]);
+                        asmInfoPair.TopLevelNamespaces.Add(namespaceParts[0]);
                     }
 
-                    if (!asmInfoPair.Namespaces.Contains(exportPath))
+                    if (!asmInfoPair.Namespaces.Contains(namespaceName))
                     {
-                        asmInfoPair.Namespaces.Add(exportPath);
+                        asmInfoPair.Namespaces.Add(namespaceName);
                     }
                 }
             }
@@ -997,9 +997,9 @@ public class AssemblyReflector : MarshalByRefObject, ITypeLibImporterNotifySink
         Type memberInfoType;
         FieldInfo parentFieldInfo;
         PropertyInfo propertyInfo;
-        Type declaringType;
+        Type handlerType;
         EventInfo eventInfo = null;
-        declaringType = null;
+        handlerType = null;
         parameterString = null;
         propertyInfo = null;
         parentFieldInfo = null;
@@ -1025,8 +1025,8 @@ public class AssemblyReflector : MarshalByRefObject, ITypeLibImporterNotifySink
                 eventInfo = (EventInfo)memberInfo;
 
                 // An event's signature is taken from the Invoke method of its delegate type.
-                declaringType = eventInfo.EventHandlerType;
-                methodInfo = declaringType.GetMethod("Invoke");
+                handlerType = eventInfo.EventHandlerType;
+                methodInfo = handlerType.GetMethod("Invoke");
 
                 msgString.Append((GetStringForKnownType(methodInfo.ReturnType)));
                 msgString.Append(" ");
@@ -1626,7 +1626,7 @@ public class AssemblyReflector : MarshalByRefObject, ITypeLibImporterNotifySink
         PropertyInfo[] propertyInfoArr;
         FieldInfo[] fieldInfoArr;
 
-        byte keyFlg;
+        byte readOnlyFlag;
         BindingFlags bindingFlgs;
         WatchWindowDotNetItemInfo itemInfo1 = null;
         itemInfo = null;
@@ -1675,22 +1675,22 @@ public class AssemblyReflector : MarshalByRefObject, ITypeLibImporterNotifySink
                     // are also flagged true with the error text.
                     if (!propertyInfoArr[i].CanWrite)
                     {
-                        keyFlg = 1;
+                        readOnlyFlag = 1;
                     }
                     else
                     {
-                        keyFlg = 0;
+                        readOnlyFlag = 0;
                     }
 
                     if (val != null)
                     {
                         // this function is used for enum type, so use ToString() instead of CompareTo()
-                        itemInfo = new WatchWindowDotNetItemInfo(propertyInfoArr[i].Name, val.ToString(), propertyInfoArr[i].PropertyType.ToString(), keyFlg != 0, false);
+                        itemInfo = new WatchWindowDotNetItemInfo(propertyInfoArr[i].Name, val.ToString(), propertyInfoArr[i].PropertyType.ToString(), readOnlyFlag != 0, false);
                         infoArray.Add(itemInfo);
                     }
                     else
                     {
-                        itemInfo = new WatchWindowDotNetItemInfo(propertyInfoArr[i].Name, "", propertyInfoArr[i].PropertyType.ToString(), keyFlg != 0, false);
+                        itemInfo = new WatchWindowDotNetItemInfo(propertyInfoArr[i].Name, "", propertyInfoArr[i].PropertyType.ToString(), readOnlyFlag != 0, false);
                         infoArray.Add(itemInfo);
                     }
                 }

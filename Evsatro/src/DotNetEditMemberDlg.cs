@@ -734,13 +734,13 @@ public partial class DotNetEditMemberDlg : System.Windows.Forms.Form
 
         int    charIndex;
         String val;
-        object vb = null;
+        object parsedValue = null;
         Type   type;
         val  = null;
         type = null;
 
         val = null;
-        string namespce = null;
+        string valueText = null;
         string name     = null;
         string subString= null;
         string enumVal  = null;
@@ -787,15 +787,15 @@ public partial class DotNetEditMemberDlg : System.Windows.Forms.Form
 
         for (i = 0; i < strList.Length; i++)
         {
-            vb = null;
+            parsedValue = null;
             property = (PropertySpec)m_propTable.Properties[i];
             type = Type.GetType(property.TypeName);
 
             isLegalEscapeSeq = false;
 
             // Basic types never go on to the Image, Font or Color checks. A basic type whose text
-            // fails to parse leaves vb null and is shown as a variable name below.
-            if (ParseBasicParam(type, strList[i], ref vb, ref isLegalEscapeSeq) || isLegalEscapeSeq)
+            // fails to parse leaves parsedValue null and is shown as a variable name below.
+            if (ParseBasicParam(type, strList[i], ref parsedValue, ref isLegalEscapeSeq) || isLegalEscapeSeq)
             {
                 //If it's a basic type, TC would generate code like: m_address;
                 //This typoe of expression is supported!
@@ -810,17 +810,15 @@ public partial class DotNetEditMemberDlg : System.Windows.Forms.Form
                         // Strips the 31-character "System.Drawing.Image.FromFile(\"" and the
                         // 2-character "\")", 33 characters in all, leaving the file path.
                         val = strList[i].Substring(31, strList[i].Length - 33);
-                        vb = System.Drawing.Image.FromFile(val);
+                        parsedValue = System.Drawing.Image.FromFile(val);
                         // The path is stored with doubled backslashes. The editor text shows them
                         // single.
                         property.StringValue = val.Replace("\\\\", "\\");
                     }
-                    catch (System.Exception e)
+                    catch (System.Exception)
                     {
-                        // A missing or unreadable file leaves vb null, so the text falls through
+                        // A missing or unreadable file leaves parsedValue null, so the text falls through
                         // to being treated as a variable name.
-                        string a = null;
-                        a = e.Message;
                     }
                 }
             }   //endif ( type.Equals(typeof(System.Drawing.Image)) ||
@@ -835,10 +833,10 @@ public partial class DotNetEditMemberDlg : System.Windows.Forms.Form
 
                     charIndex = strList[i].IndexOf("asReal32(");
                     charIndex += 9;
-                    namespce = strList[i].Substring(charIndex);
-                    int sizeEnd = namespce.IndexOf(")");
-                    namespce = namespce.Substring(0, sizeEnd);                    
-                    float size = float.Parse(namespce);
+                    valueText = strList[i].Substring(charIndex);
+                    int sizeEnd = valueText.IndexOf(")");
+                    valueText = valueText.Substring(0, sizeEnd);                    
+                    float size = float.Parse(valueText);
 
                     subString = strList[i].Substring(charIndex);
                     charIndex = subString.IndexOf("\"");
@@ -864,7 +862,7 @@ public partial class DotNetEditMemberDlg : System.Windows.Forms.Form
                     {
                         vertical = true;
                     }
-                    vb = new System.Drawing.Font(name, size, fd, gu, charSet, vertical);
+                    parsedValue = new System.Drawing.Font(name, size, fd, gu, charSet, vertical);
                 }                
             }  //endif (type.Equals(typeof(System.Drawing.Font)))
             else if (type.Equals(typeof(System.Drawing.Color)))
@@ -872,8 +870,8 @@ public partial class DotNetEditMemberDlg : System.Windows.Forms.Form
                 if (strList[i].StartsWith("System.Drawing.Color.FromArgb") && strList[i].EndsWith(")"))
                 {
                     //we parse code like: System.Drawing.Color.FromArgb(123456788);
-                    namespce = strList[i].Substring(30, strList[i].Length - 31);
-                    vb = System.Drawing.Color.FromArgb(Convert.ToInt32(namespce));
+                    valueText = strList[i].Substring(30, strList[i].Length - 31);
+                    parsedValue = System.Drawing.Color.FromArgb(Convert.ToInt32(valueText));
                 }
                 else if (strList[i].StartsWith("System.Drawing.Color.FromKnownColor(System.Drawing.KnownColor"))
                 {
@@ -883,18 +881,18 @@ public partial class DotNetEditMemberDlg : System.Windows.Forms.Form
                     { 
                         // Takes the known-color name after the last dot and drops the closing
                         // bracket, e.g. "...KnownColor.LightSlateGray)" gives "LightSlateGray".
-                        namespce = strList[i].Substring(charIndex + 1);
-                        namespce = namespce.Substring(0, namespce.Length - 1);
+                        valueText = strList[i].Substring(charIndex + 1);
+                        valueText = valueText.Substring(0, valueText.Length - 1);
                     }
-                    vb = System.Drawing.Color.FromName(namespce);
+                    parsedValue = System.Drawing.Color.FromName(valueText);
                 }
             } //endif (type.Equals(typeof(System.Drawing.Color)))
             
             // Parsed constants go through OnSetValue so the grid's own set logic runs. Any text
             // that is not a constant is taken as a variable name.
-            if (vb != null)
+            if (parsedValue != null)
             {
-                PropertySpecEventArgs preArgs = new PropertySpecEventArgs(property, vb);
+                PropertySpecEventArgs preArgs = new PropertySpecEventArgs(property, parsedValue);
                 m_propTable.OnSetValue(preArgs);
             }
             else
@@ -1619,10 +1617,8 @@ public partial class DotNetEditMemberDlg : System.Windows.Forms.Form
                     value = Convert.ChangeType(param, type);
                     
                 }
-                catch (System.Exception e)
+                catch (System.Exception)
                 {
-                    string a = null;
-                    a = e.Message;
                     return false;
                 }
             }
@@ -1642,10 +1638,8 @@ public partial class DotNetEditMemberDlg : System.Windows.Forms.Form
                 {
                     value = Convert.ChangeType(param, type);
                 }
-                catch (System.Exception e)
+                catch (System.Exception)
                 {
-                    string a = null;
-                    a = e.Message;
                     return false;
                 }
             }
@@ -1655,10 +1649,8 @@ public partial class DotNetEditMemberDlg : System.Windows.Forms.Form
                 {
                     value = Convert.ChangeType(param, type);
                 }
-                catch (System.Exception e)
+                catch (System.Exception)
                 {
-                    string a = null;
-                    a = e.Message;
                     return false;
                 }
             }
@@ -1722,16 +1714,14 @@ public partial class DotNetEditMemberDlg : System.Windows.Forms.Form
             {
                 value = Convert.ChangeType(param, type);
             }
-            catch (System.Exception e)
+            catch (System.Exception)
             {
-                string a = null;
-                a = e.Message;
                 return false;
             }
         }
         else if (type.IsEnum)
         {
-            string vee = param;            
+            string enumName = param;            
             int index = -1;
             int eIndex = -1;
 
@@ -1743,7 +1733,7 @@ public partial class DotNetEditMemberDlg : System.Windows.Forms.Form
                 eIndex = param.IndexOf("\"", index + 1);
                 if (index > 0 && eIndex > 0)
                 {
-                    vee = param.Substring(index + 1, eIndex - index - 1);
+                    enumName = param.Substring(index + 1, eIndex - index - 1);
                 }
                 else
                 {
@@ -1756,7 +1746,7 @@ public partial class DotNetEditMemberDlg : System.Windows.Forms.Form
                 index = param.LastIndexOf(".");
                 if (index > 0)
                 {
-                    vee = param.Substring(index + 1);
+                    enumName = param.Substring(index + 1);
                 }
                 else
                 {
@@ -1765,12 +1755,10 @@ public partial class DotNetEditMemberDlg : System.Windows.Forms.Form
             }
             try
             {
-                value = Enum.Parse(type, vee, true);
+                value = Enum.Parse(type, enumName, true);
             }
-            catch (System.ArgumentException e)
+            catch (System.ArgumentException)
             {
-                string a = null;
-                a = e.Message;
                 return false;
             }
         }
@@ -1784,10 +1772,8 @@ public partial class DotNetEditMemberDlg : System.Windows.Forms.Form
                 DateTime dt = DateTime.Parse(strDateTime);
                 value = dt;
             }
-            catch (System.Exception e)
+            catch (System.Exception)
             {
-                string a = null;
-                a = e.Message;
                 return false;
             }
         }
@@ -1817,7 +1803,7 @@ public partial class DotNetEditMemberDlg : System.Windows.Forms.Form
         bool success = false;
         try
         {
-            string something = null;
+            string memberName = null;
 
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
@@ -1964,18 +1950,18 @@ public partial class DotNetEditMemberDlg : System.Windows.Forms.Form
                 throw new ApplicationException("Failed to find the member in type: " + type.FullName);
             }
 
-            something = m_memberInfo.Name;
-            if (String.Compare(something, ".ctor") == 0)
+            memberName = m_memberInfo.Name;
+            if (String.Compare(memberName, ".ctor") == 0)
             {
-                something = "CreateInstance";
+                memberName = "CreateInstance";
             }
 
             if (m_prefix != null && m_prefix.Length > 0)
             {
-                this.Text = String.Format("Edit \"{0}.{1}\"", m_prefix, something);
+                this.Text = String.Format("Edit \"{0}.{1}\"", m_prefix, memberName);
             }
                 
-            this.Text = String.Format("Edit \"{0}\"", something);
+            this.Text = String.Format("Edit \"{0}\"", memberName);
             
             m_tabControl.ResumeLayout(false);
             m_tabPage1.ResumeLayout(false);

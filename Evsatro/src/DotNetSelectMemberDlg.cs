@@ -1000,8 +1000,8 @@ public class DotNetSelectMemberDlg : System.Windows.Forms.Form
         Type[] types = null;
         TreeNode createNode = null;
         TreeNode autoCreateNode = null;
-        FontFamily fjf = null;
-        float  cf = 0;
+        FontFamily fontFamily = null;
+        float  fontSize = 0;
         object[] customAttributes = null;
 
         // default interface
@@ -1043,8 +1043,8 @@ public class DotNetSelectMemberDlg : System.Windows.Forms.Form
         m_treeView.Sorted = false;
 
         // to set the font of the tree view
-        fjf = m_treeView.Font.FontFamily;
-        cf  = m_treeView.Font.SizeInPoints;
+        fontFamily = m_treeView.Font.FontFamily;
+        fontSize  = m_treeView.Font.SizeInPoints;
 
         //
         // initialize and close method
@@ -1055,13 +1055,13 @@ public class DotNetSelectMemberDlg : System.Windows.Forms.Form
             // Initialize, then CreateInstance, so the final order is CreateInstance, Initialize,
             // Close, then the rest.
             m_treeView.Nodes.Insert(0,m_closeNode);
-            m_closeNode.NodeFont = new Font(fjf,cf,FontStyle.Bold);
+            m_closeNode.NodeFont = new Font(fontFamily,fontSize,FontStyle.Bold);
         }
 
         if (m_initNode  != null)
         {
             m_treeView.Nodes.Insert(0,m_initNode);
-            m_initNode.NodeFont = new Font(fjf,cf,FontStyle.Bold);
+            m_initNode.NodeFont = new Font(fontFamily,fontSize,FontStyle.Bold);
         }
 
         //
@@ -1077,7 +1077,7 @@ public class DotNetSelectMemberDlg : System.Windows.Forms.Form
             createNode.Tag = null;
             SetTreeNodeImageIndex(null,createNode);
             m_treeView.Nodes.Insert(0,createNode);
-            createNode.NodeFont = new Font(fjf,cf,FontStyle.Bold);
+            createNode.NodeFont = new Font(fontFamily,fontSize,FontStyle.Bold);
         }
         else {
             transactionInfo = m_reflector.QueryAssemblyBrowseInfo(m_type,
@@ -1091,13 +1091,13 @@ public class DotNetSelectMemberDlg : System.Windows.Forms.Form
                 autoCreateNode.Tag = mbi;
                 SetTreeNodeImageIndex(mbi,autoCreateNode);
                 m_treeView.Nodes.Insert(0,autoCreateNode);
-                autoCreateNode.NodeFont = new Font(fjf,cf,FontStyle.Bold);
+                autoCreateNode.NodeFont = new Font(fontFamily,fontSize,FontStyle.Bold);
             }
         }
 
         // Finally we change the font size +.5 pts to make it a little bit
         // bigger
-        m_treeView.Font = new Font(fjf,cf+.5f);
+        m_treeView.Font = new Font(fontFamily,fontSize+.5f);
     }
 
     // Populate to any level with declaration only

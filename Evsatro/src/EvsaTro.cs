@@ -294,9 +294,9 @@ public partial class EvsaTro :
         else
         {
             System.Runtime.InteropServices.GCHandle
-                unregister = (System.Runtime.InteropServices.GCHandle)aGCHandle;
+                handle = (System.Runtime.InteropServices.GCHandle)aGCHandle;
 
-            retTarget = unregister.Target;
+            retTarget = handle.Target;
             dlg = (DotNetSelectMemberDlg)retTarget;
         }
 
@@ -453,8 +453,8 @@ public partial class EvsaTro :
 
         if (pDeclaredTypeIntPtr != System.IntPtr.Zero)
         {
-            System.Runtime.InteropServices.GCHandle unregister = (System.Runtime.InteropServices.GCHandle)pDeclaredTypeIntPtr;
-            declaredType = (Type)unregister.Target;
+            System.Runtime.InteropServices.GCHandle typeHandle = (System.Runtime.InteropServices.GCHandle)pDeclaredTypeIntPtr;
+            declaredType = (Type)typeHandle.Target;
         }
 
         if (!String.IsNullOrEmpty(reflectionTypeName))
@@ -665,9 +665,9 @@ public partial class EvsaTro :
         Array fromArray = null;
         int fromArrayRank; 
         int [] fromArrayLens;
-        int ii, jj, ll;
+        int ii, jj, elementCount;
         int[] indices = null;
-        int broke;
+        int dim;
         Array toArray = null;
         object dest;
         fromArrayLens = null;
@@ -696,11 +696,11 @@ public partial class EvsaTro :
             fromArrayRank = fromArray.Rank;
             fromArrayLens = new int[fromArrayRank];
 
-            ll = 1;
+            elementCount = 1;
             for (ii = 0 ; ii < fromArrayRank ; ii++)
             {
                 fromArrayLens[ii] = fromArray.GetLength(ii);
-                ll *= fromArrayLens[ii];
+                elementCount *= fromArrayLens[ii];
             }
 
             obj = Array.CreateInstance(typeToPerform, fromArrayLens);
@@ -709,18 +709,18 @@ public partial class EvsaTro :
 
             // Walks every element through a flat index and splits it into per-dimension indices,
             // with the first dimension varying fastest. Example: lengths {2,3} and ii=4 give
-            // 4%2=0, then 2%3=2, so the indices are {0,2}. A zero-length dimension makes ll 0, so
+            // 4%2=0, then 2%3=2, so the indices are {0,2}. A zero-length dimension makes elementCount 0, so
             // an empty array of the target type is returned.
-            for (ii = 0 ; ii < ll ; ii++)
+            for (ii = 0 ; ii < elementCount ; ii++)
             {
                 jj = ii;
                 int interval = 1;
 
-                for (broke = 0 ; broke < fromArrayRank ; broke++)
+                for (dim = 0 ; dim < fromArrayRank ; dim++)
                 {
-                    interval = fromArray.GetLength(broke);
+                    interval = fromArray.GetLength(dim);
 
-                    indices[broke] = jj % interval;
+                    indices[dim] = jj % interval;
                     jj = jj / interval;
                 }
 
@@ -1149,10 +1149,10 @@ public partial class EvsaTro :
     {
         IntPtr ifaceval;
         bool found;
-        System.Runtime.InteropServices.GCHandle retTarget = (System.Runtime.InteropServices.GCHandle)pType;
+        System.Runtime.InteropServices.GCHandle typeHandle = (System.Runtime.InteropServices.GCHandle)pType;
         Type type = null;
 
-        type = (Type)retTarget.Target;
+        type = (Type)typeHandle.Target;
 
         found = false;
         ifaceval = System.IntPtr.Zero;
@@ -1217,7 +1217,6 @@ public partial class EvsaTro :
         mis = null;
         ppi2 = null;
         int j;
-        MissingMethodException eee = null;
         ppRetObj = null;
         ppReturnType = null;
 
@@ -1553,12 +1552,11 @@ public partial class EvsaTro :
                             arg_s,
                             null);
                     }
-                    catch (System.MissingMethodException ff)
+                    catch (System.MissingMethodException missingMethod)
                     {
-                        eee = ff;
                         if (numInArgs == 0)
                         {
-                            throw eee;
+                            throw missingMethod;
                         }
 
                         //may also be item, but better safe than sorry                    
@@ -1802,7 +1800,7 @@ public partial class EvsaTro :
     {
         int i, j, k;
         Type objType, tryType;
-        object indeedObj;
+        object wrapper;
         object obj;
         Type[] types = null;
         Assembly asmb = null;
@@ -1845,29 +1843,29 @@ public partial class EvsaTro :
                             if (!attTyp.IsCOMObject || (attTyp.GetInterface(name) == null))
                                 continue;
 
-                            indeedObj = null;
+                            wrapper = null;
 
                             try {
-                            indeedObj = Marshal.CreateWrapperOfType(pObj, attTyp);
+                            wrapper = Marshal.CreateWrapperOfType(pObj, attTyp);
                             } catch (Exception){}
 
-                            if (indeedObj != null)
+                            if (wrapper != null)
                             {
-                                return indeedObj;
+                                return wrapper;
                             }
                         }
                     }
                     else
                     {
-                        indeedObj = null;
+                        wrapper = null;
 
                         try {
-                        indeedObj = Marshal.CreateWrapperOfType(pObj, tryType);
+                        wrapper = Marshal.CreateWrapperOfType(pObj, tryType);
                         } catch (Exception){}
 
-                        if (indeedObj != null)
+                        if (wrapper != null)
                         {
-                            return indeedObj;
+                            return wrapper;
                         }
                     }
                 }

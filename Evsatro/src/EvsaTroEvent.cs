@@ -290,7 +290,7 @@ public class EvsaTroEvent : MarshalByRefObject
         args = new object[3];
         args[0] = m_managed2Vee;
         args[1] = idNPortIntPtr;
-        args[2] = (EvsaTroEvent)(this);
+        args[2] = this;
         obj = null;
         // We now have the type so create an instance.
         obj = assembly.CreateInstance(delegateBridgeClassName, true, BindingFlags.Default | BindingFlags.CreateInstance, null, args, null, null);

@@ -96,7 +96,7 @@ public class IviComFinder : MarshalByRefObject {
         object driverSession = null;
         object softwareModule = null;
         object softwareModuleObj = null;
-        object tmp = null;
+        object moduleName = null;
 
         string prefix = null;
         string sessionName = null;
@@ -133,10 +133,10 @@ public class IviComFinder : MarshalByRefObject {
                     supportedInstrumentModels = m_iviSharedComponent.GetSupportedInstrumentModels(softwareModule);
                     iviComInfo = new IviComInfo(prefix, progID, supportedInstrumentModels);
 
-                    tmp = m_iviSharedComponent.GetSoftwareModuleName(softwareModule);
+                    moduleName = m_iviSharedComponent.GetSoftwareModuleName(softwareModule);
                     // A repeated key replaces the earlier entry, so the method can run again on
                     // the same instance.
-                    m_iviComDrivers[tmp] = iviComInfo;
+                    m_iviComDrivers[moduleName] = iviComInfo;
                 }
             }
         }
@@ -156,16 +156,16 @@ public class IviComFinder : MarshalByRefObject {
                     continue;
                 }
 
-                string name_tmp = m_iviSharedComponent.GetSoftwareModuleName(softwareModuleObj);
-                string prefix_tmp = m_iviSharedComponent.GetSoftwareModulePrefix(softwareModuleObj);
+                string sessionModuleName = m_iviSharedComponent.GetSoftwareModuleName(softwareModuleObj);
+                string sessionModulePrefix = m_iviSharedComponent.GetSoftwareModulePrefix(softwareModuleObj);
 
                 // Only sessions whose module passed the IVI-COM check in the first pass are
                 // listed.
-                if (m_iviComDrivers[name_tmp] != null)
+                if (m_iviComDrivers[sessionModuleName] != null)
                 {
                     progID = m_iviSharedComponent.GetSoftwareModuleProgID(softwareModuleObj);
                     supportedInstrumentModels = m_iviSharedComponent.GetSupportedInstrumentModels(softwareModuleObj);
-                    iviComInfo = new IviComInfo(prefix_tmp, progID, supportedInstrumentModels);
+                    iviComInfo = new IviComInfo(sessionModulePrefix, progID, supportedInstrumentModels);
 
                     sessionName = m_iviSharedComponent.GetDriverSessionName(driverSession);
                     // The suffix keeps session keys apart from module keys;
