@@ -78,46 +78,45 @@ namespace Agilent.Vee.HostSideAdapter
         {
             // The command contract is unwrapped to a view, added, and the resulting link wrapped
             // for return across the boundary.
-            return (ICommandLinkHostAdapter.ViewToContractAdapter((ICommandLink)m_view.AddCommandLink(ICommandHostAdapter.ContractToViewAdapter(command))));
+            return (ICommandLinkHostAdapter.ViewToContractAdapter(m_view.AddCommandLink(ICommandHostAdapter.ContractToViewAdapter(command))));
         }
 
         public Agilent.Vee.Contract.ICommandLinkButtonContract AddButtonCommandLink(Agilent.Vee.Contract.ICommandButtonContract buttonCommand)
         {
-            // The casts only restate the types the adapters already return. The button-specific
-            // adapter is used so the contract keeps the button type.
-            return ((Agilent.Vee.Contract.ICommandLinkButtonContract)(ICommandLinkButtonHostAdapter.ViewToContractAdapter((Agilent.Vee.ObjectModel.ICommandLinkButton)m_view.AddButtonCommandLink(Agilent.Vee.HostSideAdapter.ICommandButtonHostAdapter.ContractToViewAdapter(buttonCommand)))));
+            // The button-specific adapter is used so the contract keeps the button type.
+            return ICommandLinkButtonHostAdapter.ViewToContractAdapter(m_view.AddButtonCommandLink(Agilent.Vee.HostSideAdapter.ICommandButtonHostAdapter.ContractToViewAdapter(buttonCommand)));
         }
 
         public Agilent.Vee.Contract.ICommandLinkPopupButtonContract AddPopupButtonCommandLink(Agilent.Vee.Contract.ICommandPopupButtonContract popupButtonCommand)
         {
-            return ((Agilent.Vee.Contract.ICommandLinkPopupButtonContract)(ICommandLinkPopupButtonHostAdapter.ViewToContractAdapter((Agilent.Vee.ObjectModel.ICommandLinkPopupButton)m_view.AddPopupButtonCommandLink(Agilent.Vee.HostSideAdapter.ICommandPopupButtonHostAdapter.ContractToViewAdapter(popupButtonCommand)))));
+            return ICommandLinkPopupButtonHostAdapter.ViewToContractAdapter(m_view.AddPopupButtonCommandLink(Agilent.Vee.HostSideAdapter.ICommandPopupButtonHostAdapter.ContractToViewAdapter(popupButtonCommand)));
         }
 
         public Agilent.Vee.Contract.ICommandLinkExpanderButtonContract AddExpanderButtonCommandLink(Agilent.Vee.Contract.ICommandExpanderButtonContract expanderButtonCommand)
         {
-            return ((Agilent.Vee.Contract.ICommandLinkExpanderButtonContract)(ICommandLinkExpanderButtonHostAdapter.ViewToContractAdapter((Agilent.Vee.ObjectModel.ICommandLinkExpanderButton)m_view.AddExpanderButtonCommandLink(Agilent.Vee.HostSideAdapter.ICommandExpanderButtonHostAdapter.ContractToViewAdapter(expanderButtonCommand)))));
+            return ICommandLinkExpanderButtonHostAdapter.ViewToContractAdapter(m_view.AddExpanderButtonCommandLink(Agilent.Vee.HostSideAdapter.ICommandExpanderButtonHostAdapter.ContractToViewAdapter(expanderButtonCommand)));
         }
 
         public Agilent.Vee.Contract.ICommandLinkContract InsertCommandLink(int index, Agilent.Vee.Contract.ICommandContract command)
         {
             // Insert mirrors Add and passes index through unchanged; range checks are left to the
             // underlying view.
-            return (ICommandLinkHostAdapter.ViewToContractAdapter((ICommandLink)m_view.InsertCommandLink(index, ICommandHostAdapter.ContractToViewAdapter(command))));
+            return (ICommandLinkHostAdapter.ViewToContractAdapter(m_view.InsertCommandLink(index, ICommandHostAdapter.ContractToViewAdapter(command))));
         }
 
         public Agilent.Vee.Contract.ICommandLinkButtonContract InsertButtonCommandLink(int index, Agilent.Vee.Contract.ICommandButtonContract buttonCommand)
         {
-            return ((Agilent.Vee.Contract.ICommandLinkButtonContract)(ICommandLinkButtonHostAdapter.ViewToContractAdapter((Agilent.Vee.ObjectModel.ICommandLinkButton)m_view.InsertButtonCommandLink(index, Agilent.Vee.HostSideAdapter.ICommandButtonHostAdapter.ContractToViewAdapter(buttonCommand)))));
+            return ICommandLinkButtonHostAdapter.ViewToContractAdapter(m_view.InsertButtonCommandLink(index, Agilent.Vee.HostSideAdapter.ICommandButtonHostAdapter.ContractToViewAdapter(buttonCommand)));
         }
 
         public Agilent.Vee.Contract.ICommandLinkPopupButtonContract InsertPopupButtonCommandLink(int index, Agilent.Vee.Contract.ICommandPopupButtonContract popupButtonCommand)
         {
-            return ((Agilent.Vee.Contract.ICommandLinkPopupButtonContract)(ICommandLinkPopupButtonHostAdapter.ViewToContractAdapter((Agilent.Vee.ObjectModel.ICommandLinkPopupButton)m_view.InsertPopupButtonCommandLink(index, Agilent.Vee.HostSideAdapter.ICommandPopupButtonHostAdapter.ContractToViewAdapter(popupButtonCommand)))));
+            return ICommandLinkPopupButtonHostAdapter.ViewToContractAdapter(m_view.InsertPopupButtonCommandLink(index, Agilent.Vee.HostSideAdapter.ICommandPopupButtonHostAdapter.ContractToViewAdapter(popupButtonCommand)));
         }
 
         public Agilent.Vee.Contract.ICommandLinkExpanderButtonContract InsertExpanderButtonCommandLink(int index, Agilent.Vee.Contract.ICommandExpanderButtonContract expanderButtonCommand)
         {
-            return ((Agilent.Vee.Contract.ICommandLinkExpanderButtonContract)(ICommandLinkExpanderButtonHostAdapter.ViewToContractAdapter((Agilent.Vee.ObjectModel.ICommandLinkExpanderButton)m_view.InsertExpanderButtonCommandLink(index, Agilent.Vee.HostSideAdapter.ICommandExpanderButtonHostAdapter.ContractToViewAdapter(expanderButtonCommand)))));
+            return ICommandLinkExpanderButtonHostAdapter.ViewToContractAdapter(m_view.InsertExpanderButtonCommandLink(index, Agilent.Vee.HostSideAdapter.ICommandExpanderButtonHostAdapter.ContractToViewAdapter(expanderButtonCommand)));
         }
 
         public IEnumerator<Agilent.Vee.Contract.ICommandLinkContract> GetEnumerator()

@@ -1,7 +1,6 @@
 using System;
 using System.AddIn.Pipeline;
 using IContract = System.AddIn.Contract.IContract;
-using IContractContracts = Agilent.Vee.Contract;
 using ComponentModel = System.ComponentModel;
 using System.ComponentModel;
 using ObjectModel = Agilent.Vee.ObjectModel;

@@ -51,9 +51,8 @@ namespace Agilent.Vee.HostSideAdapter
         {
             get 
             {
-                // The cast is needed because ToIListContract returns the non-generic list
-                // contract; the view list is adapted, not copied, so changes flow through.
-                return (System.AddIn.Contract.IListContract<Agilent.Vee.Contract.IFunctionContract>)CollectionAdapters.ToIListContract(
+                // The view list is adapted, not copied, so changes flow through.
+                return CollectionAdapters.ToIListContract(
                     m_view.Functions,
                     Agilent.Vee.HostSideAdapter.IFunctionHostAdapter.ViewToContractAdapter,
                     Agilent.Vee.HostSideAdapter.IFunctionHostAdapter.ContractToViewAdapter);

@@ -36,9 +36,8 @@ namespace Agilent.Vee.HostSideAdapter
         {
             get 
             {
-                // The cast recovers the generic list contract; projects convert per element in
-                // both directions over the live view list.
-                return (System.AddIn.Contract.IListContract<Agilent.Vee.Contract.IProjectContract>)CollectionAdapters.ToIListContract(
+                // Projects convert per element in both directions over the live view list.
+                return CollectionAdapters.ToIListContract(
                     m_view.Projects,
                     Agilent.Vee.HostSideAdapter.IProjectHostAdapter.ViewToContractAdapter,
                     Agilent.Vee.HostSideAdapter.IProjectHostAdapter.ContractToViewAdapter);

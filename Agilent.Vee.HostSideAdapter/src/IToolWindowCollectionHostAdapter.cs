@@ -2,7 +2,6 @@ using System;
 using System.AddIn.Pipeline;
 using System.Collections.Generic;
 using IContract = System.AddIn.Contract.IContract;
-using IContractContracts = Agilent.Vee.Contract;
 using ObjectModel = Agilent.Vee.ObjectModel;
 using Contracts = Agilent.Vee.Contract;
 using System.Runtime.Remoting;

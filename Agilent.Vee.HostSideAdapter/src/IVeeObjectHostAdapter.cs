@@ -54,12 +54,12 @@ namespace Agilent.Vee.HostSideAdapter
             }
             // The view is tested against the specific interfaces in the same order as the contract
             // side, so a round trip yields the same kind of object.
-            IMainUserObject ifpgo = view as IMainUserObject;
-            if (ifpgo != null)
-                return new IMainUserObjectViewToContractHostAdapter(ifpgo);
-            IUserFunction iaf = view as IUserFunction;
-            if (iaf != null)
-                return new IUserFunctionViewToContractHostAdapter(iaf);
+            IMainUserObject imuo = view as IMainUserObject;
+            if (imuo != null)
+                return new IMainUserObjectViewToContractHostAdapter(imuo);
+            IUserFunction iuf = view as IUserFunction;
+            if (iuf != null)
+                return new IUserFunctionViewToContractHostAdapter(iuf);
             IUserObject iuo = view as IUserObject;
             if (iuo != null)
                 return new IUserObjectViewToContractHostAdapter(iuo);

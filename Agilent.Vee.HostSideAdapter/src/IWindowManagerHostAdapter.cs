@@ -1,7 +1,6 @@
 using System;
 using System.AddIn.Pipeline;
 using IContract = System.AddIn.Contract.IContract;
-using IContractContracts = Agilent.Vee.Contract;
 using Agilent.Vee.ObjectModel;
 using Contracts = Agilent.Vee.Contract;
 using System.Runtime.Remoting;
