@@ -17,6 +17,7 @@ using Agilent.Vee.ObjectModel;
 using Agilent.Vee.Services;
 using Agilent.Vee.UIControls;
 using Agilent.Vee.VeerunInterop;
+using Agilent.Vee.Win32Interop;
 using Xunit;
 
 namespace Agilent.Vee.Tests
@@ -80,8 +81,8 @@ namespace Agilent.Vee.Tests
             foreach (char c in text)
             {
                 int key = char.IsLetterOrDigit(c) || c == ' ' || c == '\r' ? char.ToUpperInvariant(c) : 0;
-                Send(control, 0x0100, key);
-                Send(control, 0x0102, c);
+                Send(control, Win32NativeMethods.WM_KEYDOWN, key);
+                Send(control, (int)Win32Enum.WindowsMessage.WM_CHAR, c);
                 Send(control, 0x0101, key);
             }
         }
@@ -271,7 +272,7 @@ namespace Agilent.Vee.Tests
             IntPtr component = evsaTro.CreateInstance(system.FullName, "System.ComponentModel.Component", new IntPtr[0], 0);
             ManagedTypeInfo type = (ManagedTypeInfo)evsaTro.GetAssemblyReflector()
                 .QueryAdvancedAssemblyInfo(system.FullName, system.Location).ManagedTypeInfos["System.ComponentModel.Component"];
-            DotNetEvent events = new DotNetEvent("Comp", View("Comp"), (IntPtr)type.Type, component, 1, new[] { "Comp_Disposed" });
+            DotNetEvent events = new DotNetEvent("Comp", View("Comp"), type.Type, component, 1, new[] { "Comp_Disposed" });
             Assert.True(events.Connect());
 
             // Disposing it raises its Disposed event.

@@ -9,6 +9,7 @@ using Agilent.Vee.Ide;
 using Agilent.Vee.Ide.Services;
 using Agilent.Vee.Ide.ToolWindows;
 using Agilent.Vee.ObjectModel;
+using Agilent.Vee.ObjectProperties;
 using Agilent.Vee.Services;
 using Agilent.Vee.UIControls;
 using Agilent.Vee.VeerunInterop;
@@ -233,9 +234,9 @@ namespace Agilent.Vee.Tests
                 IntPtr volts = VeerunNativeMethods.xyDisplayGetTraceAt(display, 0), amps = VeerunNativeMethods.xyDisplayGetTraceAt(display, 1);
                 Assert.Equal("Current", Marshal.PtrToStringAnsi(VeerunNativeMethods.xyTraceGetName(amps)));
                 Assert.Equal(4, VeerunNativeMethods.xyTraceGetColorIndex(amps));
-                Assert.Equal(14, VeerunNativeMethods.xyTraceGetLineType(amps)); // dotted
+                Assert.Equal((int)XyLineTypeEnum.LINE_DOT, VeerunNativeMethods.xyTraceGetLineType(amps));
                 Assert.Equal("Volts", Marshal.PtrToStringAnsi(VeerunNativeMethods.xyTraceGetName(volts)));
-                Assert.Equal(12, VeerunNativeMethods.xyTraceGetLineType(volts));
+                Assert.Equal((int)XyLineTypeEnum.LINE_SOLID, VeerunNativeMethods.xyTraceGetLineType(volts));
             }
             finally
             {
@@ -272,14 +273,14 @@ namespace Agilent.Vee.Tests
 
                 // Locate on the terminal shows its object.
                 terminals.VeeTreeView.SelectNode((VeeTreeNode)terminals.VeeTreeView.Nodes[0].Nodes[0]);
-                ((System.Windows.Forms.ContextMenu)terminals.VeeTreeView.ContextMenu).MenuItems.Cast<MenuItem>().First(i => i.Text == "Locate").PerformClick();
+                terminals.VeeTreeView.ContextMenu.MenuItems.Cast<MenuItem>().First(i => i.Text == "Locate").PerformClick();
                 ITrackSelection selection = (ITrackSelection)ServiceManager.Instance.GetService(typeof(STrackSelection));
                 Assert.Equal("Main/Scale reading", selection.GetSelectedItems(SelectionType.VeeView).Single().VeeView.FullName);
                 VeerunNativeMethods.ctxUnselectAll(((ITrackSelectionInternal)selection).ActiveWindowClientView);
 
                 // Add Watch on the selected global adds it to the program's watch entries.
                 globals.VeeTreeView.SelectNode((VeeTreeNode)globals.VeeTreeView.Nodes[1]);
-                ((System.Windows.Forms.ContextMenu)globals.VeeTreeView.ContextMenu).MenuItems.Cast<MenuItem>().Last().PerformClick();
+                globals.VeeTreeView.ContextMenu.MenuItems.Cast<MenuItem>().Last().PerformClick();
                 Assert.Contains("watch label", SavedProgram());
                 // The engine shows the new entry.
                 watch.AddToTreeGridView(WatchWindowType.Variable, IntPtr.Zero, "label", "Reading", "Text", false);
@@ -299,7 +300,7 @@ namespace Agilent.Vee.Tests
 
                 // Delete takes the selected entry out of the window and the program.
                 variables.VeeTreeView.SelectNode(label);
-                ((System.Windows.Forms.ContextMenu)variables.VeeTreeView.ContextMenu).MenuItems.Cast<MenuItem>().First(i => i.Text == "Delete").PerformClick();
+                variables.VeeTreeView.ContextMenu.MenuItems.Cast<MenuItem>().First(i => i.Text == "Delete").PerformClick();
                 Assert.DoesNotContain(label, variables.VeeTreeView.Nodes.Cast<TreeNode>());
                 Assert.DoesNotContain("watch label", SavedProgram());
             }

@@ -92,7 +92,7 @@ namespace Agilent.Vee.Examples
             IntPtr component = evsaTro.CreateInstance(system.FullName, "System.ComponentModel.Component", new IntPtr[0], 0);
             ManagedTypeInfo type = (ManagedTypeInfo)evsaTro.GetAssemblyReflector()
                 .QueryAdvancedAssemblyInfo(system.FullName, system.Location).ManagedTypeInfos["System.ComponentModel.Component"];
-            DotNetEvent events = new DotNetEvent("Comp", View("Comp"), (IntPtr)type.Type, component, 1, new[] { "Comp_Disposed" });
+            DotNetEvent events = new DotNetEvent("Comp", View("Comp"), type.Type, component, 1, new[] { "Comp_Disposed" });
             if (!events.Connect())
                 return 1;
             short flags = (short)System.Runtime.InteropServices.ComTypes.INVOKEKIND.INVOKE_FUNC;
