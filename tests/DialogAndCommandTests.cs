@@ -8,6 +8,7 @@ using System.Xml;
 using ActiproSoftware.UIStudio.Bar;
 using Agilent.Vee.Ide;
 using Agilent.Vee.Ide.Dialogs;
+using Agilent.Vee.Ide.Dialogs.DefaultPreferenceUserControl;
 using Agilent.Vee.Ide.Services;
 using Agilent.Vee.Ide.Utilities;
 using Agilent.Vee.ObjectModel;
@@ -281,6 +282,9 @@ namespace Agilent.Vee.Tests
                     dialog.AutoRouteLining = false;
                     dialog.DataflowRate = 11;
                     Assert.Equal(10, dialog.DataflowRate);
+                    dialog.RealFormat = RealFormat.Standard;
+                    dialog.SignificantDigit = 6;
+                    dialog.FractionDigit = 3;
                     Click(dialog, "m_saveButton");
                     Assert.False(dialog.Visible);
                 });
@@ -293,6 +297,8 @@ namespace Agilent.Vee.Tests
                     dialog.AutoRouteLining = true;
                     Click(dialog, "m_resetButton");
                     Assert.False(dialog.AutoRouteLining);
+                    // Under Standard the shared digit box shows the significant count, not the fractional one.
+                    Assert.Equal("6", ((TextBox)Get(((NumberNode)Get(dialog, "m_numberNode")).TagControl, "m_significantDigitTextBox")).Text);
                     Click(dialog, "m_cancelButton");
                 });
             }

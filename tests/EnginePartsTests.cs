@@ -160,6 +160,10 @@ namespace Agilent.Vee.Tests
             Assert.Equal(new[] { 1, -1 }, list.CurrentSelectedItems);
             list.MoveToPreLine();
             Assert.Equal(new[] { 0, -1 }, list.CurrentSelectedItems);
+            // A typed "y" has F10's code but is no key press for the parent: the focus stays.
+            Win32NativeMethods.SetFocus(list.Handle);
+            Send(list, (int)Win32Enum.WindowsMessage.WM_CHAR, 'y');
+            Assert.Equal(list.Handle, Win32NativeMethods.SetFocus(list.Handle));
 
             combo.Items.AddRange(new object[] { "Low", "High" });
             combo.SelectedIndex = 1;
@@ -229,6 +233,7 @@ namespace Agilent.Vee.Tests
         {
             ErrorReporter.SendReport("dump.dmp", "stack.txt", "failed");
             Form report = Application.OpenForms.OfType<Agilent.Vee.ErrorReport.ErrorReporter>().Single();
+            Assert.Equal(new[] { "failed", "dump.dmp", "stack.txt" }, Find<TextBox>(report).Lines);
             report.Close();
 
             Exception thrown = new TargetInvocationException(new COMException("Device busy", unchecked((int)0x80070057)));

@@ -68,6 +68,28 @@ namespace Agilent.Vee.Tests
         }
 
         [Fact]
+        public void AnAssemblyCopyOntoALockedFileIsNotReportedAsMade()
+        {
+            string folder = IdeTests.TempFolder(), source = Path.Combine(folder, "Meter.dll"), bin = Path.Combine(folder, "bin");
+            Directory.CreateDirectory(bin);
+            File.WriteAllText(source, "new");
+            File.WriteAllText(Path.Combine(bin, "Meter.dll"), "old one");
+            try
+            {
+                using (new FileStream(Path.Combine(bin, "Meter.dll"), FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+                {
+                    Assert.False(EvsaTroUtils.CopyAssemblyToDirectory(bin, source));
+                }
+                Assert.True(EvsaTroUtils.CopyAssemblyToDirectory(bin, source));
+                Assert.Equal("new", File.ReadAllText(Path.Combine(bin, "Meter.dll")));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
         public void SelectDialogsListTheAssemblysPublicTypesAndAMembersKinds()
         {
             EvsaTro evsaTro = new EvsaTro(null, null);

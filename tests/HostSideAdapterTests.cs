@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Agilent.Vee.HostSideAdapter;
+using Agilent.Vee.Ide.Services;
 using Agilent.Vee.ObjectModel;
 using Xunit;
 
@@ -43,6 +44,20 @@ namespace Agilent.Vee.Tests
             Assert.Equal(ExecutionMode.Vee9, Assert.Single(seen));
             Assert.Same(farProject, sender);
             Assert.False(project.HasSubscribers);
+        }
+
+        [Fact]
+        public void ACancelSetByAFarHandlerStopsTheCommandUpdate()
+        {
+            CommandBarButton command = new CommandBarButton("Tools", "Scan", "Scan");
+            ICommand farCommand = new ICommandContractToViewHostAdapter(new ICommandViewToContractHostAdapter(command));
+            bool updated = false;
+            farCommand.UpdatingState += (s, e) => e.Cancel = true;
+            command.UpdatedState += (s, e) => updated = true;
+
+            command.UpdateState();
+
+            Assert.False(updated);
         }
 
         private class FakeSolution : ISolution

@@ -267,6 +267,8 @@ namespace Agilent.Vee.Tests
                 watch.AddToTreeGridView(WatchWindowType.Local, IntPtr.Zero, "count", "0", "Int32", false);
                 IntPtr formula = watch.AddContainerToTreeGridView(WatchWindowType.Terminal, IntPtr.Zero, "Scale reading", "", "", true, (int)NodeDataContainerType.Scope, (int)IconType.NodeNormal);
                 watch.AddToTreeGridView(WatchWindowType.Terminal, formula, "reading", "2.5", "Real64", false);
+                // A node looked up again, as each refresh does, is handed over under the handle it was added with.
+                Assert.Equal(formula, watch.GetOptionalRootNodeNamed(WatchWindowType.Terminal, "Scale reading"));
                 watch.AddToTreeGridView(WatchWindowType.Variable, IntPtr.Zero, "gain", "1.5", "Real64", false);
                 Assert.Equal(new string[] { "gain", "label" }, globals.VeeTreeView.Nodes.Cast<TreeNode>().Select(n => n.Name));
                 Assert.Equal("count", locals.VeeTreeView.Nodes[0].Name);
@@ -388,11 +390,12 @@ namespace Agilent.Vee.Tests
                     ((ComboBox)Field(dialog, "m_hitCountComboBox")).SelectedIndex = (int)HitCountOption.BreakWhenMultiple;
                     ((TextBox)Field(dialog, "m_hitCountTextBox")).Text = "3";
                     ((CheckBox)Field(dialog, "m_messageCheckBox")).Checked = true;
-                    ((TextBox)Field(dialog, "m_messageTextBox")).Text = "reading is high";
+                    ((TextBox)Field(dialog, "m_messageTextBox")).Text = "reading is high at $HITCOUNT";
                     ((Button)Field(dialog, "m_okButton")).PerformClick();
                 });
-                Assert.Equal(new object[] { "when 'reading > 2' is true", "when hit count is a multiple of 3 ", "Print message 'reading is high'" },
+                Assert.Equal(new object[] { "when 'reading > 2' is true", "when hit count is a multiple of 3 ", "Print message 'reading is high at $HITCOUNT'" },
                     grid.Rows[0].Cells.Cast<DataGridViewCell>().Skip(2).Select(c => c.FormattedValue));
+                Assert.Equal("reading is high at 0", debugger.BreakpointResults.Single().OutputMessage());
                 Assert.Equal("reading > 2", System.Runtime.InteropServices.Marshal.PtrToStringAnsi(VeerunNativeMethods.DebuggerInternal_GetBreakpointExpression(scaleReading)));
 
                 // Delete All, once agreed to, clears the breakpoint; the engine reports it gone.
@@ -426,6 +429,11 @@ namespace Agilent.Vee.Tests
                 m_ide.MainForm.Show();
                 m_ide.Raise("View.MiniMap");
                 Control control = WindowManager.ToolWindows[ToolWindowId.MiniMapWindow].ChildControl;
+                // Before the engine sends a map there is nothing to copy.
+                using (MiniMapControl blank = new MiniMapControl())
+                {
+                    Invoke(blank, "copyToClipBoardToolStripMenuItem_Click", null, EventArgs.Empty);
+                }
                 // The engine asks for the map of Main.
                 ((IMiniMapInternal)ServiceManager.Instance.GetService(typeof(SMiniMapInternal))).RequestUpdateMiniMap();
                 // Main's objects reach to 510 by 80: with a margin, the map is wider than the view.

@@ -212,6 +212,14 @@ namespace Agilent.Vee.Tests
                 manager.IOSelectItem(dmm);
                 Assert.Equal("dmm", manager.IOGetSelectedItem().Name);
                 Assert.False(webPage.Enabled);
+                // The create toolbar, hidden in Panel view, stays hidden when a node is selected there.
+                ToolStrip createBar = Field<ToolStrip>(control, "m_flowLayoutPanelTool");
+                Assert.True(createBar.Visible);
+                IApplicationInternal application = (IApplicationInternal)ServiceManager.Instance.GetService(typeof(SApplication));
+                application.RaiseViewModeChanged(ViewMode.PanelView);
+                manager.IOSelectItem(scope);
+                Assert.False(createBar.Visible);
+                application.RaiseViewModeChanged(ViewMode.DetailView);
                 manager.IOSelectItem(scope);
                 Assert.True(webPage.Enabled);
                 webPage.PerformClick();
@@ -363,6 +371,16 @@ namespace Agilent.Vee.Tests
                     System.Threading.Thread.Sleep(50);
                 }
                 Assert.Contains("GPIB0", view.Text);
+
+                // Closing an earlier tab moves the later ones down; a later page's new title still lands on its own tab.
+                Click(toolStrip, "m_NewTabButton");
+                Click(toolStrip, "m_NewTabButton");
+                pages.SelectedIndex = 0;
+                Click(toolStrip, "m_CloseTabButton");
+                TabPage last = pages.TabPages[pages.TabCount - 1];
+                last.Text = string.Empty;
+                control.RefreshPage((ILxiWebpage)last.Tag);
+                Assert.Equal("about:blank", last.Text);
             }
             finally
             {

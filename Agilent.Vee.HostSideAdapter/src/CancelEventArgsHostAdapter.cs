@@ -49,15 +49,16 @@ namespace Agilent.Vee.HostSideAdapter
         ICancelEventArgsContract m_contract;
         ContractHandle m_handle;
 
-        public CancelEventArgsContractToViewHostAdapter(ICancelEventArgsContract contract)
+        public CancelEventArgsContractToViewHostAdapter(ICancelEventArgsContract contract) : base(contract.Cancel)
         {
             m_contract = contract;
             m_handle = new ContractHandle(m_contract);
         }
 
         /// <summary>
-        /// This hides the base Cancel rather than overriding it, so code that reads Cancel through
-        /// a plain CancelEventArgs reference sees the base field, not the contract.
+        /// This hides the base Cancel, which cannot be overridden. The base field starts from the
+        /// contract and is kept with it here; a cancel set through a plain CancelEventArgs
+        /// reference reaches the contract when the handler adapter hands it back.
         /// </summary>
         public new bool Cancel
         {
@@ -67,7 +68,7 @@ namespace Agilent.Vee.HostSideAdapter
             }
             set 
             { 
-                m_contract.Cancel = value; 
+                base.Cancel = m_contract.Cancel = value; 
             }
         }
 

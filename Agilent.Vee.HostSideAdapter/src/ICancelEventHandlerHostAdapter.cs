@@ -52,7 +52,10 @@ namespace Agilent.Vee.HostSideAdapter
         public void EventHandler(ICancelEventArgsContract eventArgs)
         {
             // Invoke wraps any exception from the target in a TargetInvocationException.
-            m_event.Invoke(m_view, new object[] { new CancelEventArgsContractToViewHostAdapter(eventArgs)});
+            CancelEventArgs args = new CancelEventArgsContractToViewHostAdapter(eventArgs);
+            m_event.Invoke(m_view, new object[] { args });
+            // A host handler sets the base Cancel, which the wrapper cannot see; it goes back to the add-in here.
+            eventArgs.Cancel = args.Cancel;
         }
 
         internal object GetSourceView()

@@ -114,7 +114,10 @@ namespace Agilent.Vee.HostSideAdapter
 
         public void EventHandler(Contracts.IToolWindowCancelEventArgsContract args)
         {
-            m_event.Invoke(m_view, new object[] { new ToolWindowCancelEventArgsContractToViewHostAdapter(args) });
+            ObjectModel.ToolWindowCancelEventArgs view = new ToolWindowCancelEventArgsContractToViewHostAdapter(args);
+            m_event.Invoke(m_view, new object[] { view });
+            // A host handler sets the base Cancel, which the wrapper cannot see; it goes back to the add-in here.
+            args.Cancel = view.Cancel;
         }
 
     }

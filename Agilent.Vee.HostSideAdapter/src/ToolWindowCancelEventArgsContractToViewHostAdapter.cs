@@ -17,6 +17,7 @@ namespace Agilent.Vee.HostSideAdapter
             IToolWindowCancelEventArgsContract contract) : base(contract.ToolWindowId)
         {
             m_contract = contract;
+            base.Cancel = contract.Cancel;
 
             // Adding a handle prevents expiration.
             m_handle = new ContractHandle(m_contract);
@@ -34,8 +35,8 @@ namespace Agilent.Vee.HostSideAdapter
 
 
         /// <summary>
-        /// Setting Cancel here writes through to the contract. That is how a host handler's cancel
-        /// reaches the caller across the boundary.
+        /// Setting Cancel here writes through to the contract and the base field. A host handler
+        /// that sets the base Cancel reaches the contract when the handler adapter hands it back.
         /// </summary>
         public bool Cancel
         {
@@ -45,7 +46,7 @@ namespace Agilent.Vee.HostSideAdapter
             }
             set 
             {
-                m_contract.Cancel = value;
+                base.Cancel = m_contract.Cancel = value;
             }
         }
 

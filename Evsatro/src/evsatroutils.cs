@@ -40,8 +40,8 @@ public class EvsaTroUtils: MarshalByRefObject
 	/// <returns>
 	/// <para>True indicates that the copy was made or an identical copy
 	/// already exists.</para>
-	/// <para>False indicates that the source does not exist or is the
-	/// destination itself.</para></returns>
+	/// <para>False indicates that the source does not exist, is the
+	/// destination itself, or could not be copied.</para></returns>
 	[return: MarshalAs (UnmanagedType.U1)]
 	public static bool CopyAssemblyToDirectory (string destDir, 
 		string assemblySrcPath, [MarshalAs (UnmanagedType.U1)] bool catchIOException, 
@@ -84,7 +84,7 @@ public class EvsaTroUtils: MarshalByRefObject
 			(File.Exists (assemblySrcPath)))
 		{
 			// When catchIOException is set, an IOException from the copy is swallowed and the
-			// method still returns true.
+			// method returns false.
 			if (catchIOException)
 			{
 				try
@@ -107,6 +107,7 @@ public class EvsaTroUtils: MarshalByRefObject
 				}
 				catch (IOException e)
 				{
+					return false;
 				}
 			}
 			else

@@ -204,10 +204,9 @@ namespace Agilent.Vee.Ide.Services
 
 			VeeTreeNode newVeeTreeNode = veeTreeGridView.AddNode(parentVeeTreeNode, name, value, type, readOnly, NodeDataContainerType.Scope, IconType.NodeNormal);
 
-			// Every call allocates a new GCHandle, which keeps the node reachable while the native
-			// side holds the returned pointer. Callers pass it back to the methods below, which
-			// resolve it with FromIntPtr.
-			return (IntPtr)System.Runtime.InteropServices.GCHandle.Alloc(newVeeTreeNode);
+			// The node's GCHandle keeps it reachable while the native side holds the returned
+			// pointer. Callers pass it back to the methods below, which resolve it with FromIntPtr.
+			return newVeeTreeNode.GetGCHandle();
 		}
 
 		// 2. DeleteAllValuesFromTreeView			
@@ -243,7 +242,7 @@ namespace Agilent.Vee.Ide.Services
 			VeeTreeNode veeTreeNode = veeTreeGridView.GetOptionalRootNodeName(nodeName);
 			if (veeTreeNode != null)
 			{
-				return (IntPtr)System.Runtime.InteropServices.GCHandle.Alloc(veeTreeNode);
+				return veeTreeNode.GetGCHandle();
 			}
 
 			return IntPtr.Zero;
@@ -268,7 +267,7 @@ namespace Agilent.Vee.Ide.Services
 				{
 					VeeTreeNode veeTreeNode = nodes[0] as VeeTreeNode;
 					if (veeTreeNode != null)
-						return (IntPtr)System.Runtime.InteropServices.GCHandle.Alloc(veeTreeNode);
+						return veeTreeNode.GetGCHandle();
 				}
 			}
 
@@ -300,7 +299,7 @@ namespace Agilent.Vee.Ide.Services
 				VeeTreeView veeTreeView = veeTreeNode.TreeView as VeeTreeView;
 
 				veeTreeNode.Remove();
-				gc.Free();
+				veeTreeNode.FreeGCHandles();
 
 				if (veeTreeView != null)
 				{
@@ -310,10 +309,10 @@ namespace Agilent.Vee.Ide.Services
 				}
 			}
 
-			// A new handle is allocated for the parent, so the caller gets a separate handle from
-			// the one it passed in. Zero is returned when the deleted node was a root.
+			// The parent's own handle is returned. Zero is returned when the deleted node was a
+			// root.
 			if (parentVeeTreeNode != null)
-				return (IntPtr)System.Runtime.InteropServices.GCHandle.Alloc(parentVeeTreeNode);
+				return parentVeeTreeNode.GetGCHandle();
 			else
 				return IntPtr.Zero;
 		}
@@ -431,6 +430,8 @@ namespace Agilent.Vee.Ide.Services
 			if (veeTreeNode.IsExpanded)
 				veeTreeNode.Collapse(true);
 
+			foreach (VeeTreeNode child in veeTreeNode.Nodes)
+				child.FreeGCHandles();
 			veeTreeNode.Nodes.Clear();
 
 			VeeTreeView veeTreeView = veeTreeNode.TreeView as VeeTreeView;
@@ -476,7 +477,7 @@ namespace Agilent.Vee.Ide.Services
 			VeeTreeNode newVeeTreeNode = veeTreeGridView.AddNode(parentVeeTreeNode
 						, aName, aValue, aType, readOnly, (NodeDataContainerType)dataType, (IconType)icontype);
 
-			return (IntPtr)System.Runtime.InteropServices.GCHandle.Alloc(newVeeTreeNode);
+			return newVeeTreeNode.GetGCHandle();
 		}
 
 		// 17. NeedUpdateChildNode
@@ -645,7 +646,7 @@ namespace Agilent.Vee.Ide.Services
 								, itemInfo.NodeName, itemInfo.NodeValue, itemInfo.NodeType, itemInfo.ReadOnly, NodeDataContainerType.Simple, (itemInfo.IsField ? IconType.NodeAttribute : IconType.NodeReadOnly));
 			}
 
-			return (IntPtr)System.Runtime.InteropServices.GCHandle.Alloc(newVeeTreeNode);
+			return newVeeTreeNode.GetGCHandle();
 		}
 
 		// 25. ModifyDotNetObject
@@ -710,6 +711,8 @@ namespace Agilent.Vee.Ide.Services
 				// The node is collapsed before its children are cleared, so the view never shows
 				// an expanded node with no children.
 				existingVeeTreeNode.Collapse();
+				foreach (VeeTreeNode child in existingVeeTreeNode.Nodes)
+					child.FreeGCHandles();
 				existingVeeTreeNode.Nodes.Clear();
 
 				existingVeeTreeNode.NodeDataType = NodeDataContainerType.Collection;

@@ -152,7 +152,8 @@ namespace Agilent.Vee.Ide.ToolWindows
         m_flowLayoutPanelTool.Visible = false;
       else
         m_flowLayoutPanelTool.Visible = true;
-      // This records the visibility chosen for the edition so AfterSelect can restore it later.
+      // This records the visibility chosen for the edition so AfterSelect can restore it later;
+      // a view mode change records its own.
       m_flowLayoutPanelToolVisible = m_flowLayoutPanelTool.Visible;
 
       // add event handler to view-switch event
@@ -525,7 +526,7 @@ namespace Agilent.Vee.Ide.ToolWindows
     public void IOSetToobarVisibility(ViewMode viewMode)
     {
       // show the toolbar only in Detail view
-      m_flowLayoutPanelTool.Visible = (viewMode == ViewMode.DetailView);
+      m_flowLayoutPanelToolVisible = m_flowLayoutPanelTool.Visible = (viewMode == ViewMode.DetailView);
     }
 
     #endregion
@@ -1000,8 +1001,8 @@ namespace Agilent.Vee.Ide.ToolWindows
           control.Enabled = false;
         }
       }
-      // In Runtime the bar is always hidden. Otherwise it returns to the visibility recorded at
-      // initialisation.
+      // In Runtime the bar is always hidden. Otherwise it returns to the visibility last recorded
+      // for the edition or the view mode.
       m_flowLayoutPanelTool.Visible = (!m_isRuntime && m_flowLayoutPanelToolVisible);
     }
 
@@ -1107,11 +1108,11 @@ namespace Agilent.Vee.Ide.ToolWindows
       // View modes other than Runtime and Detail leave the toolbar unchanged.
       if (e.ViewMode == ViewMode.PanelView)
       {
-        m_flowLayoutPanelTool.Visible = false;
+        m_flowLayoutPanelToolVisible = m_flowLayoutPanelTool.Visible = false;
       }
       else if (e.ViewMode == ViewMode.DetailView)
       {
-        m_flowLayoutPanelTool.Visible = true;
+        m_flowLayoutPanelToolVisible = m_flowLayoutPanelTool.Visible = true;
       }
     }
 

@@ -589,7 +589,13 @@ namespace Agilent.Vee.Ide.ToolWindows
 			if (tabPage != null)
 			{
 				tabPage.Dispose();
-				// Mono's tab control raises no SelectedIndexChanged when the selected page is disposed.
+				// The pages after the closed one move down one place, so each browser's cached tab index is renewed.
+				for (var i = 0; i < m_pageTabControl.TabPages.Count; i++)
+				{
+					((HE_WebBrowserTag)GetWebBrowerFromTabPage(m_pageTabControl.TabPages[i]).Tag).m_TabIndex = i;
+				}
+				// No SelectedIndexChanged comes when the selected index stays the same (nor under Mono
+				// for a disposed selected page), so the active browser is renewed here.
 				m_pageTabControl_SelectedIndexChanged(m_pageTabControl, EventArgs.Empty);
 			}
 

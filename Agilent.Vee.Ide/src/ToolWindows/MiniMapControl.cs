@@ -605,6 +605,11 @@ namespace Agilent.Vee.Ide.ToolWindows
     
       private void printToolStripMenuItem_Click(object sender, EventArgs e)
       {
+         // With no program window there is no image to print.
+         if (m_Image == null)
+         {
+            return;
+         }
          // m_isPrinting stops ResponseToGetTheBmp from replacing m_Image while the page is being
          // printed.
          m_isPrinting = true;
@@ -675,12 +680,20 @@ namespace Agilent.Vee.Ide.ToolWindows
       private void copyToClipBoardToolStripMenuItem_Click(object sender, EventArgs e)
       {
          //copy the minimap window into clipboard         
+         if (m_Image == null)
+         {
+            return;
+         }
          Bitmap img = new Bitmap(m_Image,m_pictureBox.ClientRectangle.Width,m_pictureBox.ClientRectangle.Height);
          Clipboard.SetData(DataFormats.Bitmap,img);
       }
 
       private void sendByEmailToolStripMenuItem_Click(object sender, EventArgs e)
       {
+         if (m_Image == null)
+         {
+            return;
+         }
          //get a temp file name
          string tempFileDir = Path.GetTempPath();
          // The temporary file has a fixed name, so each send overwrites the one before it. The
@@ -725,6 +738,10 @@ namespace Agilent.Vee.Ide.ToolWindows
 
       private void saveToFileToolStripMenuItem_Click(object sender, EventArgs e)
       {
+         if (m_Image == null)
+         {
+            return;
+         }
          SaveFileDialog saveFileDlg = new SaveFileDialog();
          saveFileDlg.Filter = Properties.Resources.Minimap_SaveDialogFilter;
          saveFileDlg.Title = Properties.Resources.Minimap_SaveDialogTitle;

@@ -145,6 +145,8 @@ namespace Agilent.Vee.Ide.ToolWindows
 			// Deselect before clearing so no removed node stays in the selection. The type-in row
 			// is re-enabled when allowed.
 			veeTreeView.DeselectAll();
+			foreach (VeeTreeNode node in veeTreeView.Nodes)
+				node.FreeGCHandles();
 	        veeTreeView.Nodes.Clear();
 			veeTreeView.HideEditControls();
 			if(VeeTreeView.CanTypeinName== true)
@@ -159,6 +161,7 @@ namespace Agilent.Vee.Ide.ToolWindows
 	        int childIndex = parentNode.Nodes.IndexOfKey(childNodeName);
 	        if(childIndex >= 0 && childIndex < parentNode.Nodes.Count)
 	        {
+	            ((VeeTreeNode)parentNode.Nodes[childIndex]).FreeGCHandles();
 	            parentNode.Nodes.RemoveAt(childIndex);
 			}
 	        VeeTreeView.RemoveDeletedNodeFromSelection();
@@ -170,6 +173,7 @@ namespace Agilent.Vee.Ide.ToolWindows
 	        int index = veeTreeView.Nodes.IndexOfKey(nodeName);
 	        if(index >= 0 && index < veeTreeView.Nodes.Count)
 	        {
+	            ((VeeTreeNode)veeTreeView.Nodes[index]).FreeGCHandles();
 	            veeTreeView.Nodes.RemoveAt(index);
 	        }
 	        VeeTreeView.RemoveDeletedNodeFromSelection();

@@ -35,6 +35,10 @@ namespace Agilent.Vee.Ide.ToolWindows
 		/// </summary>
 		private IconType m_iconIndex = IconType.NodeNormal;
 		/// <summary>
+		/// The one handle the native watch code holds for this node
+		/// </summary>
+		private System.Runtime.InteropServices.GCHandle m_gcHandle;
+		/// <summary>
 		/// Constructor to create an empty node
 		/// </summary>
 		public VeeTreeNode()
@@ -192,6 +196,28 @@ namespace Agilent.Vee.Ide.ToolWindows
 		{
 			get { return m_hasFakeChilren; }
 			set { m_hasFakeChilren = value; }
+		}
+
+		/// <summary>
+		/// The handle handed to the native watch code: made on first use, then the same one on
+		/// every call, until FreeGCHandles.
+		/// </summary>
+		public IntPtr GetGCHandle()
+		{
+			if (!m_gcHandle.IsAllocated)
+				m_gcHandle = System.Runtime.InteropServices.GCHandle.Alloc(this);
+			return (IntPtr)m_gcHandle;
+		}
+
+		/// <summary>
+		/// Frees the handles of this node and of the nodes below it, as they leave the tree.
+		/// </summary>
+		public void FreeGCHandles()
+		{
+			foreach (VeeTreeNode child in Nodes)
+				child.FreeGCHandles();
+			if (m_gcHandle.IsAllocated)
+				m_gcHandle.Free();
 		}
 
 	}

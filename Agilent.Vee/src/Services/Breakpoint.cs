@@ -316,12 +316,13 @@ namespace Agilent.Vee.Services
                 if (val != m_printMessagePrevious) // Avoid unnecessary dll calls
                 {
                     m_printMessagePrevious = val;
-                    // The symbol tables are rebuilt only for a non-empty message. Clearing the
+                    // The message is sent first, because UpdateSymbolTable reads it back. The
+                    // symbol tables are rebuilt only for a non-empty message. Clearing the
                     // message keeps the old tables, and OutputMessage then has nothing of theirs
                     // to replace.
+                    VeerunNativeMethods.DebuggerInternal_SetBreakpointPrintMessage((IntPtr)m_target, val);
                     if (!String.IsNullOrEmpty(val))
                         UpdateSymbolTable();
-                    VeerunNativeMethods.DebuggerInternal_SetBreakpointPrintMessage((IntPtr)m_target, val);
                 }
             }
         }

@@ -442,8 +442,10 @@ namespace Agilent.Vee.UIControls
             else if ((message.Msg == (int)Win32Enum.WindowsMessage.WM_KEYDOWN
                     && ((Int32)message.WParam == (Int32)Win32Enum.VirtualKeyStates.VK_F1
                         || (Int32)message.WParam == (Int32)Win32Enum.VirtualKeyStates.VK_F5))
-                || ((Int32)message.WParam == (Int32)Win32Enum.VirtualKeyStates.VK_F10
-                    || (Int32)message.WParam == (Int32)Win32Enum.VirtualKeyStates.VK_F11))
+                // F10 comes as a system key.
+                || ((message.Msg == (int)Win32Enum.WindowsMessage.WM_KEYDOWN || message.Msg == (int)Win32Enum.WindowsMessage.WM_SYSKEYDOWN)
+                    && ((Int32)message.WParam == (Int32)Win32Enum.VirtualKeyStates.VK_F10
+                        || (Int32)message.WParam == (Int32)Win32Enum.VirtualKeyStates.VK_F11)))
             {
                     // Focus moves to the parent before the key is posted, so the parent handles it
                     // as the focused window.

@@ -9,6 +9,7 @@ namespace Agilent.Vee.Win32Interop
         {
             WM_KEYDOWN = 0x0100,
             WM_CHAR = 0x0102,
+            WM_SYSKEYDOWN = 0x0104,
             WM_LBUTTONDOWN = 0x0201,
             WM_LBUTTONUP = 0x0202,
             WM_LBUTTONDBLCLK = 0x0203,

@@ -143,7 +143,9 @@ namespace Agilent.Vee.Ide.Dialogs.DefaultPreferenceUserControl
             set
             {
                 m_significantDigit = value;
-                m_significantDigitTextBox.Text = Convert.ToString(m_significantDigit);
+                // The shared text box shows this count only under Standard.
+                if (m_realFormat == RealFormat.Standard)
+                    m_significantDigitTextBox.Text = Convert.ToString(m_significantDigit);
             }
         }
 
@@ -153,7 +155,8 @@ namespace Agilent.Vee.Ide.Dialogs.DefaultPreferenceUserControl
             set 
             { 
                 m_fractionDigit = value;
-                m_significantDigitTextBox.Text = Convert.ToString(m_fractionDigit);
+                if (m_realFormat != RealFormat.Standard)
+                    m_significantDigitTextBox.Text = Convert.ToString(m_fractionDigit);
             }
         }
 
